@@ -408,7 +408,7 @@ namespace SusiePlugInWrapper
                     {
                         SusieFileInfo fileInfo = (SusieFileInfo)Marshal.PtrToStructure(ptrFileInfo, typeof(SusieFileInfo));
                         susieFileInfoList.Add(fileInfo);
-                        ptrFileInfo = new IntPtr(ptrFileInfo.ToInt32() + Marshal.SizeOf(fileInfo));
+                        ptrFileInfo = new IntPtr(ptrFileInfo.ToInt64() + Marshal.SizeOf(fileInfo));
                         ++fileInfoCount;
                     }
                 }
