@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Win32Wrapper;
-using Win32Wrapper.Win32;
 
 namespace AssistCollector
 {

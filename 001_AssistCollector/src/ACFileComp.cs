@@ -23,7 +23,7 @@ namespace AssistCollector
         }
 
         public ACFileComp(string fullPath, long size)
-            : base(fullPath, size, ACFile.Type_CompressFile)
+            : base(fullPath, size, ACFileTypes.Compress)
         { }
 
         public override bool IsArchived

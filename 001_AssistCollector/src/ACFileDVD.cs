@@ -29,7 +29,7 @@ namespace AssistCollector
 		#region コンストラクタ
 
 		public ACFileDVD(string fullPath, long size)
-			: base(fullPath, size, ACFileType.DVDFile)
+			: base(fullPath, size, ACFileTypes.DVDVideo)
 		{
 		}
 

@@ -32,34 +32,34 @@ namespace AssistCollector
 
             switch (acFile.Type)
             {
-                case ACFile.Type_etc:
+                case ACFileTypes.Unknown:
                     exInfo = new EtcExInfo();
                     break;
-                case ACFile.Type_Image:
+                case ACFileTypes.BasicImage:
                     exInfo = new ImgExInfo();
                     break;
-                case ACFile.Type_Gif:
+                case ACFileTypes.Gif:
                     exInfo = new GifExInfo();
                     break;
-                case ACFile.Type_Zip:
+                case ACFileTypes.Zip:
                     exInfo = new ZipExInfo();
                     break;
-                case ACFile.Type_swf:
+                case ACFileTypes.Swf:
                     exInfo = new SwfExInfo();
                     break;
-                case ACFile.Type_Video:
+                case ACFileTypes.Video:
                     exInfo = new VideoExInfo();
                     break;
-                 case ACFile.Type_CompressFile:
+                 case ACFileTypes.Compress:
                     exInfo = new CompExInfo();
                     break;
-                case ACFile.Type_DVD:
+                case ACFileTypes.DVDVideo:
                     exInfo = new DVDExInfo();
                     break;
-                case ACFile.Type_SusieArchive:
+                case ACFileTypes.Susie:
                     exInfo = new SusieExInfo();
                     break;
-                case ACFile.Type_ShareArchive:
+                case ACFileTypes.SusieArc:
                     exInfo = new SArcExInfo();
                     break;
                 default:
@@ -77,34 +77,34 @@ namespace AssistCollector
             // the rest.
             switch (buffer[0])
             {
-                case ACFile.Type_etc:
+                case ACFileTypes.Unknown:
                     ret = new EtcExInfo();
                     break;
-                case ACFile.Type_Image:
+                case ACFileTypes.BasicImage:
                     ret = new ImgExInfo();
                     break;
-                case ACFile.Type_Gif:
+                case ACFileTypes.Gif:
                     ret = new GifExInfo();
                     break;
-                case ACFile.Type_Zip:
+                case ACFileTypes.Zip:
                     ret = new ZipExInfo();
                     break;
-                case ACFile.Type_swf:
+                case ACFileTypes.Swf:
                     ret = new SwfExInfo();
                     break;
-                case ACFile.Type_Video:
+                case ACFileTypes.Video:
                     ret = new VideoExInfo();
                     break;
-                case ACFile.Type_CompressFile:
+                case ACFileTypes.Compress:
                     ret = new CompExInfo();
                     break;
-                case ACFile.Type_DVD:
+                case ACFileTypes.DVDVideo:
                     ret = new DVDExInfo();
                     break;
-                case ACFile.Type_SusieArchive:
+                case ACFileTypes.Susie:
                     ret = new SusieExInfo();
                     break;
-                case ACFile.Type_ShareArchive:
+                case ACFileTypes.SusieArc:
                     ret = new SArcExInfo();
                     break;
                 default:

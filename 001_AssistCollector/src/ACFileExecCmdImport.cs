@@ -98,14 +98,14 @@ namespace AssistCollector
             // sets the Crc state.
             if (acFileInfo.Crc32 != long.MaxValue)
             { // CRC32
-                acFile.SetState(FileAccess.StateFlag.Crc);
+                acFile.SetState(ACFileStatus.Crc32);
             }
 
             // Both a null and an empty thumbnail name skip thumbnail creation.
             if (acFileInfo.ThumbnailName != null && 0 < acFileInfo.ThumbnailName.Length)
             {
                 ResMgr.ACThumbMgr.ImageToThumbnail(acFile, acFileInfo.ThumbnailName, ResMgr.Params.ThumbSize.Width, ResMgr.Params.ThumbSize.Height, ResMgr.ThumbBGColor);
-                acFile.SetState(FileAccess.StateFlag.Thumb);
+                acFile.SetState(ACFileStatus.Thumb);
             }
 
             ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M0001A, acFile.FullPath));
@@ -156,19 +156,19 @@ namespace AssistCollector
                 // Analysis runs at most once per file: a previous failure or a stored result both
                 // skip it.
                 if (acFile.CanSimilarCheck()
-                    && !acFile.IsDone(FileAccess.StateFlag.SimilarCheckFailed)
-                    && !acFile.IsDone(FileAccess.StateFlag.SimiInfo))
+                    && !acFile.IsDone(ACFileStatus.SimilarErr)
+                    && !acFile.IsDone(ACFileStatus.Similar))
                 { // Similar Information Analysis
                     SimilarInfo info = acFile.AnalyzeImage();
                     if (info != null)
                     { // Success
                         ResMgr.SimilarInfoList.Regist(acFile.Id, info);
                         acFile.WriteSimiInfo(info);
-                        acFile.SetState(FileAccess.StateFlag.SimiInfo);
+                        acFile.SetState(ACFileStatus.Similar);
                     }
                     else
                     { // Failed
-                        acFile.SetState(FileAccess.StateFlag.SimilarCheckFailed);
+                        acFile.SetState(ACFileStatus.SimilarErr);
                     }
                 }
 
@@ -293,19 +293,19 @@ namespace AssistCollector
             if (ResMgr.Params.CheckSimilarImg)
             {
                 if (acFile.CanSimilarCheck() 
-                    && !acFile.IsDone(FileAccess.StateFlag.SimilarCheckFailed)
-                    && !acFile.IsDone(FileAccess.StateFlag.SimiInfo))
+                    && !acFile.IsDone(ACFileStatus.SimilarErr)
+                    && !acFile.IsDone(ACFileStatus.Similar))
                 { // Similar Information Analysis
                     SimilarInfo info = acFile.AnalyzeImage();
                     if (info != null)
                     { // Success
                         ResMgr.SimilarInfoList.Regist(acFile.Id, info);
                         acFile.WriteSimiInfo(info);
-                        acFile.SetState(FileAccess.StateFlag.SimiInfo);
+                        acFile.SetState(ACFileStatus.Similar);
                     }
                     else
                     { // Failed
-                        acFile.SetState(FileAccess.StateFlag.SimilarCheckFailed);
+                        acFile.SetState(ACFileStatus.SimilarErr);
                     }
                 }
 

@@ -56,7 +56,7 @@ namespace AssistCollector
 		#region コンストラクタ
 
 		public ACFileImg(string fullPath, long size)
-			: base(fullPath, size, ACFileType.ImgFile)
+			: base(fullPath, size, ACFileTypes.BasicImage)
 		{
 		}
 

@@ -130,11 +130,11 @@ namespace AssistCollector
                 ACFile acFile = e.ACFileArray[0];
                 if (e.IsError)
                 {
-                    acFile.SetState(ACFileState.ThumbError);
+                    acFile.SetState(ACFileStatus.ThumbErr);
                 }
                 else
                 {
-                    acFile.SetState(ACFileState.ThumbGenerated);
+                    acFile.SetState(ACFileStatus.Thumb);
                 }
             }
             else if (e.Action == ACThumbAction.ThumbRead)
@@ -142,11 +142,11 @@ namespace AssistCollector
                 ACFile acFile = e.ThumbBmp.ACFile;
                 if (e.IsError)
                 {
-                    acFile.SetState(ACFileState.ThumbError);
+                    acFile.SetState(ACFileStatus.ThumbErr);
                 }
                 else if (e.ThumbBmp.Type == ThumbType.NotFound)
                 {
-                    acFile.SetState(ACFileState.ThumbNotFound);
+                    acFile.SetState(ACFileStatus.ThumbNotFound);
                 }
             }
             else if (e.Action == ACThumbAction.SimiDatCreate)
@@ -154,12 +154,12 @@ namespace AssistCollector
                 ACFile acFile = e.ACFileArray[0];
                 if (e.IsError)
                 {
-                    acFile.SetState(ACFileState.SimiDatError);
+                    acFile.SetState(ACFileStatus.SimilarErr);
                 }
                 else if( e.SimilarInfo != null )
                 {
                     ResMgr.SimilarInfoList.Regist(acFile.Id, e.SimilarInfo);
-                    acFile.SetState(ACFileState.DoneSimiDat);
+                    acFile.SetState(ACFileStatus.Similar);
                 }
             }
             // Every thumbnail or similarity result triggers the next queued request, so each queue
@@ -176,7 +176,7 @@ namespace AssistCollector
         {
             while (0 < needCreateThumbList.Count)
             {
-                if (needCreateThumbList[0].IsDone(ACFileState.Retirement))
+                if (needCreateThumbList[0].IsDone(ACFileStatus.Retirement))
                 {
                     needCreateThumbList.RemoveAt(0);
                 }
@@ -204,7 +204,7 @@ namespace AssistCollector
         {
             while (0 < needCreateSimiDatList.Count)
             {
-                if ((!needCreateSimiDatList[0].CanSimilarCheck()) || needCreateSimiDatList[0].IsDone(ACFileState.DoneSimiDat) || needCreateSimiDatList[0].IsDone(ACFileState.SimiDatError))
+                if ((!needCreateSimiDatList[0].CanSimilarCheck()) || needCreateSimiDatList[0].IsDone(ACFileStatus.Similar) || needCreateSimiDatList[0].IsDone(ACFileStatus.SimilarErr))
                 {
                     needCreateSimiDatList.RemoveAt(0);
                 }
@@ -568,19 +568,19 @@ namespace AssistCollector
             {
                 // Files already initialised keep their id. Others take the next free index from
                 // the id bitmap.
-                if (!acFile.IsDone(ACFileState.Init))
+                if (!acFile.IsDone(ACFileStatus.Init))
                 {
                     acFile.Id = idData.GetFreeIndex();
                 }
                 if (ResMgr.DVDDriveMgr.IsDVDDrivePath(acFile.FullPath))
                 {
-                    acFile.SetState(ACFileState.MediaSupervised);
+                    acFile.SetState(ACFileStatus.CdDvd);
                 }
                 acFile.acFileMgr = this;
                 acfileMasterTree.Add(acFile);
                 // Initial 前に設定すると初期化メソッドを呼び出すかどうかで判断されて
                 // Initialが呼び出されない。
-                acFile.UnsetState(ACFileState.InterimFile);
+                acFile.UnsetState(ACFileStatus.Interim);
 
                 // New files go to the front, so they are served before the backlog queued at load.
                 needCreateThumbList.Insert(0, acFile);
@@ -590,7 +590,7 @@ namespace AssistCollector
                 }
                 // Thumbnails left under a reused id are deleted so that a new file never shows an
                 // old image.
-                if (!acFile.IsDone(ACFileState.Init))
+                if (!acFile.IsDone(ACFileStatus.Init))
                 {
                     acFile.Initial(arg);
                     if (ResMgr.ACThumbMgr != null)
@@ -617,18 +617,18 @@ namespace AssistCollector
             {
                 // Same id and DVD handling as Add, but the file enters no tree or work queue. It
                 // is only marked interim.
-                if (!acFile.IsDone(ACFileState.Init))
+                if (!acFile.IsDone(ACFileStatus.Init))
                 {
                     acFile.Id = idData.GetFreeIndex();
                 }
                 if (ResMgr.DVDDriveMgr.IsDVDDrivePath(acFile.FullPath))
                 {
-                    acFile.SetState(ACFileState.MediaSupervised);
+                    acFile.SetState(ACFileStatus.CdDvd);
                 }
                 acFile.acFileMgr = this;
-                acFile.SetState(ACFileState.InterimFile);
+                acFile.SetState(ACFileStatus.Interim);
 
-                if (!acFile.IsDone(ACFileState.Init))
+                if (!acFile.IsDone(ACFileStatus.Init))
                 {
                     acFile.Initial(null);
                     if (ResMgr.ACThumbMgr != null)
@@ -663,7 +663,7 @@ namespace AssistCollector
                 // restore it. Its stored data stays until deleteGarbage frees ids that have no
                 // file in FileIdList.
                 acfileDeleteTree.Add(acFile);
-                acFile.SetState(ACFileState.Retirement);
+                acFile.SetState(ACFileStatus.Retirement);
 
                 ResMgr.ACThumbMgr.ClearThumbnailCache(acFile);
             }
@@ -737,7 +737,7 @@ namespace AssistCollector
                     return false;
                 }
                 acfileMasterTree.Add(acFile);
-                acFile.UnsetState(ACFileState.Retirement);
+                acFile.UnsetState(ACFileStatus.Retirement);
 
                 ResMgr.ACThumbMgr.ClearThumbnailCache(acFile);
             }
@@ -860,18 +860,18 @@ namespace AssistCollector
             {
                 // A FullPath change both renames the file and moves it. A FolderPath change only
                 // moves it.
-                if (desc.IsChanged(FileChangeAttrib.FullPath))
+                if (desc.IsChanged(FileChangeDesc.Item.FullPath))
                 {
                     acFile.Name = Path.GetFileName(desc.FullPath);
                     acfileMasterTree.Move(acFile, Path.GetDirectoryName(desc.FullPath));
                     fileInfoChanged = true;
                 }
-                if (desc.IsChanged(FileChangeAttrib.FolderPath))
+                if (desc.IsChanged(FileChangeDesc.Item.FolderPath))
                 {
                     acfileMasterTree.Move(acFile, desc.FolderPath);
                     fileInfoChanged = true;
                 }
-                if (desc.IsChanged(FileChangeAttrib.Size))
+                if (desc.IsChanged(FileChangeDesc.Item.Size))
                 {
                     acFile.Size = desc.Size;
                     fileInfoChanged = true;
@@ -879,40 +879,40 @@ namespace AssistCollector
                 ACFileComInfo comInfo = null;
                 // A Crc32 change is stored but does not set fileInfoChanged, so on its own it
                 // sends no event.
-                if (desc.IsChanged(FileChangeAttrib.Crc32) || desc.IsChanged(FileChangeAttrib.CreationDate) || desc.IsChanged(FileChangeAttrib.RegistrationDate))
+                if (desc.IsChanged(FileChangeDesc.Item.Crc32) || desc.IsChanged(FileChangeDesc.Item.CreationDate) || desc.IsChanged(FileChangeDesc.Item.RegistrationDate))
                 {
                     comInfo = acFile.GetComInfo();
-                    if (desc.IsChanged(FileChangeAttrib.Crc32))
+                    if (desc.IsChanged(FileChangeDesc.Item.Crc32))
                     {
                         comInfo.Crc32 = desc.Crc32;
                     }
-                    if (desc.IsChanged(FileChangeAttrib.CreationDate))
+                    if (desc.IsChanged(FileChangeDesc.Item.CreationDate))
                     {
                         comInfo.CreationDate = desc.CreationDate;
                         fileInfoChanged = true;
                     }
-                    if (desc.IsChanged(FileChangeAttrib.RegistrationDate))
+                    if (desc.IsChanged(FileChangeDesc.Item.RegistrationDate))
                     {
                         comInfo.RegistrationDate = desc.RegistrationDate;
                         fileInfoChanged = true;
                     }
                 }
-                if (desc.IsChanged(FileChangeAttrib.TagLines) || desc.IsChanged(FileChangeAttrib.AddTagLines) || desc.IsChanged(FileChangeAttrib.DelTagLines) || desc.IsChanged(FileChangeAttrib.ChangeTagLines))
+                if (desc.IsChanged(FileChangeDesc.Item.Tags) || desc.IsChanged(FileChangeDesc.Item.AddTags) || desc.IsChanged(FileChangeDesc.Item.DelTags) || desc.IsChanged(FileChangeDesc.Item.ChgTag))
                 {
                     ACFileExInfo exInfo = acFile.GetExInfo();
                     fileInfoChanged = true;
                     // Only one tag operation is applied per call, in this order of precedence:
                     // replace, add, delete, then change one tag.
-                    if (desc.IsChanged(FileChangeAttrib.TagLines))
+                    if (desc.IsChanged(FileChangeDesc.Item.Tags))
                     {
                         exInfo.TagLines = TagParameter.Expansion(acFile, desc.TagLines);
                     }
-                    else if (desc.IsChanged(FileChangeAttrib.AddTagLines))
+                    else if (desc.IsChanged(FileChangeDesc.Item.AddTags))
                     {
                         String[] newTagLines = TagParameter.Expansion(acFile, desc.AddTagLines);
                         exInfo.AddTagLines(newTagLines);
                     }
-                    else if (desc.IsChanged(FileChangeAttrib.DelTagLines))
+                    else if (desc.IsChanged(FileChangeDesc.Item.DelTags))
                     {
                         String[] delTagLines = TagParameter.Expansion(acFile, desc.DelTagLines);
                         exInfo.DelTagLines(delTagLines);
@@ -1005,7 +1005,7 @@ namespace AssistCollector
             // behind any file added later through Add.
             foreach (ACFile acFile in FileSizeList)
             {
-                if (!acFile.IsDone(ACFileState.ThumbGenerated))
+                if (!acFile.IsDone(ACFileStatus.Thumb))
                 {
                     needCreateThumbList.Add(acFile);
                 }
@@ -1013,7 +1013,7 @@ namespace AssistCollector
             foreach( ACFile acFile in FileSizeList )
             {
                 // The single & evaluates both sides; the result is the same as &&.
-                if( acFile.CanSimilarCheck() & !acFile.IsDone(ACFileState.DoneSimiDat) )
+                if( acFile.CanSimilarCheck() & !acFile.IsDone(ACFileStatus.Similar) )
                 {
                     needCreateSimiDatList.Add(acFile);
                 }

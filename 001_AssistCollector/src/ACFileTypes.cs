@@ -20,6 +20,7 @@ namespace AssistCollector
 		public const byte Susie = 0x07;
 		public const byte SusieArc = 0x08;
 		public const byte Swf = 0x09;
+		public const byte Pdf = 0x0A;
 	}
 	#endregion
 
@@ -44,6 +45,14 @@ namespace AssistCollector
 		public const uint Similar   = 0x00000010;
 		/// <summary>CD/DVDイメージ</summary>
 		public const uint CdDvd     = 0x00000100;	// CD-RAW, DVD-RAM, DVD-video...
+		/// <summary>サムネイル保存済み</summary>
+		public const uint IsThumbOriginal  = 0x00000020;
+		/// <summary>サムネイルを作れないファイル</summary>
+		public const uint NotThumbOriginal = 0x00000040;
+		/// <summary>ポータブルデバイス上のファイル</summary>
+		public const uint IsPortableDevice = 0x00000200;
+		public const uint IsDisk           = CdDvd;
+		public const uint IsPageCountSet   = ExInfo;
 		/// <summary>イメージファイルはニ進化して保存されます。</summary>
 		public const uint SaveMask  = 0x0000FFFF;
 
@@ -64,6 +73,10 @@ namespace AssistCollector
 		public const uint ExInfoErr  = 0x02000000;
 		/// <summary>類似ファイル検索エラー</summary>
 		public const uint SimilarErr = 0x01000000;
+		/// <summary>サムネイルファイル無し</summary>
+		public const uint ThumbNotFound = 0x00800000;
+		/// <summary>登録解除済み</summary>
+		public const uint Retirement = 0x00400000;
 	}
 	#endregion
 

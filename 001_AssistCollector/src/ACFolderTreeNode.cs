@@ -2,7 +2,6 @@ using System;
 using System.Reflection.Emit;
 using System.Text;
 using System.Windows.Forms;
-using AssistCollector.ResManager;
 using Microsoft.Win32;
 using Win32Wrapper;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using ResMgr;
+using static AssistCollector.ResMgr;
 using DirectShowDotNetWrapper;
 
 namespace AssistCollector

@@ -7,8 +7,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using ACCom;
-using ResMgr;
-using Win32;
+using static AssistCollector.ResMgr;
 using MappingFile;
 using DirectShowDotNetWrapper;
 

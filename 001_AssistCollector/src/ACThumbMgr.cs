@@ -501,9 +501,9 @@ namespace AssistCollector
 						{
 							using (Bitmap bmp = ComFunc.DrawThumbnail(srcImage, width, height, bgColor))
 							{
-								if (acFile.Type == (int)ACFileType.Archive
-										|| acFile.Type == (int)ACFileType.SpiArchive
-										|| acFile.Type == (int)ACFileType.Pdf)
+								if (acFile.Type == (int)ACFileTypes.Compress
+										|| acFile.Type == (int)ACFileTypes.SusieArc
+										|| acFile.Type == (int)ACFileTypes.Pdf)
 								{
 									// 書庫等には、フォルダのアイコンを合成する.
 									ComFunc.DrawIconImage(bmp, ResMgr.FolderImage24, ComFunc.IconPosition.RightDown);
@@ -926,13 +926,13 @@ namespace AssistCollector
 			saveEx = null;
 			string ret = null;
 
-			if (acFile.Type == (int)ACFileType.Archive 
-				|| acFile.Type == (int)ACFileType.SpiArchive
-				|| acFile.Type == (int)ACFileType.Pdf)
+			if (acFile.Type == (int)ACFileTypes.Compress 
+				|| acFile.Type == (int)ACFileTypes.SusieArc
+				|| acFile.Type == (int)ACFileTypes.Pdf)
 			{
 				string[] outFileList;
 				string tempDir = ComFunc.CreateTempFolder();
-				if (acFile.Type == (int)ACFileType.SpiArchive)
+				if (acFile.Type == (int)ACFileTypes.SusieArc)
 				{
 					outFileList = ResMgr.SpiThumbCreatorProc.DecompresSPIArcFile(acFile
 						, tempDir, out saveEx);
@@ -996,7 +996,7 @@ namespace AssistCollector
 			saveEx = null;
 			string ret = null;
 
-			if (acFile.Type == (int)ACFileType.Spi)
+			if (acFile.Type == (int)ACFileTypes.Susie)
 			{
 				// SPI ファイルであった場合.
 				ret = ResMgr.SpiThumbCreatorProc.CreateSPIThumb(acFile, width, height

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using ResMgr;
+using static AssistCollector.ResMgr;
 using ACCom;
 using System.Diagnostics;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using ResMgr;
+using static AssistCollector.ResMgr;
 
 namespace AssistCollector
 {

@@ -20,7 +20,7 @@ namespace AssistCollector
 
         public CompExInfo()
         {
-            Type = ACFile.Type_CompressFile;
+            Type = ACFileTypes.Compress;
             Version = CurrentVersion;
             Tags = "";
             FileCount = "";
@@ -69,7 +69,7 @@ namespace AssistCollector
             Version = buffer[1];
 
             // 共通領域チェック
-            if (Type != ACFile.Type_CompressFile) throw new InvalidDataException("Type=0x" + Type.ToString("x"));
+            if (Type != ACFileTypes.Compress) throw new InvalidDataException("Type=0x" + Type.ToString("x"));
 
 
             if (Version == CurrentVersion)

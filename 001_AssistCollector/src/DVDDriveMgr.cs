@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using Win32Wrapper;
-using Win32Wrapper.Win32;
 
 namespace AssistCollector
 {

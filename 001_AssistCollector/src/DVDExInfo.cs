@@ -34,7 +34,7 @@ namespace AssistCollector
 		public DVDExInfo()
 			: base()
 		{
-			Type = ACFileType.DVDFile;
+			Type = ACFileTypes.DVDVideo;
 			Version = CurrentVersion;
 
 			Tags = "";
@@ -137,7 +137,7 @@ namespace AssistCollector
 		{
 			Type = buffer[0];
 			Version = buffer[1];
-			if (Type != ACFileType.DVDFile)
+			if (Type != ACFileTypes.DVDVideo)
 			{
 				throw new InvalidDataException("Type=0x" + Type.ToString("x"));
 			}

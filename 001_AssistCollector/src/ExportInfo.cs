@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Globalization;
 using ACCom;
-using ResMgr;
+using static AssistCollector.ResMgr;
 using ACThumbCom;
 
 namespace AssistCollector

@@ -26,7 +26,7 @@ namespace AssistCollector
 		public ImgExInfo()
 			: base()
 		{
-			Type = ACFileType.ImgFile;
+			Type = ACFileTypes.BasicImage;
 			Version = CurrentVersion;
 
 			Tags = "";
@@ -73,7 +73,7 @@ namespace AssistCollector
 		{
 			Type = buffer[0];
 			Version = buffer[1];
-			if (Type != ACFileType.ImgFile)
+			if (Type != ACFileTypes.BasicImage)
 			{
 				throw new InvalidDataException("Type=0x" + Type.ToString("x"));
 			}

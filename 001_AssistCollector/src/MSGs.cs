@@ -374,6 +374,9 @@ namespace AssistCollector
             this.M01004 = "旧Ver.のAssistCollectorから登録データをインポートする。";
             this.M01005 = "旧Ver.のAssistCollectorから登録データをインポートします。データ量に応じて処理に時間がかかる可能性があります。よろしいですか。";
             this.M01006 = "このVer.のデータ形式には対応していません。以下のVer.のAssistCollectorをダウンロードして、起動／終了によりデータを変換して下さい。\nAssistCollector:1.2.3.1\nAssistCollectorPlus:1.3.3.1";
+            this.M01011 = "全てのファイル";
+            this.M01012 = "動画ファイル";
+            this.M01013 = "画像ファイル";
 
             this.M01100 = "インポート";
             this.M01101 = "旧Ver.のAssistCollectorから登録データをインポートします。\n元のデータは削除されない為、旧Ver.のAssistCollectorと共存可能です。";
@@ -1130,6 +1133,9 @@ namespace AssistCollector
         public string M01004 { get; set; }
         public string M01005 { get; set; }
         public string M01006 { get; set; }
+        public string M01011 { get; set; }
+        public string M01012 { get; set; }
+        public string M01013 { get; set; }
         public string M01100 { get; set; }
         public string M01101 { get; set; }
         public string M01102 { get; set; }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ResMgr = AssistCollector.Properties.Resources;
-using AssistCollector.ACData;
 
 namespace AssistCollector {
   /// <summary>

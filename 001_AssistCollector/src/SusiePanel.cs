@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using WeifenLuo.WinFormsUI.Docking;
-using ResCom = ACCom.ResourceManager;
 using System.IO;
 using AssistCollector.Properties;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.Serialization;
 
 using ACCom;
-using ResMgr;
+using static AssistCollector.ResMgr;
 
 namespace AssistCollector
 {
@@ -127,7 +127,7 @@ namespace AssistCollector
             if (File.Exists(this.filePath))
             {
                 ACLog.WriteLine(string.Format(Msgs.M00010, this.filePath));
-                this.list = (List<TagTree>)ComFunc.LoadBinaryFile3(this.filePath, typeof(List<TagTree>));
+                this.list = (List<TagTree>)ComFunc.LoadBinaryFile2(this.filePath, typeof(List<TagTree>));
                 ACLog.WriteLine(string.Format(Msgs.M00011, this.filePath));
                 for (int i = 0; i < list.Count; i++)
                 {

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 
-using ResMgr = AssistCollector.ResourceMager;
-using ACCom = AssistCollector.Compornent;
 
 namespace AssistCollector {
 	public partial class WndGifAnimeCreator : Form, IDisposable {

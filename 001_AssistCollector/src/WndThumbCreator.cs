@@ -679,7 +679,7 @@ namespace AssistCollector
             if (acFile.IsDone(256u))
             {
                 // DVD アイコン描画
-                ComFunc.DrawIconImage(resizeBmp, ThumbCreator.DVDIcon24,
+                ComFunc.DrawIconImage(resizeBmp, ResMgr.DvdImage24,
                     ComFunc.IconPosition.LeftDown);
             }
 

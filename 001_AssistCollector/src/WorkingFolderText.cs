@@ -230,7 +230,7 @@ namespace AssistCollector
         }
 
         public ACFileSusie(string fullPath, long size)
-            : base(fullPath, size, FileType.Susie)      // Susie型
+            : base(fullPath, size, ACFileTypes.Susie)      // Susie型
         {
         }
 

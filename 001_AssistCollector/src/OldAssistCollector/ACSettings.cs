@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using ACCom;
-using AssistCollector.ResMgr;
+using static AssistCollector.ResMgr;
 
 namespace OldAssistCollector {
 	/// <summary>

@@ -1,0 +1,11 @@
+using System;
+
+namespace AssistCollector
+{
+    /// <summary>
+    /// 項目ソート要求の引数
+    /// </summary>
+    public class ACNeedSortEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace AssistCollector
+{
+    /// <summary>
+    /// ファイル登録コマンドの結果フラグ
+    /// </summary>
+    public static class Results
+    {
+        public const uint R00000001 = 0x00000001;
+        public const uint R00000002 = 0x00000002;
+        public const uint R00000004 = 0x00000004;
+        public const uint R00000008 = 0x00000008;
+        public const uint R00000010 = 0x00000010;
+        public const uint R10000000 = 0x10000000;
+    }
+}

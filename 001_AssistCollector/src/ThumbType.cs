@@ -1,0 +1,14 @@
+namespace AssistCollector
+{
+    /// <summary>
+    /// サムネイルイメージの種別
+    /// </summary>
+    public enum ThumbType
+    {
+        Jpg,
+        Gif,
+        NotFound,
+        Deleted,
+        ReadError,
+    }
+}
