@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace AssistCollector.Tests
@@ -16,14 +17,10 @@ namespace AssistCollector.Tests
         }
 
         /// <summary>The stand-in Susie plug-ins that .ci/run builds into stubs/susie/bin.</summary>
-        public static string PlugIn(string name)
+        public static string PlugIn(string name, [CallerFilePath] string source = "")
         {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "stubs")))
-            {
-                dir = dir.Parent;
-            }
-            return Path.Combine(dir.FullName, "stubs", "susie", "bin", name);
+            string root = Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(source)));
+            return Path.Combine(root, "stubs", "susie", "bin", name);
         }
 
         public static byte[] Header(string path)
