@@ -64,7 +64,7 @@ namespace AssistCollector
                     {
                         StringBuilder path = new StringBuilder();
                         this.ParentFolder.ConcatFullPath(path);
-                        path.Append(@"\" + this.name);
+                        path.Append(Path.DirectorySeparatorChar + this.name);
                         return path.ToString();
                     }
                     else

@@ -47,7 +47,7 @@ namespace AssistCollector
 			{
 				if(File.Exists(fullPath))
 				{
-					fileExtension = FormatInfoList.GetInstance().GetExtension(fullPath);
+					fileExtension = "." + FormatInfoList.GetInstance().GetExtension(fullPath);
 					acFile = create(fullPath, size, fileExtension, checkSPI);
 				}
 				if(acFile == null)

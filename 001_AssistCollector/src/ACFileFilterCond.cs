@@ -1,27 +1,50 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
 
 namespace AssistCollector
 {
     /// <summary>
-    /// Search condition on file name, extension, size, dates and tags.
+    /// Search condition on file name, extension, size, dates and tags. Every part whose sign is
+    /// FilterSign.no (FilterTagSign.no), or whose text is empty, is left out; the file matches
+    /// when it meets all the other parts. FilterSign.gt means "at least" and lt "at most"; dates
+    /// compare by day. The file name matches when it contains the text, and the extension when it
+    /// is one of the ';'-separated extensions, both ignoring case. The tags are lines separated by
+    /// "\r\n": with FilterTagSign.or the file must hold one of them, with and all of them, and
+    /// with exp the text is a tag expression for SearchTagExprAnalyzer.
     /// </summary>
+    [DataContract]
     public class ACFileFilterCond : IACFileCond
     {
+        [DataMember]
         private string file;
+        [DataMember]
         private string ext;
+        [DataMember]
         private long size;
+        [DataMember]
         private FilterSign sizeSign;
+        [DataMember]
         private DateTime createDate;
+        [DataMember]
         private FilterSign createDateSign;
+        [DataMember]
         private DateTime regDate;
+        [DataMember]
         private FilterSign regDateSign;
+        [DataMember]
         private string tags;
+        [DataMember]
         private FilterTagSign tagsSign;
 
         public string[] TagLines
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                if (tags == null) return new string[0];
+                return tags.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            }
         }
 
         public FilterTagSign TagsSign
@@ -66,16 +89,87 @@ namespace AssistCollector
         }
 
         /// <summary>
-        /// Files that match the tag expression (used when TagsSign is FilterTagSign.exp).
+        /// Files that match the tag expression (used when TagsSign is FilterTagSign.exp). A
+        /// wrong expression throws the exception of SearchTagExprAnalyzer.
         /// </summary>
         public List<ACFile> GetSearchTagExprResult()
         {
-            throw new NotImplementedException();
+            return new List<ACFile>(SearchTagExprAnalyzer.Analyze(tags).GetACFileList());
         }
 
         public bool IsMatching(ACFile acFile)
         {
-            throw new NotImplementedException();
+            if (!string.IsNullOrEmpty(file)
+                && 0 > acFile.Name.IndexOf(file, StringComparison.CurrentCultureIgnoreCase))
+            {
+                return false;
+            }
+            if (!string.IsNullOrEmpty(ext) && !isMatchingExt(Path.GetExtension(acFile.Name)))
+            {
+                return false;
+            }
+            if (!isMatching(acFile.Size.CompareTo(size), sizeSign))
+            {
+                return false;
+            }
+            if (FilterSign.no != createDateSign || FilterSign.no != regDateSign)
+            {
+                ACFileComInfo comInfo = acFile.GetComInfo();
+                if (!isMatching(comInfo.CreationDate.Date.CompareTo(createDate.Date), createDateSign)
+                    || !isMatching(comInfo.RegistrationDate.Date.CompareTo(regDate.Date), regDateSign))
+                {
+                    return false;
+                }
+            }
+            string[] tagLines = TagLines;
+            if (FilterTagSign.no == tagsSign || 0 == tagLines.Length)
+            {
+                return true;
+            }
+            if (FilterTagSign.exp == tagsSign)
+            {
+                return SearchTagExprAnalyzer.Analyze(tags).IsMatch(acFile);
+            }
+            string[] fileTags = acFile.GetExInfo().TagLines;
+            Predicate<string> isHeld = (tag) => Array.Exists(fileTags, (fileTag) => 0 == string.Compare(fileTag, tag, true));
+            if (FilterTagSign.or == tagsSign)
+            {
+                return Array.Exists(tagLines, isHeld);
+            }
+            return Array.TrueForAll(tagLines, isHeld);
+        }
+
+        /// <summary>
+        /// compare is the sign of the file's value compared with the condition's value.
+        /// </summary>
+        private static bool isMatching(int compare, FilterSign sign)
+        {
+            switch (sign)
+            {
+                case FilterSign.eq:
+                    return 0 == compare;
+                case FilterSign.gt:
+                    return 0 <= compare;
+                case FilterSign.lt:
+                    return 0 >= compare;
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// The extensions may be written with or without their dot.
+        /// </summary>
+        private bool isMatchingExt(string fileExt)
+        {
+            foreach (string condExt in ext.Split(';'))
+            {
+                if (0 == string.Compare(condExt.Trim().TrimStart('.'), fileExt.TrimStart('.'), true))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Runtime.Serialization;
 
 namespace AssistCollector
@@ -11,12 +12,29 @@ namespace AssistCollector
     {
         public static bool IsSupported(string fullPath, string lowerExtension)
         {
-            throw new NotImplementedException();
+            if (".swf" == lowerExtension) return true;
+            return false;
         }
 
         public ACFileSwf(string fullPath, long size)
             : base(fullPath, size, ACFileTypes.Swf)
         {
+        }
+
+        public override IPreview CreatePreview(IPreview oldPreview)
+        {
+            if (oldPreview is FlashPlayer) return null;
+            return new FlashPlayer();
+        }
+
+        public override bool CanBulkFetchingOfImage()
+        {
+            return true;
+        }
+
+        public override BulkFetchingCmdProc GetBulkFetchingCmdProc(DateTime fromTime, DateTime toTime, int getInterval, int width, int height, Color color)
+        {
+            return new BulkFetchingOfSWFCmdProc(this, fromTime, toTime, getInterval, width, height, color);
         }
     }
 }

@@ -179,7 +179,7 @@ namespace AssistCollector
         {
             ACFolderNode node = topNode;
 
-            string[] folderNames = folderPath.Split('\\');
+            string[] folderNames = folderPath.Split('\\', '/');
             foreach (string folderName in folderNames)
             {
                 // Empty segments from leading, trailing or doubled backslashes are skipped.
@@ -430,9 +430,9 @@ namespace AssistCollector
                 }
                 StringBuilder sb = new StringBuilder();
                 Parent.ConcatFullPath(sb);
-                if (0 < sb.Length)
+                if (0 < sb.Length || '/' == Path.DirectorySeparatorChar)
                 {
-                    sb.Append("\\");
+                    sb.Append(Path.DirectorySeparatorChar);
                 }
                 sb.Append(name);
 
@@ -593,9 +593,9 @@ namespace AssistCollector
             // folder.
             if (Name != null)
             {
-                if (0 < sb.Length)
+                if (0 < sb.Length || '/' == Path.DirectorySeparatorChar)
                 {
-                    sb.Append("\\");
+                    sb.Append(Path.DirectorySeparatorChar);
                 }
                 sb.Append(Name);
             }

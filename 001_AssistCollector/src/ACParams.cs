@@ -1939,6 +1939,11 @@ namespace AssistCollector
 		/// </summary>
 		public ACParams() : this(false)
 		{
+			// XmlSerializer adds the saved entries to these lists, so they start empty here.
+			watchFileInfoList.Clear();
+			observeInfoList.Clear();
+			compressFormatInfoList.Clear();
+			videoFormatInfoList.Clear();
 		}
 
 		/// <summary>
@@ -1949,7 +1954,7 @@ namespace AssistCollector
 			// ファイルリスト表示設定
 			exceptionFiles = "";
 			// These repeat the field initializers. The init argument is not read anywhere in this
-			// constructor, so both constructors produce the same defaults.
+			// constructor; the parameterless one then empties the default lists.
 			wndSelectFileAddTags = "";
 			this.SingleClickAction = 1;
 			this.DoubleClickAction = 3;
@@ -2017,7 +2022,7 @@ namespace AssistCollector
 			String compSettingName = "7-Zip(.7z);7-Zip(.rar);7-Zip(.lzh)";
 			String compIDList = "7z;RAR;LZH";
 			String compExtList = ".7z;.rar;.lzh";
-			String compPgmList = @"C:\Program Files\7-Zip\7z.exe;C:\Program Files\7-Zip\7z.exe;C:\Program Files\7-Zip\7z.exe";
+			String compPgmList = "/usr/bin/7z;/usr/bin/7z;/usr/bin/7z";
 			String compDecCmd  = @"e %Target-FilePath% -o%Output-FolderPath%;e %Target-FilePath% -o%Output-FolderPath%;e %Target-FilePath% -o%Output-FolderPath%";
 			this.compFormatDeCompTimeoutMS = 30000;
 			compressFormatInfoList = new CompressFormatInfoList(compEnableList, compSettingName, compIDList, compExtList, compPgmList, compDecCmd);

@@ -594,7 +594,7 @@ namespace AssistCollector
 			string seqText = seqNo.ToString("00");
 			string idText = id.ToString("00000000");
 
-			return ResMgr.ACThumbnailFolderPath + @"\" + idText.Substring(0, 5) + @"\" + idText + seqText + ".thumb";
+			return (ResMgr.ACThumbnailFolderPath + @"\" + idText.Substring(0, 5) + @"\" + idText + seqText + ".thumb").Replace('\\', Path.DirectorySeparatorChar);
 		}
 
 		/// <summary>

@@ -236,8 +236,8 @@ namespace AssistCollector
                     //失敗したらundo stackをしておく
                     while (0 < undoStack.Count)
                     {
-                        undoStack[undoStack.Count - 1].Exec(out undoCmd);
-                        undoStack.RemoveAt(undoStack.Count - 1);
+                        undoStack[0].Exec(out undoCmd);
+                        undoStack.RemoveAt(0);
                     }
                     return null;
                 }

@@ -31,13 +31,16 @@ namespace AssistCollector
             // フレーム数だけ、delayNumArrを作っておく。
             this.delayNumArr = new int[frameCount];
             // プロパティを取り出す
-            byte[] byteArr = Bmp.GetPropertyItem(0x5100).Value;
             for (int i = 0; i < frameCount; i++)
             {
                 // Property 0x5100 is the GIF frame delay list: one 4-byte integer per frame, in
-                // units of 10 ms. A raw value of 5 gives 50 ms.
-                this.delayNumArr[i] = BitConverter.ToInt32(byteArr, i * 4);
+                // units of 10 ms. A raw value of 5 gives 50 ms. libgdiplus holds only the active
+                // frame's delay, so each frame is selected before it is read.
+                this.Bmp.SelectActiveFrame(this.dimension, i);
+                byte[] byteArr = Bmp.GetPropertyItem(0x5100).Value;
+                this.delayNumArr[i] = BitConverter.ToInt32(byteArr, byteArr.Length < (i + 1) * 4 ? 0 : i * 4);
             }
+            this.Bmp.SelectActiveFrame(this.dimension, 0);
 
             this.currentFrame = 0;
             // 遅延時間は10msec単位

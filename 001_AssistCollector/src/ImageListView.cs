@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -12,10 +11,7 @@ namespace AssistCollector
         /// <summary>
         /// カレントサムネイルの枠線用ペン
         /// </summary>
-        public static Pen CurThumbPen
-        {
-            get { throw new NotImplementedException(); }
-        }
+        public static readonly Pen CurThumbPen = new Pen(Color.Orange, 2);
 
         public ImageListView()
         {

@@ -36,16 +36,22 @@ namespace AssistCollector
         public bool IncludeExisting { get; set; }
         public int DelayTime { get; set; }
 
+        /// <summary>
+        /// The excluded folders of the program's settings, which apply to every watched folder.
+        /// </summary>
         [XmlIgnore]
         public Regex[] ExceptionFolderRegexArray
         {
-            get { throw new NotImplementedException(); }
+            get { return ResMgr.Params.ExceptionFolderRegexArray; }
         }
 
+        /// <summary>
+        /// The excluded files of the program's settings, which apply to every watched folder.
+        /// </summary>
         [XmlIgnore]
         public Regex[] ExceptionFileRegexArray
         {
-            get { throw new NotImplementedException(); }
+            get { return ResMgr.Params.ExceptionFileRegexArray; }
         }
 
         /// <summary>

@@ -1,9 +1,7 @@
-using System;
-
 namespace AssistCollector
 {
     /// <summary>
-    /// リストからファイルを取り除くコマンド
+    /// リストからファイルを取り除くコマンド。アンドゥは元の位置への追加
     /// </summary>
     public class OptListRemoveCmd : Cmd
     {
@@ -18,7 +16,21 @@ namespace AssistCollector
 
         protected override bool _exec(out Cmd undoCmd)
         {
-            throw new NotImplementedException();
+            undoCmd = null;
+            if (!acOptFileList.IsValid)
+            {
+                ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M0003F, acOptFileList.Parent.Name));
+                return false;
+            }
+
+            int removeIndex = acOptFileList.Remove(acFile);
+            if (0 > removeIndex)
+            {
+                return false;
+            }
+            undoCmd = new OptListAddCmd(acFile, acOptFileList, removeIndex);
+            ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M0003E, acOptFileList.Parent.Name, acFile.FullPath));
+            return true;
         }
     }
 }

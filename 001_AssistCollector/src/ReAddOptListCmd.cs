@@ -1,9 +1,8 @@
-using System;
-
 namespace AssistCollector
 {
     /// <summary>
-    /// 削除したリストを再追加するコマンド（DeleteOptListCmd のアンドゥ）
+    /// 削除したリストを再追加するコマンド（DeleteOptListCmd のアンドゥ）。
+    /// OptFilesList が削除後も保持している同じリストを戻す
     /// </summary>
     public class ReAddOptListCmd : Cmd
     {
@@ -18,7 +17,19 @@ namespace AssistCollector
 
         protected override bool _exec(out Cmd undoCmd)
         {
-            throw new NotImplementedException();
+            undoCmd = null;
+
+            if (!ResMgr.OptFilesList.ReAddOptFiles(listIdentifier))
+            {
+                ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M0005B, listIdentifier));
+                return false;
+            }
+
+            undoCmd = new DeleteOptListCmd(listIdentifier, type);
+            ACFileSys.Getinstance().OptFilesChangedRaiseEvent(new ACOptFilesChangedEventArgs(listIdentifier, type, ACParentAction.Add));
+
+            ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M0005D, ResMgr.OptFilesList.Get(listIdentifier).Name));
+            return true;
         }
     }
 }

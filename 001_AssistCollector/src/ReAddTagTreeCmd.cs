@@ -1,9 +1,8 @@
-using System;
-
 namespace AssistCollector
 {
     /// <summary>
-    /// 削除したタグツリーを再追加するコマンド（DelTagTreeCmd のアンドゥ）
+    /// 削除したタグツリーを再追加するコマンド（DelTagTreeCmd のアンドゥ）。
+    /// TagTreeList が削除後も保持している同じツリーを戻す
     /// </summary>
     public class ReAddTagTreeCmd : Cmd
     {
@@ -16,7 +15,19 @@ namespace AssistCollector
 
         protected override bool _exec(out Cmd undoCmd)
         {
-            throw new NotImplementedException();
+            undoCmd = null;
+
+            if (!ResMgr.TagTreeList.ReAddTagTree(tagTree.Identifier))
+            {
+                ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M00056, tagTree.Name));
+                return false;
+            }
+
+            undoCmd = new DelTagTreeCmd(tagTree);
+            ACFileSys.Getinstance().TagChangedRaiseEvent(new ACTagChangedEventArgs(tagTree.Identifier, new string[0], ACParentAction.Add));
+
+            ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M00053, tagTree.Name));
+            return true;
         }
     }
 }

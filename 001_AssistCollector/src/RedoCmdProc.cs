@@ -1,10 +1,11 @@
-using System;
 using System.Collections.Generic;
 
 namespace AssistCollector
 {
     /// <summary>
-    /// リドゥ用のコマンドプロセス
+    /// リドゥ用のコマンドプロセス。
+    /// アンドゥで実行したコマンドセットの逆コマンドを、格納された順に再生する。
+    /// UndoCmdProc の派生ではない（CmdProc は UndoCmdProc の実行からだけ RedoCmdProc を作る）
     /// </summary>
     public class RedoCmdProc : CmdProc
     {
@@ -20,22 +21,26 @@ namespace AssistCollector
 
         public override bool CmdExecStart()
         {
-            throw new NotImplementedException();
+            return true;
         }
 
         public override IEnumerable<Cmd> GetCmdEnum(int opeCount)
         {
-            throw new NotImplementedException();
+            foreach (Cmd cmd in cmdSets[opeCount])
+            {
+                yield return cmd;
+            }
         }
 
         public override void CmdSetEnd(int opeCount)
         {
-            throw new NotImplementedException();
         }
 
         public override void CmdExecEnd(int okCount)
         {
-            throw new NotImplementedException();
+            string msg = string.Format(ResMgr.Msgs.M00032, okCount, ProcCount - okCount);
+            ResMgr.ACLog.WriteLine(msg);
+            progressingNotify(new ProgressingEventArgs(null, msg));
         }
     }
 }

@@ -17,7 +17,10 @@ namespace AssistCollector
         protected int simiCount;
         protected int addCount;
 
-        public bool CheckSPI { get; }
+        /// <summary>
+        /// 登録時に Susie プラグインでも種類を判定するか（ACFileFactory.Create の既定と同じ）
+        /// </summary>
+        public bool CheckSPI { get; } = true;
 
         protected RegistBaseCmdProc()
             : base(0)

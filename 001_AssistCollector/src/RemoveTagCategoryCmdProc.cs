@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace AssistCollector
@@ -16,26 +15,25 @@ namespace AssistCollector
         {
             this.identifier = identifier;
             this.categoryName = categoryName;
+            this.CloseAtOnce = true;
         }
 
         public override bool CmdExecStart()
         {
-            throw new NotImplementedException();
+            return true;
         }
 
         public override IEnumerable<Cmd> GetCmdEnum(int opeCount)
         {
-            throw new NotImplementedException();
+            yield return new RemoveTagCategoryCmd(this.identifier, this.categoryName);
         }
 
         public override void CmdSetEnd(int opeCount)
         {
-            throw new NotImplementedException();
         }
 
         public override void CmdExecEnd(int okCount)
         {
-            throw new NotImplementedException();
         }
     }
 }

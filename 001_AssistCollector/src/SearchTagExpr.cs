@@ -30,12 +30,50 @@ namespace AssistCollector
 
         public bool IsMatch(ACFile acFile)
         {
-            throw new NotImplementedException();
+            switch (oper)
+            {
+                case "&":
+                    return exprLeft.IsMatch(acFile) && exprRight.IsMatch(acFile);
+                case "|":
+                    return exprLeft.IsMatch(acFile) || exprRight.IsMatch(acFile);
+                case "!":
+                    return !exprLeft.IsMatch(acFile);
+                default:
+                    return exprLeft.IsMatch(acFile);
+            }
         }
 
+        /// <summary>
+        /// "&amp;" keeps the files of both sides, "|" the files of either side, and "!" the
+        /// registered files that are not in the operand's list.
+        /// </summary>
         public ACFileList GetACFileList()
         {
-            throw new NotImplementedException();
+            ACFileList left = exprLeft.GetACFileList();
+            ACFileList result;
+            switch (oper)
+            {
+                case "&":
+                    ACFileList right = exprRight.GetACFileList();
+                    result = new ACFileList();
+                    result.AddRange(left.FindAll((acFile) => right.IsExist(acFile)));
+                    return result;
+                case "|":
+                    left.AddRange(exprRight.GetACFileList());
+                    return left;
+                case "!":
+                    result = new ACFileList();
+                    foreach (ACFile acFile in ResMgr.ACFileMgr.FileIdList)
+                    {
+                        if (acFile != null && !left.IsExist(acFile))
+                        {
+                            result.Add(acFile);
+                        }
+                    }
+                    return result;
+                default:
+                    return left;
+            }
         }
 
         public override string ToString()

@@ -1,4 +1,3 @@
-using System;
 using MappingFile;
 
 namespace AssistCollector
@@ -21,7 +20,9 @@ namespace AssistCollector
 
         public object ConvertFrom(byte[] buffer)
         {
-            throw new NotImplementedException();
+            var ret = new SimilarInfo();
+            ret.LoadByteData(buffer);
+            return ret;
         }
     }
 }

@@ -1,10 +1,10 @@
-using System;
 using System.Collections.Generic;
 
 namespace AssistCollector
 {
     /// <summary>
-    /// アンドゥ用のコマンドプロセス
+    /// アンドゥ用のコマンドプロセス。
+    /// 実行したコマンドセットの逆コマンドを、格納された順（新しい操作から）に再生する
     /// </summary>
     public class UndoCmdProc : CmdProc
     {
@@ -20,22 +20,26 @@ namespace AssistCollector
 
         public override bool CmdExecStart()
         {
-            throw new NotImplementedException();
+            return true;
         }
 
         public override IEnumerable<Cmd> GetCmdEnum(int opeCount)
         {
-            throw new NotImplementedException();
+            foreach (Cmd cmd in cmdSets[opeCount])
+            {
+                yield return cmd;
+            }
         }
 
         public override void CmdSetEnd(int opeCount)
         {
-            throw new NotImplementedException();
         }
 
         public override void CmdExecEnd(int okCount)
         {
-            throw new NotImplementedException();
+            string msg = string.Format(ResMgr.Msgs.M0002F, okCount, ProcCount - okCount);
+            ResMgr.ACLog.WriteLine(msg);
+            progressingNotify(new ProgressingEventArgs(null, msg));
         }
     }
 }

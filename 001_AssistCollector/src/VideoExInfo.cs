@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace AssistCollector
 {
@@ -16,14 +17,38 @@ namespace AssistCollector
             Tags = "";
         }
 
+        /// <summary>
+        /// Layout as EtcExInfo: type byte, version byte, then Tags as a 4-byte length in bytes
+        /// followed by UTF-16 bytes.
+        /// </summary>
         public override byte[] GetByteData()
         {
-            throw new NotImplementedException();
+            byte[] tagsBuf = System.Text.Encoding.Unicode.GetBytes(Tags);
+            byte[] tagsLength = BitConverter.GetBytes(tagsBuf.Length);
+
+            byte[] buffer = new byte[2 + tagsLength.Length + tagsBuf.Length];
+            buffer[0] = Type;
+            buffer[1] = Version;
+            tagsLength.CopyTo(buffer, 2);
+            tagsBuf.CopyTo(buffer, 2 + tagsLength.Length);
+            return buffer;
         }
 
         public override void LoadByteData(byte[] buffer)
         {
-            throw new NotImplementedException();
+            Type = buffer[0];
+            Version = buffer[1];
+            if (Type != ACFileTypes.Video)
+            {
+                throw new InvalidDataException("Type=0x" + Type.ToString("x"));
+            }
+            if (Version == 0x00)
+            {
+                int length = BitConverter.ToInt32(buffer, 2);
+                Tags = System.Text.Encoding.Unicode.GetString(buffer, 6, length);
+                return;
+            }
+            throw new InvalidDataException("Version=0x" + Version.ToString("x"));
         }
     }
 }

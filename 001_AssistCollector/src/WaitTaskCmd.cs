@@ -1,10 +1,9 @@
-using System;
 using System.Threading.Tasks;
 
 namespace AssistCollector
 {
     /// <summary>
-    /// タスクの終了を指定時間待つコマンド
+    /// タスクの終了を指定時間待つコマンド。終わっていなくても待った時点で成功とし、アンドゥはない
     /// </summary>
     public class WaitTaskCmd : Cmd
     {
@@ -19,7 +18,9 @@ namespace AssistCollector
 
         protected override bool _exec(out Cmd undoCmd)
         {
-            throw new NotImplementedException();
+            undoCmd = null;
+            task.Wait(waitMSec);
+            return true;
         }
     }
 }

@@ -1,95 +1,116 @@
-// Stand-in for the Flash player control FlashPanel (namespace Win32Wrapper, which FlashPlayer.cs imports for it).
+// Stand-in for the Flash player control FlashPanel. Flash has no player here: this plain panel
+// shows the file's icon, and that icon is the panel's current image.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using AssistCollector;
+using ACCom;
 
-namespace Win32Wrapper
+namespace AssistCollector
 {
     /// <summary>
-    /// Control that plays an SWF file.
+    /// Control that "plays" an SWF file by showing its icon.
     /// </summary>
     public class FlashPanel : UserControl, IPlayer
     {
-        public event EventHandler NotifyCompleted;
+        private Bitmap image;
 
-        public int StretchToFit
+        /// <summary>Nothing plays, so nothing completes.</summary>
+        public event EventHandler NotifyCompleted
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            add { }
+            remove { }
         }
 
-        public bool Mute
-        {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
-        }
+        public int StretchToFit { get; set; }
 
-        public int Volume
-        {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
-        }
+        public bool Mute { get; set; }
 
+        public int Volume { get; set; }
+
+        /// <summary>Always 0: there is no timeline.</summary>
         public double CurrentPosition
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            get { return 0; }
+            set { }
         }
 
         public double MovieLength
         {
-            get { throw new NotImplementedException(); }
+            get { return 0; }
         }
 
         public bool CanGetMovieLength
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public bool CanSeek
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
+        /// <summary>Shows the file's icon at the panel's size.</summary>
         public void LoadFile(string filePath)
         {
-            throw new NotImplementedException();
+            RemoveFile();
+            image = ComFunc.GetIconBitmap(filePath, Width, Height, BackColor);
+            Invalidate();
         }
 
         public void RemoveFile()
         {
-            throw new NotImplementedException();
+            if (image != null)
+            {
+                image.Dispose();
+                image = null;
+            }
+            Invalidate();
         }
 
+        // There is no player: play, pause and stop leave the icon as it is.
         public void Play()
         {
-            throw new NotImplementedException();
         }
 
         public void Play(int volume)
         {
-            throw new NotImplementedException();
+            Volume = volume;
         }
 
         public void Ready()
         {
-            throw new NotImplementedException();
         }
 
         public void Pause()
         {
-            throw new NotImplementedException();
         }
 
         public void Stop()
         {
-            throw new NotImplementedException();
         }
 
+        /// <summary>A copy of the image shown; null when no file is loaded.</summary>
         public Bitmap GetCurrentBitmap()
         {
-            throw new NotImplementedException();
+            return image == null ? null : new Bitmap(image);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (image != null)
+            {
+                e.Graphics.DrawImage(image, (Width - image.Width) / 2, (Height - image.Height) / 2, image.Width, image.Height);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                RemoveFile();
+            }
+            base.Dispose(disposing);
         }
     }
 }

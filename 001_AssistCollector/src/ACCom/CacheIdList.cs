@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace ACCom
@@ -6,24 +5,27 @@ namespace ACCom
     /// <summary>Table of cache sizes by viewer id.</summary>
     public class CacheIdList
     {
+        private readonly Dictionary<int, int> values;
+
         public CacheIdList(int capacity)
         {
-            throw new NotImplementedException();
+            values = new Dictionary<int, int>(capacity);
         }
 
         public void Save(int id, int value)
         {
-            throw new NotImplementedException();
+            values[id] = value;
         }
 
         public void Delete(int id)
         {
-            throw new NotImplementedException();
+            values.Remove(id);
         }
 
+        /// <summary>The values of every id.</summary>
         public IEnumerable<int> EnumElement()
         {
-            throw new NotImplementedException();
+            return values.Values;
         }
     }
 }

@@ -1,30 +1,83 @@
 using System;
+using System.IO;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace SharpZipWrapper
 {
     /// <summary>Reads the entries of a zip file one by one and extracts them.</summary>
     public class ZipFile : IDisposable
     {
+        private ICSharpCode.SharpZipLib.Zip.ZipFile zipFile;
+        private int nextIndex;
+        private ZipEntryFile current;
+
         public ZipFile(string filePath)
         {
-            throw new NotImplementedException();
+            zipFile = new ICSharpCode.SharpZipLib.Zip.ZipFile(
+                new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read));
         }
 
+        /// <summary>Password for the encrypted entries; null until one is given.</summary>
         public string PassWord { get; set; }
 
+        /// <summary>Moves to the next entry and returns it, or null after the last one.</summary>
         public IZipEntryFile GetZipEntry()
         {
-            throw new NotImplementedException();
+            current = null;
+            if (nextIndex < zipFile.Count)
+            {
+                current = new ZipEntryFile(zipFile[nextIndex++]);
+            }
+            return current;
         }
 
+        /// <summary>
+        /// Extracts the current entry below outFolder, keeping the folders of its name. An entry
+        /// whose name would lead outside outFolder gives an InvalidDataException.
+        /// </summary>
         public void unZipCurrentEntry(string outFolder)
         {
-            throw new NotImplementedException();
+            ZipEntry entry = current.Entry;
+            string root = Path.GetFullPath(outFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string path = Path.GetFullPath(Path.Combine(root, entry.Name.Replace('/', Path.DirectorySeparatorChar)));
+            if (!path.StartsWith(root, StringComparison.Ordinal))
+            {
+                throw new InvalidDataException(entry.Name);
+            }
+            if (entry.IsDirectory)
+            {
+                Directory.CreateDirectory(path);
+                return;
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            zipFile.Password = PassWord;
+            using (Stream input = zipFile.GetInputStream(entry))
+            using (FileStream output = File.Create(path))
+            {
+                StreamUtils.Copy(input, output, new byte[64 * 1024]);
+            }
+            File.SetLastWriteTime(path, entry.DateTime);
         }
 
         public void Dispose()
         {
-            throw new NotImplementedException();
+            zipFile.Close();
+        }
+
+        private class ZipEntryFile : IZipEntryFile
+        {
+            public readonly ZipEntry Entry;
+
+            public ZipEntryFile(ZipEntry entry)
+            {
+                Entry = entry;
+            }
+
+            public bool IsCrypted
+            {
+                get { return Entry.IsCrypted; }
+            }
         }
     }
 }
