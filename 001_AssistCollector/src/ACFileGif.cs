@@ -36,7 +36,7 @@ namespace AssistCollector
 			// and any load failure leaves canAnimate false so a static panel is used.
 			if( !IsDone(1u) ) {
 				try {
-					using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)) ) {
+					using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath) ) {
 						canAnimate = ImageAnimator.CanAnimate(img);
 					}
 				}
@@ -77,7 +77,7 @@ namespace AssistCollector
 				bool canAnimate = false;
 				if( !IsDone(1u) ) {
 					try {
-						using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)) ) {
+						using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath) ) {
 							canAnimate = ImageAnimator.CanAnimate(img);
 						}
 					}
@@ -106,7 +106,7 @@ namespace AssistCollector
 		protected override bool gleanExInfo(ACFileExInfo exInfo) {
 			GifExInfo ex = (GifExInfo)exInfo;
 
-			using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)) ) {
+			using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath) ) {
 				// Stored as text, e.g. a 320 by 240 image gives "320x240".
 				ex.PixelCount = img.Width + "x" + img.Height;
 				ex.CanAnimate = System.Drawing.ImageAnimator.CanAnimate(img);
@@ -122,7 +122,7 @@ namespace AssistCollector
 		protected override SimilarInfo analyzeImage() {
 			SimilarInfo sInfo = new SimilarInfo();
 
-			using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)) ) {
+			using( System.Drawing.Bitmap img = new System.Drawing.Bitmap(FullPath) ) {
 				sInfo.ImgData.Analyze(img);
 			}
 			return sInfo;

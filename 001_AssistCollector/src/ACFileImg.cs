@@ -89,7 +89,7 @@ namespace AssistCollector
 		protected override bool gleanExInfo(ACFileExInfo exInfo)
 		{
 			ImgExInfo imgExInfo = (ImgExInfo)exInfo;
-			using (Bitmap bmp = new Bitmap(FullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)))
+			using (Bitmap bmp = new Bitmap(FullPath))
 			{
                 // Stored as text, e.g. "1920x1080".
                 imgExInfo.PixelCount = bmp.Width + "x" + bmp.Height;
@@ -102,7 +102,7 @@ namespace AssistCollector
         {
 			SimilarInfo si = new SimilarInfo();
 
-			using (Bitmap bmp = new Bitmap(FullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)))
+			using (Bitmap bmp = new Bitmap(FullPath))
 			{
 				si.ImgData.Analyze(bmp);
 			}
