@@ -8,6 +8,9 @@ namespace AssistCollector
     /// </summary>
     public class ACDockPanel : DockContent
     {
+        /// <summary>保存時のウインドウID（レイアウトファイルでのこのウインドウの名前）</summary>
+        private int wndId;
+
         /// <summary>
         /// ウインドウ情報取得
         /// </summary>
@@ -15,7 +18,15 @@ namespace AssistCollector
         /// <returns>ウインドウ情報</returns>
         public virtual ACWndInfo GetACWndInfo(int wndId)
         {
-            throw new NotImplementedException();
+            // The id is the window's position in the saved info list; the layout file names the
+            // window by it, and WindowMgr finds the info again from that name on the next start.
+            this.wndId = wndId;
+            return new ACWndInfo(this.GetType());
+        }
+
+        protected override string GetPersistString()
+        {
+            return wndId.ToString();
         }
     }
 }

@@ -53,6 +53,15 @@ namespace AssistCollector
             set { tagsSign = value; }
         }
 
+        public string File { get { return file; } }
+        public string Ext { get { return ext; } }
+        public long Size { get { return size; } }
+        public FilterSign SizeSign { get { return sizeSign; } }
+        public DateTime CreateDate { get { return createDate; } }
+        public FilterSign CreateDateSign { get { return createDateSign; } }
+        public DateTime RegDate { get { return regDate; } }
+        public FilterSign RegDateSign { get { return regDateSign; } }
+
         public ACFileFilterCond()
         {
         }

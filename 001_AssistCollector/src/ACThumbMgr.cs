@@ -220,7 +220,7 @@ namespace AssistCollector
 			// having no thumbnail still counts as existing, so no further request is made for it.
 			if (seqNo == 0)
 			{
-				if (acFile.IsDone(ACFileStatus.IsThumbOriginal)
+				if (acFile.IsDone(ACFileStatus.Thumb)
 					|| acFile.IsDone(ACFileStatus.NotThumbOriginal))
 				{
 					// サムネイル要求中か、サムネイルイメージを作ることができない場合.

@@ -422,7 +422,7 @@ namespace AssistCollector
             // segments are "" for the root, the same text as the ID constant, then "C:", which
             // matches the drive name from makeNodeName. "C:\" would end in '|'; only that one
             // trailing '|' is trimmed.
-            string nodePath = "|::{20D04FE0-3AEA-1069-A2D8-08002B30309D}|" + folderPath.Replace('\\', '|');
+            string nodePath = "|::{20D04FE0-3AEA-1069-A2D8-08002B30309D}|" + folderPath.Replace(System.IO.Path.DirectorySeparatorChar, '|');
             if (nodePath[nodePath.Length - 1] == '|')
                 return nodePath.Substring(0, nodePath.Length - 1);
             return nodePath;

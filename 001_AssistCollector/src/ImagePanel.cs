@@ -399,7 +399,11 @@ namespace AssistCollector {
 		}
 
 		protected virtual Bitmap innerLoad(ACFile acFile) {
-			return new Bitmap(acFile.FullPath);
+			// A 32-bit copy: libgdiplus frees a 24-bit bitmap twice when it is rotated after
+			// being drawn.
+			using (Bitmap bmp = new Bitmap(acFile.FullPath)) {
+				return new Bitmap(bmp);
+			}
 		}
 
 		protected virtual void imageDispose() { }

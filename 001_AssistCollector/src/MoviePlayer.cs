@@ -7,6 +7,10 @@ namespace AssistCollector
     /// <summary>
     /// 動画再生コントロール基底クラス
     /// </summary>
+    /// <remarks>
+    /// The player made by createPlayer sits in MoviePartPanel; below it a bar plays, pauses and
+    /// stops it. A file starts playing when it is loaded.
+    /// </remarks>
     public abstract class MoviePlayer : UserControl, IPreview
     {
         /// <summary>サムネイルプレビューか</summary>
@@ -15,13 +19,19 @@ namespace AssistCollector
         /// <summary>プレイヤーを配置するパネル</summary>
         protected Panel MoviePartPanel;
 
+        private IPlayer player;
+        private bool playing;
+        private Panel controlPanel;
+        private Button btnPlay;
+        private Button btnStop;
+
         public event MouseEventHandler FileMouseMove;
         public event EventHandler NotifyNextSlideShow;
 
         public int StretchToFit
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            get { return player.StretchToFit; }
+            set { player.StretchToFit = value; }
         }
 
         public bool EnabledSlideShow { get; set; }
@@ -37,11 +47,16 @@ namespace AssistCollector
         /// </summary>
         protected virtual int MasterVolume
         {
-            set { throw new NotImplementedException(); }
+            set { player.Volume = value; }
         }
 
         protected MoviePlayer()
         {
+            InitializeComponent();
+            btnPlay.Text = ResMgr.Msgs.M02118;     //再生／一時停止
+            btnStop.Text = ResMgr.Msgs.M02119;     //停止
+            player = createPlayer();
+            player.NotifyCompleted += new EventHandler(player_NotifyCompleted);
         }
 
         /// <summary>
@@ -54,7 +69,8 @@ namespace AssistCollector
         /// </summary>
         protected virtual void innerLoadFile(string filePath)
         {
-            throw new NotImplementedException();
+            player.LoadFile(filePath);
+            player.Play();
         }
 
         /// <summary>
@@ -62,17 +78,23 @@ namespace AssistCollector
         /// </summary>
         protected virtual void innerRemoveFile()
         {
-            throw new NotImplementedException();
+            player.RemoveFile();
         }
 
         public void LoadFile(ACFile acFile1, ACFile acFile2)
         {
-            throw new NotImplementedException();
+            RemoveFile();
+            if (acFile1 != null)
+            {
+                innerLoadFile(acFile1.FullPath);
+                playing = true;
+            }
         }
 
         public void RemoveFile()
         {
-            throw new NotImplementedException();
+            innerRemoveFile();
+            playing = false;
         }
 
         /// <summary>
@@ -80,7 +102,7 @@ namespace AssistCollector
         /// </summary>
         public virtual Bitmap GetCurrentBitmap()
         {
-            throw new NotImplementedException();
+            return null;
         }
 
         /// <summary>
@@ -88,12 +110,96 @@ namespace AssistCollector
         /// </summary>
         protected void notifyNextSlideShow()
         {
-            throw new NotImplementedException();
+            if (NotifyNextSlideShow != null)
+            {
+                NotifyNextSlideShow(this, new EventArgs());
+            }
         }
 
         protected void moviePanel_MouseUp(object sender, MouseEventArgs e)
         {
-            throw new NotImplementedException();
+            if (FileMouseMove != null)
+            {
+                FileMouseMove(sender, e);
+            }
+        }
+
+        private void player_NotifyCompleted(object sender, EventArgs e)
+        {
+            playing = false;
+        }
+
+        private void btnPlay_Click(object sender, EventArgs e)
+        {
+            if (playing)
+            {
+                player.Pause();
+            }
+            else
+            {
+                player.Play();
+            }
+            playing = !playing;
+        }
+
+        private void btnStop_Click(object sender, EventArgs e)
+        {
+            player.Stop();
+            playing = false;
+        }
+
+        private void InitializeComponent()
+        {
+            this.MoviePartPanel = new Panel();
+            this.controlPanel = new Panel();
+            this.btnPlay = new Button();
+            this.btnStop = new Button();
+            this.controlPanel.SuspendLayout();
+            this.SuspendLayout();
+            //
+            // MoviePartPanel
+            //
+            this.MoviePartPanel.BackColor = Color.Black;
+            this.MoviePartPanel.Dock = DockStyle.Fill;
+            this.MoviePartPanel.Name = "MoviePartPanel";
+            this.MoviePartPanel.TabIndex = 0;
+            //
+            // controlPanel
+            //
+            this.controlPanel.Controls.Add(this.btnStop);
+            this.controlPanel.Controls.Add(this.btnPlay);
+            this.controlPanel.Dock = DockStyle.Bottom;
+            this.controlPanel.Height = 26;
+            this.controlPanel.Name = "controlPanel";
+            this.controlPanel.TabIndex = 1;
+            //
+            // btnPlay
+            //
+            this.btnPlay.AutoSize = true;
+            this.btnPlay.Dock = DockStyle.Left;
+            this.btnPlay.Name = "btnPlay";
+            this.btnPlay.TabIndex = 0;
+            this.btnPlay.UseVisualStyleBackColor = true;
+            this.btnPlay.Click += new EventHandler(this.btnPlay_Click);
+            //
+            // btnStop
+            //
+            this.btnStop.AutoSize = true;
+            this.btnStop.Dock = DockStyle.Left;
+            this.btnStop.Name = "btnStop";
+            this.btnStop.TabIndex = 1;
+            this.btnStop.UseVisualStyleBackColor = true;
+            this.btnStop.Click += new EventHandler(this.btnStop_Click);
+            //
+            // MoviePlayer
+            //
+            this.Controls.Add(this.MoviePartPanel);
+            this.Controls.Add(this.controlPanel);
+            this.Name = "MoviePlayer";
+            this.Size = new Size(205, 206);
+            this.controlPanel.ResumeLayout(false);
+            this.controlPanel.PerformLayout();
+            this.ResumeLayout(false);
         }
     }
 }

@@ -25,6 +25,11 @@ namespace AssistCollector
             get { return list.Count; }
         }
 
+        public SearchFiles this[int index]
+        {
+            get { return list[index]; }
+        }
+
         /// <summary>
         /// acFileMgr may be null when the searches are only built and saved (data migration).
         /// </summary>

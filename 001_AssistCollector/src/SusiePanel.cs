@@ -23,7 +23,11 @@ namespace AssistCollector
             // The path is recorded before the Bitmap is built, so the temporary file is still
             // deleted if loading throws.
             tempPathList.Add(bmpfile);
-            return new Bitmap(bmpfile);
+            // A 32-bit copy, as in ImagePanel.innerLoad.
+            using (Bitmap bmp = new Bitmap(bmpfile))
+            {
+                return new Bitmap(bmp);
+            }
         }
 
         protected override void imageDispose()

@@ -28,6 +28,11 @@ namespace AssistCollector
         /// </summary>
         public TagCategory unclassifiedTagCategory;
 
+        /// <summary>
+        /// The categories in creation order, without the unclassified one (TagCategoryView).
+        /// </summary>
+        public TagCategory[] TagCategories { get { return list.ToArray(); } }
+
         public TagCategoryList(string folderPath, ACFileMgr acFileMgr, bool initial)
         {
             filePath = folderPath + fileName;
@@ -168,6 +173,11 @@ namespace AssistCollector
 
         public long Identifier { get { return identifier; } }
         public string Name { get { return name; } set { name = value; } }
+
+        /// <summary>
+        /// The tag names in their sorted order (TagCategoryView).
+        /// </summary>
+        public string[] TagNames { get { return tagNames.ToArray(); } }
 
         /// <summary>
         /// The creation time identifies the category; categories made within the same tick get

@@ -594,7 +594,7 @@ namespace AssistCollector
                             // "D:\A\Old" to "New" gives "D:\A\New". Directory.Exists ignores case
                             // on Windows, so a change of case only, such as "Old" to "OLD", finds
                             // the folder itself and is refused as a duplicate.
-                            string changeFolderPath = nodeParentPath + "\\" + e.NewNodeText;
+                            string changeFolderPath = System.IO.Path.Combine(nodeParentPath, e.NewNodeText);
 
                             if (System.IO.Directory.Exists(changeFolderPath))
                             {
@@ -716,7 +716,7 @@ namespace AssistCollector
                                         // of the moved folder. Moving "D:\A\B" onto "D:\C" gives
                                         // "D:\C\B". An existing folder of that name stops the move
                                         // with a message.
-                                        string movFolderPath = node.FolderPath + "\\" + System.IO.Path.GetFileName(targetNode.FolderPath);
+                                        string movFolderPath = System.IO.Path.Combine(node.FolderPath, System.IO.Path.GetFileName(targetNode.FolderPath));
                                         if (System.IO.Directory.Exists(movFolderPath))
                                         {
                                             MessageBox.Show(this, string.Format(ResMgr.Msgs.M0004A, movFolderPath),

@@ -422,10 +422,12 @@ namespace AssistCollector
             }
 
             // Removing the tree closes its window. FormClosed then unsubscribes from both events.
+            // The event comes while the command's progress dialog is modal, when Mono ignores
+            // Close, so the window closes once the command has ended.
             if (e.Action == ACParentAction.Remove)
             {
                 // 削除
-                this.Close();
+                ResMgr.ACFileSys.ExecutedCommand += new EventHandler(this.ACFileSys_ExecutedCommand);
             }
             else if (e.Action == ACParentAction.Change)
             {
@@ -451,6 +453,13 @@ namespace AssistCollector
                     }
                 }
             }
+        }
+
+        // タグツリー削除後、コマンド終了時に閉じる
+        private void ACFileSys_ExecutedCommand(object sender, EventArgs e)
+        {
+            ResMgr.ACFileSys.ExecutedCommand -= new EventHandler(this.ACFileSys_ExecutedCommand);
+            this.Close();
         }
 
         // ファイル変更イベント
@@ -839,8 +848,11 @@ namespace AssistCollector
                     dataObject.GetData(DataFormats.FileDrop);
                     // The source path travels in the file-drop format because the copy and move
                     // handlers store it with SetFileDropList. It comes back as one string per
-                    // level, e.g. {"a","b"} for a/b.
-                    String[] tagArray = dataObject.GetData(DataFormats.FileDrop) as String[];
+                    // level, e.g. {"a","b"} for a/b. GetFileDropList reads it back as written
+                    // (Mono keeps the StringCollection there rather than a string[]).
+                    StringCollection fileDropList = Clipboard.GetFileDropList();
+                    String[] tagArray = new String[fileDropList.Count];
+                    fileDropList.CopyTo(tagArray, 0);
 
                     // ターゲットノードをクリア
                     ResMgr.WndMgr.ClearWndTagTreeTargetNode();

@@ -86,8 +86,12 @@ namespace ACCom
 
         public static FileInfo[] GetFileInfo(string folderPath, string searchPattern, bool includeSubFolders)
         {
-            return new DirectoryInfo(folderPath).GetFiles(searchPattern,
+            FileInfo[] files = new DirectoryInfo(folderPath).GetFiles(searchPattern,
                 includeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+            // In name order, as Windows lists a folder (Linux lists it in no set order): an
+            // archive's pages are shown in this order.
+            Array.Sort(files, (x, y) => string.Compare(x.FullName, y.FullName, StringComparison.OrdinalIgnoreCase));
+            return files;
         }
 
         /// <summary>Reads a file written by BinaryFormatter, resolving its types through binder.</summary>

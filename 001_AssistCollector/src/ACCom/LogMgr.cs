@@ -9,6 +9,9 @@ namespace ACCom
     {
         private static List<LogFile> logList = new List<LogFile>();
 
+        /// <summary>Raised with each line as it is written (with its time), on the writing thread.</summary>
+        public static event Action<string> LineWritten;
+
         /// <summary>Deletes the folder's files that match the pattern; a missing folder is fine.</summary>
         public static void ClearLogFile(string folderPath, string searchPattern)
         {
@@ -102,7 +105,10 @@ namespace ACCom
                 lock (this)
                 {
                     if (writer == null) return;
-                    writer.WriteLine(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff") + " " + text);
+                    string line = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff") + " " + text;
+                    writer.WriteLine(line);
+                    Action<string> handler = LineWritten;
+                    if (handler != null) handler(line);
                 }
             }
         }
