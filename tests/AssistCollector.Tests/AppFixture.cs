@@ -1,6 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using ACCom;
 using Xunit;
 
@@ -56,6 +62,97 @@ namespace AssistCollector.Tests
             }
             catch (IOException)
             {
+            }
+        }
+    }
+
+    /// <summary>
+    /// The one UI thread of the test process, whose context is ResMgr.UISyncContext as WndMain's
+    /// is. Mono's X11 driver serves one thread's windows, so every test that shows a window or
+    /// waits for a command's notices runs here. It lives on after a test, so the workers' notices
+    /// that come later still find their thread. A progress dialog that waits for OK after its
+    /// summary is closed by pressing its OK button, as the user does.
+    /// </summary>
+    internal static class Ui
+    {
+        private static SynchronizationContext context;
+        private static TaskScheduler scheduler;
+
+        public static T Run<T>(Func<T> func)
+        {
+            if (context == null)
+            {
+                ManualResetEventSlim ready = new ManualResetEventSlim();
+                Thread thread = new Thread(() =>
+                {
+                    context = new WindowsFormsSynchronizationContext();
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    scheduler = TaskScheduler.FromCurrentSynchronizationContext();
+                    ready.Set();
+                    Application.Run();
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                ready.Wait();
+            }
+            ResMgr.UISyncContext = scheduler;
+
+            T value = default(T);
+            Exception error = null;
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            context.Post((state) =>
+            {
+                System.Windows.Forms.Timer pressOK = new System.Windows.Forms.Timer();
+                pressOK.Interval = 100;
+                pressOK.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        Button ok = form.AcceptButton as Button;
+                        if (form is WndProgress && ok != null && ok.Enabled)
+                        {
+                            ok.PerformClick();
+                        }
+                    }
+                };
+                pressOK.Start();
+                try
+                {
+                    value = func();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                pressOK.Dispose();
+                done.Set();
+            }, null);
+            Assert.True(done.Wait(TimeSpan.FromMinutes(3)), "the UI action did not end");
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+            return value;
+        }
+
+        public static void Run(Action action)
+        {
+            Run(() =>
+            {
+                action();
+                return 0;
+            });
+        }
+
+        /// <summary>Pumps the UI thread's messages until done, or a minute has passed.</summary>
+        public static void PumpUntil(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
             }
         }
     }

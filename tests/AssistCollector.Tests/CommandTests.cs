@@ -13,78 +13,17 @@ using Xunit;
 namespace AssistCollector.Tests
 {
     /// <summary>
-    /// Commands run as the program runs them: on a UI thread whose context is ResMgr.UISyncContext,
-    /// through ResMgr.ACFileSys.Exec/Undo/Redo with the modal WndProgress. A progress dialog that
-    /// waits for OK after its summary is closed by pressing its OK button, as the user does.
+    /// Commands run as the program runs them: on the UI thread (Ui), through
+    /// ResMgr.ACFileSys.Exec/Undo/Redo with the modal WndProgress.
     /// </summary>
     [Collection("App")]
     public class CommandTests : IClassFixture<AppFixture>
     {
-        private static SynchronizationContext ui;
-        private static TaskScheduler uiScheduler;
-
         private readonly AppFixture app;
 
         public CommandTests(AppFixture app)
         {
             this.app = app;
-            if (ui == null)
-            {
-                ManualResetEventSlim ready = new ManualResetEventSlim();
-                Thread thread = new Thread(() =>
-                {
-                    ui = new WindowsFormsSynchronizationContext();
-                    SynchronizationContext.SetSynchronizationContext(ui);
-                    uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
-                    ready.Set();
-                    Application.Run();
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.IsBackground = true;
-                thread.Start();
-                ready.Wait();
-            }
-            ResMgr.UISyncContext = uiScheduler;
-        }
-
-        private static T OnUi<T>(Func<T> func)
-        {
-            T value = default(T);
-            Exception error = null;
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            ui.Post((state) =>
-            {
-                System.Windows.Forms.Timer pressOK = new System.Windows.Forms.Timer();
-                pressOK.Interval = 100;
-                pressOK.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                    {
-                        Button ok = form.AcceptButton as Button;
-                        if (form is WndProgress && ok != null && ok.Enabled)
-                        {
-                            ok.PerformClick();
-                        }
-                    }
-                };
-                pressOK.Start();
-                try
-                {
-                    value = func();
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-                pressOK.Dispose();
-                done.Set();
-            }, null);
-            Assert.True(done.Wait(TimeSpan.FromMinutes(3)), "the UI action did not end");
-            if (error != null)
-            {
-                ExceptionDispatchInfo.Capture(error).Throw();
-            }
-            return value;
         }
 
         /// <summary>Runs the command through Exec and returns the messages it posted to the dialog.</summary>
@@ -92,18 +31,18 @@ namespace AssistCollector.Tests
         {
             List<string> messages = new List<string>();
             proc.ProgressingNotify += (s, e) => { lock (messages) { messages.Add(e.Message); } };
-            Assert.True(OnUi(() => ResMgr.ACFileSys.Exec(proc)));
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Exec(proc)));
             return messages;
         }
 
         private static List<FileInfo> Search(string folder, string exts, bool sub)
         {
-            return OnUi(() => WndSearchingFile.GetAcceptableFilePath(folder, exts, ResMgr.Params.ExceptionFolderRegexArray, ResMgr.Params.ExceptionFileRegexArray, sub, null));
+            return Ui.Run(() => WndSearchingFile.GetAcceptableFilePath(folder, exts, ResMgr.Params.ExceptionFolderRegexArray, ResMgr.Params.ExceptionFileRegexArray, sub, null));
         }
 
         private static List<ACFile> SearchRegistered(string folder)
         {
-            return OnUi(() => WndSearchingFile.GetAcceptableACFile(folder, "*", ResMgr.Params.ExceptionFolderRegexArray, ResMgr.Params.ExceptionFileRegexArray, true, null));
+            return Ui.Run(() => WndSearchingFile.GetAcceptableACFile(folder, "*", ResMgr.Params.ExceptionFolderRegexArray, ResMgr.Params.ExceptionFileRegexArray, true, null));
         }
 
         private static ACFile Registered(string path)
@@ -196,13 +135,13 @@ namespace AssistCollector.Tests
             Assert.False(newList.IsExist(files[0]));
             Assert.True(File.Exists(files[0].FullPath));
 
-            Assert.True(OnUi(() => ResMgr.ACFileSys.Undo()));
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Undo()));
             Assert.Equal(count, ResMgr.ACFileMgr.FileCount);
             Assert.Same(files[0], Registered(files[0].FullPath));
             Assert.Equal(index, newList.IndexOf(files[0]));
             Assert.True(ResMgr.ACFileSys.CanRedo);
 
-            Assert.True(OnUi(() => ResMgr.ACFileSys.Redo()));
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Redo()));
             Assert.Equal(count - 2, ResMgr.ACFileMgr.FileCount);
             Assert.Null(Registered(files[1].FullPath));
         }
@@ -223,7 +162,7 @@ namespace AssistCollector.Tests
             Assert.NotNull(Registered(Path.Combine(newPath, "sub", "b.txt")));
             Assert.True(File.Exists(Path.Combine(newPath, "sub", "b.txt")));
 
-            Assert.True(OnUi(() => ResMgr.ACFileSys.Undo()));
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Undo()));
             Assert.False(Directory.Exists(newPath));
             Assert.Same(a, Registered(Path.Combine(oldPath, "a.txt")));
             Assert.NotNull(Registered(Path.Combine(oldPath, "sub", "b.txt")));

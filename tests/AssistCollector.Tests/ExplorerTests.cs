@@ -27,55 +27,6 @@ namespace AssistCollector.Tests
             Directory.Delete(dir, true);
         }
 
-        /// <summary>The UI thread whose context is ResMgr.UISyncContext, as WndMain's is.</summary>
-        private static SynchronizationContext ui;
-        private static TaskScheduler uiScheduler;
-
-        /// <summary>
-        /// Runs the test in the loop of a UI thread that lives on after it, as the program's does,
-        /// so the workers' notices that come after a test still find their thread.
-        /// </summary>
-        private static void onUi(Action action)
-        {
-            if (ui == null)
-            {
-                ManualResetEventSlim ready = new ManualResetEventSlim();
-                Thread thread = new Thread(() =>
-                {
-                    ui = new WindowsFormsSynchronizationContext();
-                    SynchronizationContext.SetSynchronizationContext(ui);
-                    uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
-                    ready.Set();
-                    Application.Run();
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.IsBackground = true;
-                thread.Start();
-                ready.Wait();
-            }
-            ResMgr.UISyncContext = uiScheduler;
-
-            Exception error = null;
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            ui.Post((state) =>
-            {
-                try
-                {
-                    action();
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-                done.Set();
-            }, null);
-            Assert.True(done.Wait(TimeSpan.FromMinutes(2)), "the UI action did not end");
-            if (error != null)
-            {
-                ExceptionDispatchInfo.Capture(error).Throw();
-            }
-        }
-
         private ACFile regist(string name, Color colour)
         {
             string path = Path.Combine(dir, name);
@@ -92,20 +43,10 @@ namespace AssistCollector.Tests
             return acFile;
         }
 
-        private static void pumpUntil(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(60))
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         [Fact]
         public void ExplorerShowsAFolderAndHasItsThumbnailsMadeAndRead()
         {
-            onUi(explorerShowsAFolder);
+            Ui.Run(explorerShowsAFolder);
         }
 
         private void explorerShowsAFolder()
@@ -123,7 +64,7 @@ namespace AssistCollector.Tests
                 Assert.Equal("dir", wnd.Text);
                 ((Form)wnd).Show();
                 // Only the explorer's drawing asks for reading, so a cached thumbnail shows it drew both.
-                pumpUntil(() => ResMgr.ACThumbMgr.ExistThumbCache(red, 0) && ResMgr.ACThumbMgr.ExistThumbCache(blue, 0));
+                Ui.PumpUntil(() => ResMgr.ACThumbMgr.ExistThumbCache(red, 0) && ResMgr.ACThumbMgr.ExistThumbCache(blue, 0));
             }
             finally
             {
@@ -149,7 +90,7 @@ namespace AssistCollector.Tests
         [Fact]
         public void PropertyWindowShowsTheFileDetailsAndFollowsTagChanges()
         {
-            onUi(propertyWindowShowsTheFile);
+            Ui.Run(propertyWindowShowsTheFile);
         }
 
         private void propertyWindowShowsTheFile()
@@ -167,14 +108,14 @@ namespace AssistCollector.Tests
 
                 Assert.Equal(new[] { "prop.png" }, values(ResMgr.Msgs.M00526));
                 // The pixel count is gleaned in the background when first shown.
-                pumpUntil(() => values(ResMgr.Msgs.M00532).SequenceEqual(new[] { "80x60" }));
+                Ui.PumpUntil(() => values(ResMgr.Msgs.M00532).SequenceEqual(new[] { "80x60" }));
                 Assert.Equal(new[] { "80x60" }, values(ResMgr.Msgs.M00532));
 
                 FileChangeDesc desc = new FileChangeDesc();
                 desc.TagLines = new[] { "green", "leaf" };
                 // Changes come from a command's worker and wait for this thread to take the notice.
                 Task change = Task.Run(() => ResMgr.ACFileMgr.ACFileChange(acFile, desc));
-                pumpUntil(() => change.IsCompleted && 0 < values(ResMgr.Msgs.M0052B).Length);
+                Ui.PumpUntil(() => change.IsCompleted && 0 < values(ResMgr.Msgs.M0052B).Length);
                 Assert.Equal(new[] { "green", "leaf" }, values(ResMgr.Msgs.M0052B));
             }
             finally

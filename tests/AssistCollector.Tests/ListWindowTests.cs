@@ -10,58 +10,14 @@ using Xunit;
 namespace AssistCollector.Tests
 {
     /// <summary>
-    /// The list windows (WndOptFiles, WndSearchFiles) docked as WindowMgr docks them, on a UI thread
-    /// whose context is ResMgr.UISyncContext, following the list commands run through
-    /// ResMgr.ACFileSys.Exec/Undo.
+    /// The list windows (WndOptFiles, WndSearchFiles) docked as WindowMgr docks them, on the UI
+    /// thread (Ui), following the list commands run through ResMgr.ACFileSys.Exec/Undo.
     /// </summary>
-    /// <remarks>
-    /// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process (the
-    /// one of CommandTests when it ran first), so this thread's context posts through its own form.
-    /// </remarks>
     [Collection("App")]
     public class ListWindowTests : IClassFixture<AppFixture>
     {
         public ListWindowTests(AppFixture app)
         {
-        }
-
-        private static void OnUi(Action action)
-        {
-            Exception error = null;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    action();
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromMinutes(3)), "the UI action did not end");
-            if (error != null)
-            {
-                ExceptionDispatchInfo.Capture(error).Throw();
-            }
-        }
-
-        private class FormContext : SynchronizationContext
-        {
-            private readonly Control control;
-
-            public FormContext(Control control)
-            {
-                this.control = control;
-            }
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                control.BeginInvoke(d, state);
-            }
         }
 
         private static TreeView Tree(Control wnd)
@@ -77,7 +33,7 @@ namespace AssistCollector.Tests
         [Fact]
         public void ListWindowsShowTheListsTheCommandsAddChangeAndRemove()
         {
-            OnUi(() =>
+            Ui.Run(() =>
             {
                 using (Form host = new Form())
                 {
@@ -86,8 +42,6 @@ namespace AssistCollector.Tests
                     dockPanel.Dock = DockStyle.Fill;
                     host.Controls.Add(dockPanel);
                     host.Show();
-                    SynchronizationContext.SetSynchronizationContext(new FormContext(host));
-                    ResMgr.UISyncContext = TaskScheduler.FromCurrentSynchronizationContext();
                     WindowMgr wndMgr = new WindowMgr(dockPanel, false);
                     WndOptFiles wndOpt = wndMgr.CreateWndOptFiles(-1);
                     wndOpt.Show(dockPanel, DockState.DockLeft);
