@@ -102,8 +102,9 @@ namespace AssistCollector
                             var fileChangeDesc = new FileChangeDesc();
 
                             // The head is swapped. For example, org "C:\Old", dest "D:\New" and
-                            // path "C:\old\a.txt" give "D:\New\a.txt".
-                            fileChangeDesc.FullPath = destHeadPath + acFileArray[i].FullPath.Substring(orgHeadPath.Length);
+                            // path "C:\old\a.txt" give "D:\New\a.txt"; with "*" the drive part
+                            // is swapped, "e:\a.txt" to dest "d:" gives "d:\a.txt".
+                            fileChangeDesc.FullPath = destHeadPath + acFileArray[i].FullPath.Substring((orgHeadPath == "*") ? destHeadPath.Length : orgHeadPath.Length);
 
                             changeFileCmd = new ChangeFileCmd(acFileArray[i], fileChangeDesc);
                             // This counts the commands yielded, not the commands that succeeded.

@@ -178,6 +178,7 @@ namespace AssistCollector
 #endif
             this.StartPosition = FormStartPosition.Manual;
             this.Load += new EventHandler(WndMain_Load);
+            this.Shown += new EventHandler(WndMain_Shown);
             this.FormClosing += new FormClosingEventHandler(WndMain_FormClosing);
             this.tsMain.ResumeLayout(false);
             this.tsMain.PerformLayout();
@@ -199,6 +200,27 @@ namespace AssistCollector
             updateUndoRedo();
 
             ResMgr.WndMgr.LoadWidowState();
+        }
+
+        /// <summary>
+        /// Once the window is up (ResMgr.UISyncContext is set), the DVD drives' current lists are
+        /// detected.
+        /// </summary>
+        private void WndMain_Shown(object sender, EventArgs e)
+        {
+            ResMgr.DVDDriveMgr.InitialDriveInfoArray();
+        }
+
+        /// <summary>
+        /// Device changes (a disc put in or taken out) go to the DVD drive manager.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == Win32Wrapper.Win32.WM_DEVICECHANGE)
+            {
+                ResMgr.DVDDriveMgr.DeviceChangeMessageProc(m);
+            }
+            base.WndProc(ref m);
         }
 
         /// <summary>
