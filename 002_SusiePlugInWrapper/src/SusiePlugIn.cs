@@ -450,8 +450,8 @@ namespace SusiePlugInWrapper
 
                 byte[] bytes = new byte[susieFileInfo.filesize];
                 Marshal.Copy(localMemory, bytes, 0, bytes.Length);
-                String outFile = outFolder + "\\" + susieFileInfo.filename;
-                string baseDir = Path.GetFullPath(outFolder + "\\");
+                String outFile = outFolder + Path.DirectorySeparatorChar + susieFileInfo.filename;
+                string baseDir = Path.GetFullPath(outFolder + Path.DirectorySeparatorChar);
                 if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
                     baseDir += Path.DirectorySeparatorChar;
