@@ -41,7 +41,7 @@ namespace AssistCollector
             {
                 // Thumbnails always go into a "Thumbnail" subfolder of the chosen folder. The CSV
                 // records the full path.
-                return this.CSVThumbFolderPath + "\\Thumbnail";
+                return Path.Combine(this.CSVThumbFolderPath, "Thumbnail");
             }
         }
 
@@ -111,7 +111,7 @@ namespace AssistCollector
                                     imgFmt = ImageFormat.Jpeg;
                                     fileName += ".jpeg";
                                 }
-                                thumbPath = this.ThumbFolderPath + "\\" + fileName;
+                                thumbPath = Path.Combine(this.ThumbFolderPath, fileName);
                                 bmp.Save(thumbPath, imgFmt);
                             }
                         }
