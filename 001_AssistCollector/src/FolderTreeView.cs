@@ -414,8 +414,8 @@ namespace AssistCollector
                 if (desktopPath.Length == folderPath.Length)
                     desktopNodePath = "";
                 else if (desktopPath.Length + 1 < folderPath.Length &&
-                    '\\' == folderPath[desktopPath.Length])
-                    desktopNodePath = "|::" + desktopPath + '\\' + folderPath.Substring(desktopPath.Length + 1).Replace('\\', '|');
+                    System.IO.Path.DirectorySeparatorChar == folderPath[desktopPath.Length])
+                    desktopNodePath = "|::" + desktopPath + System.IO.Path.DirectorySeparatorChar + folderPath.Substring(desktopPath.Length + 1).Replace(System.IO.Path.DirectorySeparatorChar, '|');
             }
             
             // Example: "C:\x\y" becomes "|::{20D04FE0-3AEA-1069-A2D8-08002B30309D}|C:|x|y". The

@@ -1,6 +1,6 @@
 // Stand-in for the Windows shell folder (IShellFolder) wrapper Win32Wrapper.ShellFolder: the
 // Windows shell has no host under Mono on Linux, so this presents the Linux file system in the
-// shell's shape. The desktop holds the home folder and the computer
+// shell's shape. The desktop holds the desktop folder's subfolders and then the computer
 // ("::{20D04FE0-3AEA-1069-A2D8-08002B30309D}"), the computer holds "/", and every other item is a
 // directory named by its full path. A pidl is a handle into this object's table of those names.
 using System;
@@ -79,8 +79,9 @@ namespace Win32Wrapper
         }
 
         /// <summary>
-        /// The subfolders of the current folder, by name; names beginning with '.' only with
-        /// SHCONTF_INCLUDEHIDDEN. Files are never listed (there is no SHCONTF_NONFOLDERS).
+        /// The subfolders of the current folder, by name (the desktop's are the desktop folder's,
+        /// then the computer); names beginning with '.' only with SHCONTF_INCLUDEHIDDEN. Files are
+        /// never listed (there is no SHCONTF_NONFOLDERS).
         /// </summary>
         public IEnumerable<IntPtr> EnumPidl(Win32.ESHCONTF flags, int hwnd)
         {
@@ -92,7 +93,10 @@ namespace Win32Wrapper
 
             if (DesktopName == currentFolder)
             {
-                pidls.Add(getPidl(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)));
+                if (Directory.Exists(desktopPath()))
+                {
+                    addFolders(desktopPath(), flags, pidls);
+                }
                 pidls.Add(getPidl(ComputerName));
             }
             else if (ComputerName == currentFolder)
@@ -101,17 +105,22 @@ namespace Win32Wrapper
             }
             else
             {
-                string[] folders = Directory.GetDirectories(currentFolder);
-                Array.Sort(folders, StringComparer.OrdinalIgnoreCase);
-                foreach (string folder in folders)
-                {
-                    if ((flags & Win32.ESHCONTF.SHCONTF_INCLUDEHIDDEN) != 0 || !Path.GetFileName(folder).StartsWith("."))
-                    {
-                        pidls.Add(getPidl(folder));
-                    }
-                }
+                addFolders(currentFolder, flags, pidls);
             }
             return pidls;
+        }
+
+        private void addFolders(string folderPath, Win32.ESHCONTF flags, List<IntPtr> pidls)
+        {
+            string[] folders = Directory.GetDirectories(folderPath);
+            Array.Sort(folders, StringComparer.OrdinalIgnoreCase);
+            foreach (string folder in folders)
+            {
+                if ((flags & Win32.ESHCONTF.SHCONTF_INCLUDEHIDDEN) != 0 || !Path.GetFileName(folder).StartsWith("."))
+                {
+                    pidls.Add(getPidl(folder));
+                }
+            }
         }
 
         /// <summary>
@@ -146,7 +155,9 @@ namespace Win32Wrapper
         /// All the item's attributes, like the shell's file system folder, which answers with more
         /// than the mask asks for (FolderTreeView reads SFGAO_STORAGE without asking for it).
         /// Folders are read-only when their permissions give no write access, and can be renamed,
-        /// moved and deleted when their parent is writable.
+        /// moved and deleted when their parent is writable. The desktop gives its items without
+        /// SFGAO_STORAGE, so the tree names them "::" + full path, as
+        /// FolderTreeView.ConvFolderPathToNodeFullPath expects of the desktop's children.
         /// </summary>
         public uint GetAttr(IntPtr pidl, Win32.ESFGAO mask)
         {
@@ -158,7 +169,11 @@ namespace Win32Wrapper
                 return (uint)attr;
             }
 
-            attr |= Win32.ESFGAO.SFGAO_FILESYSTEM | Win32.ESFGAO.SFGAO_STORAGE;
+            attr |= Win32.ESFGAO.SFGAO_FILESYSTEM;
+            if (DesktopName != currentFolder)
+            {
+                attr |= Win32.ESFGAO.SFGAO_STORAGE;
+            }
             if ((File.GetAttributes(folderPath) & FileAttributes.ReadOnly) != 0)
             {
                 attr |= Win32.ESFGAO.SFGAO_READONLY;

@@ -1,4 +1,9 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace AssistCollector.Tests
@@ -26,6 +31,111 @@ namespace AssistCollector.Tests
                 Assert.Equal("b", tree.SelectedNode.Text);
                 Assert.Equal(tree.ConvFolderPathToNodeFullPath(folder, out desktopNodePath), tree.SelectedNode.NodeFullPath);
                 Assert.Same(tree.SelectedNode, tree.GetTreeNode(tree.SelectedNode.NodeFullPath));
+            }
+        }
+
+        [Fact]
+        public void FolderTreeWindowShowsAndChangesTheDesktopsFolders()
+        {
+            // The desktop (Mono reads XDG_DESKTOP_DIR first) is a folder of this test's own.
+            string desktop = TestFiles.NewFolder();
+            string saved = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+            try
+            {
+                Ui.Run(() => folderTreeWindowChangesFolders(desktop));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", saved);
+                Directory.Delete(desktop, true);
+            }
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        private void folderTreeWindowChangesFolders(string desktop)
+        {
+            string a = Path.Combine(desktop, "a"), c = Path.Combine(desktop, "c");
+            Directory.CreateDirectory(Path.Combine(a, "b"));
+            Directory.CreateDirectory(c);
+            WindowMgr saveWndMgr = ResMgr.WndMgr;
+            ResMgr.WndMgr = new WindowMgr(new DockPanel(), false);
+            ACFileListInfo info = new ACFileListInfo();
+            info.SetFolderListInfo(desktop, "desktop", desktop);
+            WndExplorer exp = ResMgr.WndMgr.CreateWndExplorer(info);
+            WndFolderTree wnd = ResMgr.WndMgr.CreateWndFolderTree("");
+            // The delete asks for confirmation: OK, as the user answers.
+            Timer answer = new Timer();
+            answer.Interval = 100;
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    ((Button)form.AcceptButton).PerformClick();
+                }
+            };
+            answer.Start();
+            try
+            {
+                ((Form)exp).Show();
+                ((Form)wnd).Show();
+                FolderTreeView tree = Field<FolderTreeView>(wnd, "tvFolder");
+                ACTreeView tv = Field<ACTreeView>(tree, "tv");
+                Func<string, ACFolderTreeNode> node = (path) =>
+                {
+                    string desktopNodePath;
+                    tree.ConvFolderPathToNodeFullPath(path, out desktopNodePath);
+                    return tree.GetTreeNode(desktopNodePath);
+                };
+                Action<string, MouseButtons> click = (path, button) =>
+                {
+                    ACFolderTreeNode target = node(path);
+                    target.EnsureVisible();
+                    typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tv,
+                        new object[] { new TreeNodeMouseClickEventArgs(target, button, 1, target.Bounds.Left + 1, target.Bounds.Top + 1) });
+                };
+                Action<string, string> menu = (path, item) =>
+                {
+                    click(path, MouseButtons.Right);
+                    Field<ToolStripMenuItem>(wnd, item).PerformClick();
+                };
+
+                // Desktop > a shows a's files in the explorer.
+                click(a, MouseButtons.Left);
+                Assert.Equal("a", exp.Text);
+
+                // A new folder in a opens its name for editing; the name typed renames it.
+                menu(a, "tsmiCreateFolder");
+                string created = Path.Combine(a, ResMgr.Msgs.M00521), renamed = Path.Combine(a, "renamed");
+                Assert.True(Directory.Exists(created));
+                Assert.True(node(created).IsEditing);
+                tv.Controls.OfType<TextBox>().Single(box => box.Visible).Text = "renamed";
+                node(created).EndEdit(false);
+                Assert.True(Directory.Exists(renamed));
+                Assert.Null(node(created));
+                Assert.NotNull(node(renamed));
+
+                // Moved onto c, then deleted from there.
+                menu(renamed, "tsmiMoveFolder");
+                menu(c, "tsmiPasteFolder");
+                string moved = Path.Combine(c, "renamed");
+                Assert.True(Directory.Exists(moved));
+                Assert.Null(node(renamed));
+                Assert.NotNull(node(moved));
+                menu(moved, "tsmiDeleteFolder");
+                Assert.False(Directory.Exists(moved));
+                Assert.Null(node(moved));
+            }
+            finally
+            {
+                answer.Dispose();
+                wnd.Close();
+                exp.Close();
+                ResMgr.WndMgr = saveWndMgr;
             }
         }
     }
