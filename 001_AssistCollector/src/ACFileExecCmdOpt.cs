@@ -121,6 +121,7 @@ namespace AssistCollector
             // list reachable from each other; the undo removes the list by identifier.
             NewOptFiles.ObserveInfo.OptFiles = NewOptFiles;
             ResMgr.Params.ObserveInfoList.Add(NewOptFiles.ObserveInfo);
+            NewOptFiles.ObserveInfo.StartObserver();
 
             undoCmd = new DeleteObsrvListCmd(NewOptFiles.Identifier); // <- Undo
             ACFileSys.Getinstance().OptFilesChangedRaiseEvent(new ACOptFilesChangedEventArgs(NewOptFiles.Identifier, OptFiles.Category.Obsrv, ACParentAction.Add));

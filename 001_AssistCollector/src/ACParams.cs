@@ -1999,7 +1999,7 @@ namespace AssistCollector
 			observeInfoList = new List<ObserveInfo>(new ObserveInfo[]
 			{
 				new ObserveInfo(Msgs.M01714 ,Msgs.M01714 ,Environment.GetFolderPath(Environment.SpecialFolder.InternetCache), watchFileInfoList[0], false, -1, ObserveInfo.FileActionMethod.COPY, ObserveInfo.ObserveType.IECache, true, false, 3),
-				new ObserveInfo(Msgs.M01713 ,Msgs.M01713 ,ResMgr.ACFolderPath + "\\AutoReg"                                , watchFileInfoList[0], false, -1, ObserveInfo.FileActionMethod.MOVE, ObserveInfo.ObserveType.Folder, false, true,  10)
+				new ObserveInfo(Msgs.M01713 ,Msgs.M01713 ,Path.Combine(ResMgr.ACFolderPath, "AutoReg")                      , watchFileInfoList[0], false, -1, ObserveInfo.FileActionMethod.MOVE, ObserveInfo.ObserveType.Folder, false, true,  10)
 			});
 
 			// IE

@@ -36,6 +36,7 @@ namespace AssistCollector
             if ( of.ObserveInfo != null )
             {
                 ResMgr.Params.ObserveInfoList.Remove( of.ObserveInfo );
+                of.ObserveInfo.StopObserver();
             }
             // The undo command is only set once removal has succeeded, so a failed delete never
             // yields an undo.

@@ -342,14 +342,14 @@ namespace AssistCollector
 
                     notifyEvent(action, ctoken);
 
-                    if (args.IsHandled)
+                    // Stop waits for this proc, so a cancel ends the retries too.
+                    if (args.IsHandled || ctoken.IsCancellationRequested)
                     {
                         break;
                     }
 
                     // While the handler leaves IsHandled false, it is invoked again every 5
-                    // seconds. Once cancellation is requested notifyEvent does nothing, so the
-                    // loop keeps sleeping.
+                    // seconds.
                     Thread.Sleep(5000);
                 }
             }

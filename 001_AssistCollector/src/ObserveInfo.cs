@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 
@@ -23,6 +24,7 @@ namespace AssistCollector
         }
 
         private OptFiles optFiles;
+        private FolderObserver folderObserver;
 
         public string Name { get; set; }
         public string Memo { get; set; }
@@ -84,6 +86,42 @@ namespace AssistCollector
             EnableAntiVirus = enableAntiVirus;
             IncludeExisting = includeExisting;
             DelayTime = delayTime;
+        }
+
+        /// <summary>
+        /// Starts watching the folder, if it exists; the observer reports through ResMgr.MainForm.
+        /// </summary>
+        internal void StartObserver()
+        {
+            if (!Directory.Exists(FolderPath))
+            {
+                return;
+            }
+            FolderObserver observer = new FolderObserver(this);
+            observer.ACFolderObserveEvent += new ACFolderObserveEvent(folderObserver_ACFolderObserveEvent);
+            if (observer.Start())
+            {
+                folderObserver = observer;
+            }
+        }
+
+        internal void StopObserver()
+        {
+            if (folderObserver != null)
+            {
+                folderObserver.Stop();
+                folderObserver = null;
+            }
+        }
+
+        /// <summary>
+        /// Registers the reported files (into the watch list, if there is one) on the UI thread;
+        /// while another command runs, Exec fails and the observer reports them again.
+        /// </summary>
+        private void folderObserver_ACFolderObserveEvent(object sender, ACFolderObserveEventArgs e)
+        {
+            RegistBaseCmdProc cmdProc = (e.Info.OptFiles != null) ? e.Info.OptFiles.List.DropFileOnList(e.FilePathList, -1) : new RegistCmdProc(e.FilePathList);
+            e.IsHandled = ResMgr.ACFileSys.Exec(cmdProc);
         }
     }
 }

@@ -26,6 +26,7 @@ namespace AssistCollector
             if (of.ObserveInfo != null)
             {
                 ResMgr.Params.ObserveInfoList.Add(of.ObserveInfo);
+                of.ObserveInfo.StartObserver();
             }
 
             undoCmd = new DeleteObsrvListCmd(listIdentifier);

@@ -578,6 +578,8 @@ namespace AssistCollector
             ComFunc.MakeFolder(ACLogFolderPath);
             ComFunc.MakeFolder(ACStorageFolderPath);
             ComFunc.MakeFolder(ACThumbnailFolderPath);
+            // 自動登録フォルダ（既定の監視フォルダ）
+            ComFunc.MakeFolder(ACFolderPath + ACAutoRegFolderName);
         }
         #endregion
 

@@ -178,6 +178,8 @@ namespace AssistCollector
 #endif
             this.StartPosition = FormStartPosition.Manual;
             this.Load += new EventHandler(WndMain_Load);
+            // 監視は表示後に開始する（監視は MainForm に通知し、Start は問い合わせることがある）
+            this.Shown += (sender, e) => ResMgr.Params.ObserveInfoList.ForEach((info) => info.StartObserver());
             this.FormClosing += new FormClosingEventHandler(WndMain_FormClosing);
             this.tsMain.ResumeLayout(false);
             this.tsMain.PerformLayout();
@@ -207,6 +209,8 @@ namespace AssistCollector
         /// </summary>
         private void WndMain_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // フォルダ監視を止める（監視の通知はこのウインドウで受けるため）
+            ResMgr.Params.ObserveInfoList.ForEach((info) => info.StopObserver());
             ResMgr.WndMgr.SaveWindowState(dockPanel);
 
             // A minimized window is saved as normal, so the next start does not open out of sight.
