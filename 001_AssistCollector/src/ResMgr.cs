@@ -23,8 +23,8 @@ namespace AssistCollector
         /// This is built from the program folder when the type is loaded. ACFolderName is a const,
         /// so it is already set at that point.
         /// </summary>
-        public static string CurrentACFolderPath = ComFunc.CurrentFolderPath + ACFolderName;
-        public static string MyDocACFolderPath = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) + ACFolderName;
+        public static string CurrentACFolderPath = Path.Combine(ComFunc.CurrentFolderPath, ACFolderName.Substring(1));
+        public static string MyDocACFolderPath = Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal), ACFolderName.Substring(1));
 
         public const string ACFolderName = @"\AssistCollector";
         public const string ACLogFileName = @"\AssistCollector.log";
@@ -578,6 +578,8 @@ namespace AssistCollector
             ComFunc.MakeFolder(ACLogFolderPath);
             ComFunc.MakeFolder(ACStorageFolderPath);
             ComFunc.MakeFolder(ACThumbnailFolderPath);
+            // 自動登録フォルダ（既定の監視フォルダ）
+            ComFunc.MakeFolder(ACFolderPath + ACAutoRegFolderName);
         }
         #endregion
 

@@ -204,11 +204,13 @@ namespace AssistCollector
 
         /// <summary>
         /// Once the window is up (ResMgr.UISyncContext is set), the DVD drives' current lists are
-        /// detected.
+        /// detected and the folders watched (the observers report through ResMgr.MainForm, and
+        /// Start may ask a question).
         /// </summary>
         private void WndMain_Shown(object sender, EventArgs e)
         {
             ResMgr.DVDDriveMgr.InitialDriveInfoArray();
+            ResMgr.Params.ObserveInfoList.ForEach((info) => info.StartObserver());
         }
 
         /// <summary>
@@ -229,6 +231,8 @@ namespace AssistCollector
         /// </summary>
         private void WndMain_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // フォルダ監視を止める（監視の通知はこのウインドウで受けるため）
+            ResMgr.Params.ObserveInfoList.ForEach((info) => info.StopObserver());
             ResMgr.WndMgr.SaveWindowState(dockPanel);
 
             // A minimized window is saved as normal, so the next start does not open out of sight.
