@@ -11,7 +11,11 @@ using Xunit;
 
 namespace AssistCollector.Tests
 {
-    /// <summary>The own libraries: ACCom, the MappingFile stores and SharpZipWrapper.</summary>
+    /// <summary>
+    /// The own libraries: ACCom, the MappingFile stores and SharpZipWrapper. LogMgr.CloseAll closes
+    /// every log, ResMgr's too, so these run in the "App" collection, never beside ResMgr.Close.
+    /// </summary>
+    [Collection("App")]
     public class LibraryTests
     {
         [Fact]
