@@ -2,38 +2,154 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Zip;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace AssistCollector.Tests
 {
     /// <summary>
-    /// The main window as Program.Main runs it after the start-up checks: it opens the default
-    /// layout on the first start and saves the layout on closing for the next start.
+    /// The dialogs a user answers while the program starts or shuts down on the UI thread: each
+    /// modal form is handed to answer once, when shown; buttons are pressed through BeginInvoke, so
+    /// a dialog they open is answered in turn. Returns what was asked: each form's type name, or
+    /// the text of a message box (Mono's MessageBoxForm).
+    /// </summary>
+    internal static class Dialogs
+    {
+        public static List<string> Answering(Action action, Action<Form> answer)
+        {
+            List<string> asked = new List<string>();
+            HashSet<Form> seen = new HashSet<Form>();
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Enabled && seen.Add(f)).ToArray())
+                    {
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        asked.Add(text != null ? (string)text.GetValue(form) : form.GetType().Name);
+                        answer(form);
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return asked;
+        }
+
+        public static void Press(Button button)
+        {
+            button.BeginInvoke(new Action(button.PerformClick));
+        }
+
+        /// <summary>Types text into the dialog's text box and presses its OK.</summary>
+        public static void Enter(Form form, string text)
+        {
+            form.Controls.OfType<TextBox>().First().Text = text;
+            Press((Button)form.AcceptButton);
+        }
+    }
+
+    /// <summary>
+    /// The start as Program.Main runs it: ResMgr.Initialize asks for the data folder on the first
+    /// start, the licence check refuses the typed key and goes on in trial mode, and the main window
+    /// opens the default layout; the next start reads the folder from the marker and restores the
+    /// layout the main window saved on closing. The marker's folder (the documents one) is moved
+    /// to a temporary folder here.
     /// </summary>
     [Collection("App")]
-    public class StartTests : IClassFixture<AppFixture>
+    public class StartTests : IDisposable
     {
-        private readonly AppFixture app;
+        private readonly string myDocFolder = ResMgr.MyDocACFolderPath;
+        private readonly string home = TestFiles.NewFolder();
+        private readonly string folder;
 
-        public StartTests(AppFixture app)
+        public StartTests()
         {
-            this.app = app;
+            ResMgr.MyDocACFolderPath = Path.Combine(home, "AssistCollector");
+            folder = Path.Combine(home, "data");
+        }
+
+        public void Dispose()
+        {
+            ResMgr.MyDocACFolderPath = myDocFolder;
+            Directory.Delete(home, true);
+        }
+
+        /// <summary>The first start's answers: the data folder, a key, OK to every message.</summary>
+        private void answer(Form form, DialogResult reply)
+        {
+            if (form is WndSetFolder)
+            {
+                Dialogs.Enter(form, folder);
+            }
+            else if (form is WndRegist)
+            {
+                Dialogs.Enter(form, "1234-5678-9012");
+            }
+            else
+            {
+                form.DialogResult = reply;
+            }
         }
 
         [Fact]
-        public void FirstStartDocksTheDefaultWindowsAndTheNextStartRestoresTheSavedLayout()
+        public void FirstStartAsksTheFolderAndKeyAndOpensTheDefaultLayoutTheNextRestoresTheSavedOne()
         {
-            string[] first = Ui.Run(() => openAndClose(true));
+            string[] first = null;
+            List<string> asked = Ui.Run(() => Dialogs.Answering(() =>
+            {
+                Assert.True(ResMgr.Initialize());
+                typeof(ResMgr).Assembly.GetType("AssistCollector.Program").GetMethod("checkKey", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                first = openAndClose(true);
+                ResMgr.Close(false);
+            }, form => answer(form, DialogResult.OK)));
+            Assert.Equal(new[] { "WndSetFolder", "WndRegist", ResMgr.Msgs.M03202 }, asked);
+            Assert.True((bool)typeof(ResMgr).Assembly.GetType("AssistCollector.Program").GetField("cont", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             Assert.Equal(new[] {
                 "WndExplorer:Document", "WndExplorer:Document", "WndFileProperty:DockBottom",
                 "WndFolderTree:DockLeft", "WndLog:DockBottom", "WndOptFiles:DockLeft", "WndPreview:DockLeft",
                 "WndSearchFiles:DockLeft", "WndTagCategory:DockLeft", "WndTagTree:DockLeft" }, first);
-            Assert.True(File.Exists(Path.Combine(app.Folder, "ACXml", "WindowState.xml")));
 
             ResMgr.Initial = false;
-            Assert.Equal(first, Ui.Run(() => openAndClose(false)));
+            string[] next = null;
+            asked = Ui.Run(() => Dialogs.Answering(() =>
+            {
+                Assert.True(ResMgr.Initialize());
+                next = openAndClose(false);
+                ResMgr.Close(false);
+            }, form => answer(form, DialogResult.OK)));
+            Assert.Empty(asked);
+            Assert.Equal(folder, ResMgr.ACFolderPath);
+            Assert.Equal(first, next);
+        }
+
+        /// <summary>
+        /// The shutdown after a start: ResMgr.Close offers the backup, zips the data and settings
+        /// files under today's date and deletes the oldest zips beyond BackUpGenNum (3).
+        /// </summary>
+        [Fact]
+        public void ShutdownZipsTheDataInADatedBackupAndKeepsItsGenerations()
+        {
+            Ui.Run(() => Dialogs.Answering(() => Assert.True(ResMgr.Initialize()), form => answer(form, DialogResult.OK)));
+            string[] zips = new[] { 30, 20, 10, 0 }.Select(days => Path.Combine(ResMgr.ACBackUpFolderPath, DateTime.Now.AddDays(-days).ToString("yyyyMMdd") + ".zip")).ToArray();
+            foreach (string old in zips.Take(3))
+            {
+                File.WriteAllText(old, "");
+            }
+
+            List<string> asked = Ui.Run(() => Dialogs.Answering(() => ResMgr.Close(), form => answer(form, DialogResult.Yes)));
+            Assert.Equal(new[] { ResMgr.Msgs.M00095 }, asked);
+            Assert.Equal(zips.Skip(1), Directory.GetFiles(ResMgr.ACBackUpFolderPath).OrderBy(path => path));
+            using (ZipFile zip = new ZipFile(zips[3]))
+            {
+                string[] names = zip.Cast<ZipEntry>().Select(entry => entry.Name).ToArray();
+                Assert.Contains("SetParams.xml", names);
+                Assert.Contains(names, name => name.EndsWith(".dat"));
+            }
         }
 
         /// <summary>
