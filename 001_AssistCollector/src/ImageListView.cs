@@ -34,6 +34,12 @@ namespace AssistCollector
         /// <summary>Shift選択の起点</summary>
         private int anchorIndex = -1;
 
+        /// <summary>ドラッグを始めない範囲（左ボタンで項目を押した位置の周り）</summary>
+        private Rectangle dragBox = Rectangle.Empty;
+
+        /// <summary>ボタンを離す時に選択する項目（選択中の項目を押した時）</summary>
+        private int pressedIndex = -1;
+
         /// <summary>選択中の項目</summary>
         private SortedSet<int> selectedSet = new SortedSet<int>();
 
@@ -42,6 +48,9 @@ namespace AssistCollector
 
         /// <summary>項目の描画要求（Bounds は項目全体、State は選択状態）</summary>
         public event DrawItemEventHandler DrawItem;
+
+        /// <summary>選択項目のドラッグ開始（DragData と Effect を設定されればドラッグする）</summary>
+        public event ACViewDragAndDropEventHandler DragStart;
 
         /// <summary>
         /// コンストラクタ
@@ -327,18 +336,53 @@ namespace AssistCollector
         {
             base.OnMouseDown(e);
             Focus();
+            dragBox = Rectangle.Empty;
             int index = HitTest(e.Location);
             if (index < 0) return;
 
             if (e.Button == MouseButtons.Left)
             {
-                setCurrent(index, Control.ModifierKeys);
+                // 選択中の項目を押した時は、選択した項目全てをドラッグできるよう、選択の変更をボタンを離す時まで待つ
+                pressedIndex = selectedSet.Contains(index) ? index : -1;
+                if (pressedIndex < 0)
+                {
+                    setCurrent(index, Control.ModifierKeys);
+                }
+                Size dragSize = SystemInformation.DragSize;
+                dragBox = new Rectangle(new Point(e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2), dragSize);
             }
             else if (e.Button == MouseButtons.Right && !selectedSet.Contains(index))
             {
                 // 右クリックした項目が未選択なら、その項目だけを選択してからメニューを出す
                 setCurrent(index, Keys.None);
             }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (e.Button != MouseButtons.Left || dragBox.IsEmpty || dragBox.Contains(e.Location)) return;
+
+            dragBox = Rectangle.Empty;
+            if (DragStart != null)
+            {
+                ACViewDragAndDropEventArgs args = new ACViewDragAndDropEventArgs(SelectedIndex);
+                DragStart(this, args);
+                if (args.DragData != null && args.Effect != DragDropEffects.None)
+                {
+                    DoDragDrop(args.DragData, args.Effect);
+                }
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (!dragBox.IsEmpty && 0 <= pressedIndex)
+            {
+                setCurrent(pressedIndex, Control.ModifierKeys);
+            }
+            dragBox = Rectangle.Empty;
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)

@@ -625,6 +625,7 @@ namespace AssistCollector
             this.M0231C = "同一内容ファイルの検索";
             this.M0231D = "類似画像ファイルの検索";
             this.M0231E = "GIFアニメの作成";
+            this.M0231F = "類似画像チェック用データの作成";
 
             this.M02400 = "監視設定";
             this.M02401 = "対象ファイル";
@@ -1367,6 +1368,7 @@ namespace AssistCollector
         public string M0231C { get; set; }
         public string M0231D { get; set; }
         public string M0231E { get; set; }
+        public string M0231F { get; set; }
         public string M02400 { get; set; }
         public string M02401 { get; set; }
         public string M02402 { get; set; }

@@ -42,6 +42,10 @@ namespace AssistCollector
             this.tsmiThumb = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmiGifAnime = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmiProperty = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiAnalyze = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripSeparator();
+            this.tsmiUnReg = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiDeleteFile = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
             this.tsmiOtherCmd = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripSeparator();
@@ -59,12 +63,14 @@ namespace AssistCollector
             this.ilvFile.ContextMenuStrip = this.cmsFile;
             this.ilvFile.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ilvFile.Location = new System.Drawing.Point(0, 0);
+            this.ilvFile.AllowDrop = true;
             this.ilvFile.Name = "ilvFile";
             this.ilvFile.Size = new System.Drawing.Size(600, 400);
             this.ilvFile.TabIndex = 0;
             // 
             // dgvFile
             // 
+            this.dgvFile.AllowDrop = true;
             this.dgvFile.AllowUserToAddRows = false;
             this.dgvFile.AllowUserToDeleteRows = false;
             this.dgvFile.AllowUserToOrderColumns = true;
@@ -95,6 +101,10 @@ namespace AssistCollector
             this.tsmiThumb,
             this.tsmiGifAnime,
             this.tsmiProperty,
+            this.tsmiAnalyze,
+            this.toolStripMenuItem4,
+            this.tsmiUnReg,
+            this.tsmiDeleteFile,
             this.toolStripMenuItem2,
             this.tsmiOtherCmd,
             this.toolStripMenuItem3,
@@ -151,6 +161,25 @@ namespace AssistCollector
             // 
             this.tsmiProperty.Name = "tsmiProperty";
             this.tsmiProperty.Click += new System.EventHandler(this.tsmiProperty_Click);
+            // 
+            // tsmiAnalyze
+            // 
+            this.tsmiAnalyze.Name = "tsmiAnalyze";
+            this.tsmiAnalyze.Click += new System.EventHandler(this.tsmiAnalyze_Click);
+            // 
+            // toolStripMenuItem4
+            // 
+            this.toolStripMenuItem4.Name = "toolStripMenuItem4";
+            // 
+            // tsmiUnReg
+            // 
+            this.tsmiUnReg.Name = "tsmiUnReg";
+            this.tsmiUnReg.Click += new System.EventHandler(this.tsmiUnReg_Click);
+            // 
+            // tsmiDeleteFile
+            // 
+            this.tsmiDeleteFile.Name = "tsmiDeleteFile";
+            this.tsmiDeleteFile.Click += new System.EventHandler(this.tsmiDeleteFile_Click);
             // 
             // toolStripMenuItem2
             // 
@@ -223,6 +252,10 @@ namespace AssistCollector
         private System.Windows.Forms.ToolStripMenuItem tsmiThumb;
         private System.Windows.Forms.ToolStripMenuItem tsmiGifAnime;
         private System.Windows.Forms.ToolStripMenuItem tsmiProperty;
+        private System.Windows.Forms.ToolStripMenuItem tsmiAnalyze;
+        private System.Windows.Forms.ToolStripSeparator toolStripMenuItem4;
+        private System.Windows.Forms.ToolStripMenuItem tsmiUnReg;
+        private System.Windows.Forms.ToolStripMenuItem tsmiDeleteFile;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
         private System.Windows.Forms.ToolStripMenuItem tsmiOtherCmd;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem3;

@@ -59,6 +59,9 @@ namespace AssistCollector
         private ACFileComInfo cacheComInfo;
         private ACFileExInfo cacheExInfo;
 
+        /// <summary>詳細表示でドラッグを始めない範囲（左ボタンを押した位置の周り）</summary>
+        private Rectangle dragBox = Rectangle.Empty;
+
         /// <summary>メニューに追加した外部コマンドの項目</summary>
         private List<ToolStripMenuItem> cmdItemList = new List<ToolStripMenuItem>();
 
@@ -89,6 +92,9 @@ namespace AssistCollector
             tsmiThumb.Text = ResMgr.Msgs.M02316;                                //サムネイル変更
             tsmiGifAnime.Text = ResMgr.Msgs.M0231E;                             //GIFアニメの作成
             tsmiProperty.Text = ResMgr.Msgs.M0052E;                             //ファイル情報
+            tsmiAnalyze.Text = ResMgr.Msgs.M0231F;                              //類似画像チェック用データの作成
+            tsmiUnReg.Text = ResMgr.Msgs.M00075;                                //登録解除
+            tsmiDeleteFile.Text = ResMgr.Msgs.M00076;                           //ファイル削除
             tsmiOtherCmd.Text = ResMgr.Msgs.M0231A;                             //その他のコマンド
             tsmiView.Text = ResMgr.Msgs.M02311;                                 //ビューを切替える
             tsmiThumbView.Text = ResMgr.Msgs.M02313;                            //サムネイル表示
@@ -102,6 +108,10 @@ namespace AssistCollector
             ilvFile.CurrentIndexChange += new EventHandler(view_SelectionChanged);
             ilvFile.MouseEnter += new EventHandler(view_MouseEnter);
             ilvFile.MouseLeave += new EventHandler(view_MouseLeave);
+            ilvFile.DragStart += new ACViewDragAndDropEventHandler(view_DragStart);
+            ilvFile.DragEnter += new DragEventHandler(view_DragOver);
+            ilvFile.DragOver += new DragEventHandler(view_DragOver);
+            ilvFile.DragDrop += new DragEventHandler(view_DragDrop);
 
             dgvFile.Font = ResMgr.DGVFont;
             createColumns();
@@ -114,6 +124,11 @@ namespace AssistCollector
             dgvFile.ColumnDisplayIndexChanged += new DataGridViewColumnEventHandler(dgvFile_ColumnDisplayIndexChanged);
             dgvFile.MouseEnter += new EventHandler(view_MouseEnter);
             dgvFile.MouseLeave += new EventHandler(view_MouseLeave);
+            dgvFile.MouseDown += new MouseEventHandler(dgvFile_MouseDown);
+            dgvFile.MouseMove += new MouseEventHandler(dgvFile_MouseMove);
+            dgvFile.DragEnter += new DragEventHandler(view_DragOver);
+            dgvFile.DragOver += new DragEventHandler(view_DragOver);
+            dgvFile.DragDrop += new DragEventHandler(view_DragDrop);
         }
 
         /// <summary>
@@ -255,6 +270,14 @@ namespace AssistCollector
         /// </summary>
         private ACFile[] getSelectedFiles()
         {
+            return Array.ConvertAll(getSelectedIndex(), (int index) => acFileList[index]);
+        }
+
+        /// <summary>
+        /// 選択中の位置（昇順）
+        /// </summary>
+        private int[] getSelectedIndex()
+        {
             List<int> indexList = new List<int>();
             if (thumbMode)
             {
@@ -268,13 +291,7 @@ namespace AssistCollector
                 }
                 indexList.Sort();
             }
-
-            List<ACFile> fileList = new List<ACFile>();
-            foreach (int index in indexList)
-            {
-                fileList.Add(acFileList[index]);
-            }
-            return fileList.ToArray();
+            return indexList.ToArray();
         }
 
         /// <summary>
@@ -423,6 +440,8 @@ namespace AssistCollector
         /// </summary>
         private void ilvFile_DrawItem(object sender, DrawItemEventArgs e)
         {
+            // コマンド実行中はリストが先に減る（件数は再開時に表示に反映する）
+            if (e.Index >= acFileList.Count) return;
             ACFile acFile = acFileList[e.Index];
             Size imageSize = ilvFile.ImageSize;
             Rectangle imageRect = new Rectangle(e.Bounds.X + (e.Bounds.Width - imageSize.Width) / 2, e.Bounds.Y + 4, imageSize.Width, imageSize.Height);
@@ -546,6 +565,86 @@ namespace AssistCollector
             }
         }
 
+        /// <summary>
+        /// ドラッグ開始（選択ファイルを、ファイルの配列とパスの両方の形式で渡す）
+        /// </summary>
+        private void view_DragStart(object sender, ACViewDragAndDropEventArgs e)
+        {
+            ACFile[] acFileArray = Array.ConvertAll(e.IndexArray, (int index) => acFileList[index]);
+            DataObject dragData = new DataObject();
+            dragData.SetData(typeof(ACFile[]), acFileArray);
+            dragData.SetData(DataFormats.FileDrop, Array.ConvertAll(acFileArray, (ACFile acFile) => acFile.FullPath));
+            e.DragData = dragData;
+            e.Effect = DragDropEffects.Copy | DragDropEffects.Move;
+        }
+
+        /// <summary>
+        /// 詳細表示で行の上で左ボタンを押した時、ドラッグを始めない範囲を決める
+        /// </summary>
+        private void dgvFile_MouseDown(object sender, MouseEventArgs e)
+        {
+            Size dragSize = SystemInformation.DragSize;
+            dragBox = (e.Button == MouseButtons.Left && 0 <= dgvFile.HitTest(e.X, e.Y).RowIndex)
+                ? new Rectangle(new Point(e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2), dragSize) : Rectangle.Empty;
+        }
+
+        /// <summary>
+        /// 詳細表示のドラッグ開始（選択行を渡す）
+        /// </summary>
+        private void dgvFile_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left || dragBox.IsEmpty || dragBox.Contains(e.Location)) return;
+
+            dragBox = Rectangle.Empty;
+            ACViewDragAndDropEventArgs args = new ACViewDragAndDropEventArgs(getSelectedIndex());
+            if (args.IndexArray.Length == 0) return;
+            view_DragStart(dgvFile, args);
+            dgvFile.DoDragDrop(args.DragData, args.Effect);
+        }
+
+        /// <summary>
+        /// ドロップされたファイルに対する表示中リストの処理（ドロップできない時は null）
+        /// ドロップ位置はポインタの下の項目（項目がなければ -1）
+        /// </summary>
+        private RegistBaseCmdProc getDropCmdProc(object sender, DragEventArgs e)
+        {
+            Point pt = ((Control)sender).PointToClient(new Point(e.X, e.Y));
+            int dropIndex = thumbMode ? ilvFile.HitTest(pt) : dgvFile.HitTest(pt.X, pt.Y).RowIndex;
+
+            ACFile[] acFileArray = e.Data.GetData(typeof(ACFile[])) as ACFile[];
+            if (acFileArray != null)
+            {
+                return acFileList.DropFileOnList(acFileArray, dropIndex);
+            }
+            string[] filePathArray = e.Data.GetData(DataFormats.FileDrop) as string[];
+            return (filePathArray != null) ? acFileList.DropFileOnList(filePathArray, dropIndex) : null;
+        }
+
+        private void view_DragOver(object sender, DragEventArgs e)
+        {
+            e.Effect = (getDropCmdProc(sender, e) != null) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        /// <summary>
+        /// ドロップ（表示中リストのドロップ処理を実行する）
+        /// </summary>
+        private void view_DragDrop(object sender, DragEventArgs e)
+        {
+            try
+            {
+                RegistBaseCmdProc cmdProc = getDropCmdProc(sender, e);
+                if (cmdProc != null)
+                {
+                    ResMgr.ACFileSys.Exec(cmdProc);
+                }
+            }
+            catch (Exception ex)
+            {
+                ResMgr.ACLog.WriteException(ex, ResMgr.Msgs.M00026);   //M00026    予期せぬエラーが発生しました。
+                MessageBox.Show(this, ResMgr.Msgs.M00026, ResMgr.ACAplName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
         private void view_MouseEnter(object sender, EventArgs e)
         {
             if (ACMouseEnter != null)
@@ -632,6 +731,9 @@ namespace AssistCollector
             tsmiThumb.Enabled = single;
             tsmiGifAnime.Enabled = any;
             tsmiProperty.Enabled = single;
+            tsmiAnalyze.Enabled = any;
+            tsmiUnReg.Enabled = any;
+            tsmiDeleteFile.Enabled = any;
             tsmiThumbView.Checked = thumbMode;
             tsmiDetailView.Checked = (listInfo.ViewType == 2);
             tsmiRegistView.Checked = (listInfo.ViewType == 3);
@@ -813,6 +915,40 @@ namespace AssistCollector
                     ResMgr.WndMgr.WndFileProperty.Activate();
                 }
                 ResMgr.WndMgr.WndFileProperty.SetACFile(acFileArray[0]);
+            });
+        }
+
+        /// <summary>
+        /// 選択した登録済み画像ファイル解析（類似画像チェック用）
+        /// </summary>
+        private void tsmiAnalyze_Click(object sender, EventArgs e)
+        {
+            execMenu((ACFile[] acFileArray) => ResMgr.ACFileSys.Exec(new AnalyzeImageCmdProc(acFileArray)));
+        }
+
+        private void tsmiUnReg_Click(object sender, EventArgs e)
+        {
+            unRegFiles(false);
+        }
+
+        private void tsmiDeleteFile_Click(object sender, EventArgs e)
+        {
+            unRegFiles(true);
+        }
+
+        /// <summary>
+        /// 登録解除と削除（フォルダツリーと同じく件数を示して確認する）
+        /// </summary>
+        /// <param name="deleteFile">true=削除、false=削除しない</param>
+        private void unRegFiles(bool deleteFile)
+        {
+            execMenu((ACFile[] acFileArray) =>
+            {
+                string msg = string.Format(deleteFile ? ResMgr.Msgs.M0150E : ResMgr.Msgs.M0150D, acFileArray.Length.ToString());
+                if (MessageBox.Show(msg, ResMgr.ACAplName, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
+                {
+                    ResMgr.ACFileSys.Exec(new UnRegCmdProc(acFileArray, deleteFile));
+                }
             });
         }
 

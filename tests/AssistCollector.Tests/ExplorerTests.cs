@@ -1,9 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -85,6 +87,243 @@ namespace AssistCollector.Tests
             {
                 thumb.Close();
             }
+        }
+
+        /// <summary>An explorer showing the list, shown beside the others as WindowMgr makes it.</summary>
+        private static WndExplorer show(ACFileListInfo info)
+        {
+            WndExplorer wnd = ResMgr.WndMgr.CreateWndExplorer(info);
+            ((Form)wnd).Show();
+            Application.DoEvents();
+            return wnd;
+        }
+
+        private static WndExplorer showFolder(string folder)
+        {
+            ACFileListInfo info = new ACFileListInfo();
+            info.SetFolderListInfo(folder, Path.GetFileName(folder), folder);
+            return show(info);
+        }
+
+        /// <summary>Runs one of the explorer's own handlers, as its menu or view calls it.</summary>
+        private static void handle(WndExplorer wnd, string handler, object sender, EventArgs e)
+        {
+            typeof(WndExplorer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wnd, new[] { sender, e });
+        }
+
+        private static T field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>Answers the next dialog (a confirmation, an input) with OK after fill has made its entries.</summary>
+        private static void answer(Action<Form> fill)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault((f) => f.Modal && !(f is WndProgress));
+                if (dlg != null)
+                {
+                    timer.Dispose();
+                    fill(dlg);
+                    dlg.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>Every explorer of the test closed and the main window's manager put back.</summary>
+        private static void inWindows(Action action)
+        {
+            WindowMgr saveWndMgr = ResMgr.WndMgr;
+            ResMgr.WndMgr = new WindowMgr(new DockPanel(), false);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                foreach (WndExplorer wnd in Application.OpenForms.OfType<WndExplorer>().ToArray())
+                {
+                    wnd.Close();
+                }
+                ResMgr.WndMgr = saveWndMgr;
+            }
+        }
+
+        [Fact]
+        public void UnregisteringTheShownFilesFromTheMenuEndsAndTheViewFollows()
+        {
+            Ui.Run(() => inWindows(unregisterTheShownFiles));
+        }
+
+        private void unregisterTheShownFiles()
+        {
+            ACFile[] files = Enumerable.Range(0, 12).Select((i) => regist("u" + i + ".png", Color.Red)).ToArray();
+            WndExplorer wnd = showFolder(dir);
+            ImageListView view = field<ImageListView>(wnd, "ilvFile");
+            Assert.Equal(12, view.Count);
+
+            // The command shrinks the list while the view is suspended; the view paints meanwhile.
+            Exception paintError = null;
+            ThreadExceptionEventHandler onError = (s, e) => paintError = e.Exception;
+            Application.ThreadException += onError;
+            System.Windows.Forms.Timer paint = new System.Windows.Forms.Timer();
+            paint.Interval = 10;
+            paint.Tick += (s, e) => view.Refresh();
+            paint.Start();
+            handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
+            answer((f) => { });
+            handle(wnd, "tsmiUnReg_Click", null, EventArgs.Empty);
+            paint.Dispose();
+            Application.ThreadException -= onError;
+
+            Assert.Null(paintError);
+            Assert.Equal(0, view.Count);
+            Assert.All(files, (acFile) => Assert.Empty(ResMgr.ACFileMgr.GetFiles(acFile.FullPath)));
+            Assert.All(files, (acFile) => Assert.True(File.Exists(acFile.FullPath)));
+        }
+
+        [Fact]
+        public void ExplorerMenuAnalysesAndDeletesTheSelectedFiles()
+        {
+            Ui.Run(() => inWindows(analyseAndDelete));
+        }
+
+        private void analyseAndDelete()
+        {
+            ACFile red = regist("ared.png", Color.Red);
+            ACFile blue = regist("ablue.png", Color.Blue);
+            WndExplorer wnd = showFolder(dir);
+            handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
+
+            handle(wnd, "tsmiAnalyze_Click", null, EventArgs.Empty);
+            Assert.True(red.IsDone(16u) && blue.IsDone(16u));
+
+            answer((f) => { });
+            handle(wnd, "tsmiDeleteFile_Click", null, EventArgs.Empty);
+            Assert.False(File.Exists(red.FullPath) || File.Exists(blue.FullPath));
+            Assert.True(File.Exists(ACFileSys.GetDeleteFilePath(red)));
+            Assert.Empty(ResMgr.ACFileMgr.GetFiles(red.FullPath));
+        }
+
+        [Fact]
+        public void FilesDraggedFromOneExplorerAreMovedByADropOnAnotherShowingAFolder()
+        {
+            Ui.Run(() => inWindows(dragToAFolder));
+        }
+
+        private void dragToAFolder()
+        {
+            ACFile red = regist("dred.png", Color.Red);
+            string target = Directory.CreateDirectory(Path.Combine(dir, "target")).FullName;
+            WndExplorer from = showFolder(dir);
+            WndExplorer to = showFolder(target);
+            ImageListView view = field<ImageListView>(from, "ilvFile");
+
+            // A press and move on the selected item starts the drag; the drop takes its data.
+            ACViewDragAndDropEventArgs drag = null;
+            view.DragStart += (s, e) =>
+            {
+                drag = new ACViewDragAndDropEventArgs(e.IndexArray) { DragData = e.DragData, Effect = e.Effect };
+                e.Effect = DragDropEffects.None;
+            };
+            Point item = view.PointToScreen(new Point(20, 20));
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0) });
+            typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 60, 60, 0) });
+            Assert.Equal(new[] { 0 }, drag.IndexArray);
+
+            ImageListView onto = field<ImageListView>(to, "ilvFile");
+            DragEventArgs drop = new DragEventArgs(drag.DragData, 0, item.X, item.Y, drag.Effect, DragDropEffects.None);
+            handle(to, "view_DragOver", onto, drop);
+            Assert.Equal(DragDropEffects.Copy, drop.Effect);
+            handle(to, "view_DragDrop", onto, drop);
+
+            Assert.True(File.Exists(Path.Combine(target, "dred.png")));
+            Assert.Equal(Path.Combine(target, "dred.png"), red.FullPath);
+            Assert.Equal(1, onto.Count);
+        }
+
+        [Fact]
+        public void FilesDroppedOnAShownFileListAreAddedAndReorderedAtTheDropPoint()
+        {
+            Ui.Run(() => inWindows(dropOnAFileList));
+        }
+
+        private void dropOnAFileList()
+        {
+            ACFile[] files = { regist("l0.png", Color.Red), regist("l1.png", Color.Green), regist("l2.png", Color.Blue) };
+            OptFiles fav = ResMgr.OptFilesList.CreateNewOptFiles("dropFav", "", OptFiles.Category.User);
+            ACFileListInfo info = new ACFileListInfo();
+            info.SetOptListInfo(fav.Identifier, fav.Name, fav.Name);
+            WndExplorer wnd = show(info);
+            ImageListView view = field<ImageListView>(wnd, "ilvFile");
+            Action<ACFile[], int> drop = (acFiles, index) =>
+            {
+                // The pointer is over the item at index (the first item sits at the top left).
+                Point pt = view.PointToScreen(new Point(10 + index * (view.ImageSize.Width + 8), 10));
+                DataObject data = new DataObject();
+                data.SetData(typeof(ACFile[]), acFiles);
+                handle(wnd, "view_DragDrop", view, new DragEventArgs(data, 0, pt.X, pt.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            };
+
+            drop(files, 0);
+            Assert.Equal(files.Select((f) => f.Id), fav.List.Select((f) => f.Id));
+            drop(new[] { files[2] }, 0);
+            Assert.Equal(new[] { files[2].Id, files[0].Id, files[1].Id }, fav.List.Select((f) => f.Id));
+            Assert.Equal(3, view.Count);
+        }
+
+        [Fact]
+        public void ExplorerMenuRenamesDatesBatchRenamesRunsACommandAndMoves()
+        {
+            Ui.Run(() => inWindows(fileOperations));
+        }
+
+        private void fileOperations()
+        {
+            ACFile acFile = regist("op.png", Color.Red);
+            string moved = Directory.CreateDirectory(Path.Combine(dir, "moved")).FullName;
+            WndExplorer wnd = showFolder(dir);
+            Action<string> click = (handler) =>
+            {
+                handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
+                handle(wnd, handler, null, EventArgs.Empty);
+            };
+
+            answer((f) => f.Controls.OfType<TextBox>().Single().Text = "renamed.png");
+            click("tsmiRename_Click");
+            Assert.Equal(Path.Combine(dir, "renamed.png"), acFile.FullPath);
+
+            DateTime date = new DateTime(2001, 2, 3, 4, 5, 6);
+            answer((f) => ((DateTimeDialog)f).SelectedDateTime = date);
+            click("tsmiCreationDate_Click");
+            answer((f) => ((DateTimeDialog)f).SelectedDateTime = date);
+            click("tsmiRegistrationDate_Click");
+            Assert.Equal(date, acFile.GetComInfo().CreationDate);
+            Assert.Equal(date, acFile.GetComInfo().RegistrationDate);
+
+            // The batch rename dialog starts from the saved way: a head and a two-digit number.
+            ResMgr.Params.SlimerInfo.AddSeqNum = ResMgr.Params.SlimerInfo.ConvHead = true;
+            ResMgr.Params.SlimerInfo.ConvHeadString = "pic";
+            ResMgr.Params.SlimerInfo.SeqNumLen = 2;
+            answer((f) => { });
+            click("tsmiSlimer_Click");
+            Assert.Equal(Path.Combine(dir, "pic01.png"), acFile.FullPath);
+
+            CmdLine copy = new CmdLine("copy", 1, 2, "*", "/bin/cp", "%Target-FilePath% %Target-FolderPath%/copy.png", true, true);
+            ResMgr.CmdLineList.Add(copy);
+            handle(wnd, "cmsFile_Opening", null, new CancelEventArgs());
+            field<ContextMenuStrip>(wnd, "cmsFile").Items.OfType<ToolStripMenuItem>().Single((item) => item.Tag == copy).PerformClick();
+            ResMgr.CmdLineList.Remove(copy);
+            Assert.True(File.Exists(Path.Combine(dir, "copy.png")));
+
+            answer((f) => ((FolderBrowserDialog)f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).SelectedPath = moved);
+            click("tsmiChangeFolder_Click");
+            Assert.Equal(Path.Combine(moved, "pic01.png"), acFile.FullPath);
+            Assert.True(File.Exists(acFile.FullPath));
         }
 
         [Fact]
