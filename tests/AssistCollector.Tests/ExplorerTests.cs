@@ -202,10 +202,13 @@ namespace AssistCollector.Tests
             handle(wnd, "tsmiAnalyze_Click", null, EventArgs.Empty);
             Assert.True(red.IsDone(16u) && blue.IsDone(16u));
 
+            // ACFileSys keeps the recycle folder of the first data folder of the test process.
+            string recycled = ACFileSys.GetDeleteFilePath(red);
+            Directory.CreateDirectory(recycled.Substring(0, recycled.LastIndexOf('\\')));
             answer((f) => { });
             handle(wnd, "tsmiDeleteFile_Click", null, EventArgs.Empty);
             Assert.False(File.Exists(red.FullPath) || File.Exists(blue.FullPath));
-            Assert.True(File.Exists(ACFileSys.GetDeleteFilePath(red)));
+            Assert.True(File.Exists(recycled));
             Assert.Empty(ResMgr.ACFileMgr.GetFiles(red.FullPath));
         }
 
