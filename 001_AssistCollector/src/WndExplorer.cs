@@ -597,7 +597,6 @@ namespace AssistCollector
 
             dragBox = Rectangle.Empty;
             ACViewDragAndDropEventArgs args = new ACViewDragAndDropEventArgs(getSelectedIndex());
-            if (args.IndexArray.Length == 0) return;
             view_DragStart(dgvFile, args);
             dgvFile.DoDragDrop(args.DragData, args.Effect);
         }
