@@ -625,7 +625,7 @@ namespace AssistCollector
             this.M0231C = "同一内容ファイルの検索";
             this.M0231D = "類似画像ファイルの検索";
             this.M0231E = "GIFアニメの作成";
-            this.M0231F = "類似画像チェック用データの作成";
+            this.M0231F = "選択した登録済み画像ファイル解析";
 
             this.M02400 = "監視設定";
             this.M02401 = "対象ファイル";

@@ -92,7 +92,7 @@ namespace AssistCollector
             tsmiThumb.Text = ResMgr.Msgs.M02316;                                //サムネイル変更
             tsmiGifAnime.Text = ResMgr.Msgs.M0231E;                             //GIFアニメの作成
             tsmiProperty.Text = ResMgr.Msgs.M0052E;                             //ファイル情報
-            tsmiAnalyze.Text = ResMgr.Msgs.M0231F;                              //類似画像チェック用データの作成
+            tsmiAnalyze.Text = ResMgr.Msgs.M0231F;                              //選択した登録済み画像ファイル解析
             tsmiUnReg.Text = ResMgr.Msgs.M00075;                                //登録解除
             tsmiDeleteFile.Text = ResMgr.Msgs.M00076;                           //ファイル削除
             tsmiOtherCmd.Text = ResMgr.Msgs.M0231A;                             //その他のコマンド
