@@ -62,7 +62,7 @@ namespace AssistCollector
 				return new GifPlayer();
 			}
 			else {
-				if( oldPreview is ImagePanel ) {
+				if( oldPreview != null && oldPreview.GetType() == typeof(ImagePanel) ) {
 					return null;
 				}
 				return new ImagePanel();

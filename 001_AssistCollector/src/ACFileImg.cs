@@ -65,12 +65,12 @@ namespace AssistCollector
 		#region 基本操作メソッド
 
 		/// <summary>
-		/// Returns null when the old preview is already an ImagePanel, so it can be reused;
-		/// otherwise a new ImagePanel.
+		/// Returns null when the old preview is already an ImagePanel (not a derived SusiePanel),
+		/// so it can be reused; otherwise a new ImagePanel.
 		/// </summary>
 		public override IPreview CreatePreview(IPreview oldPreview)
 		{
-			if (oldPreview is ImagePanel)
+			if (oldPreview != null && oldPreview.GetType() == typeof(ImagePanel))
 			{
 				return null;
 			}
