@@ -25,6 +25,12 @@ namespace AssistCollector
         {
         }
 
+        public override IPreview CreatePreview(IPreview oldPreview)
+        {
+            if (oldPreview is VideoPlayer) return null;
+            return new VideoPlayer();
+        }
+
         public override bool CanBulkFetchingOfImage()
         {
             return true;

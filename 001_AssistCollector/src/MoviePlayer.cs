@@ -8,8 +8,9 @@ namespace AssistCollector
     /// 動画再生コントロール基底クラス
     /// </summary>
     /// <remarks>
-    /// The player made by createPlayer sits in MoviePartPanel; below it a bar plays, pauses and
-    /// stops it. A file starts playing when it is loaded.
+    /// The player made by createPlayer sits in MoviePartPanel; below it a bar plays, pauses,
+    /// stops and seeks it. A movie starts playing when it is loaded with the auto-play setting
+    /// on or in a slide show; the subclasses' players start on load.
     /// </remarks>
     public abstract class MoviePlayer : UserControl, IPreview
     {
@@ -24,6 +25,8 @@ namespace AssistCollector
         private Panel controlPanel;
         private Button btnPlay;
         private Button btnStop;
+        private TrackBar seekBar;
+        private Timer seekTimer;
 
         public event MouseEventHandler FileMouseMove;
         public event EventHandler NotifyNextSlideShow;
@@ -70,7 +73,11 @@ namespace AssistCollector
         protected virtual void innerLoadFile(string filePath)
         {
             player.LoadFile(filePath);
-            player.Play();
+            playing = ResMgr.Params.PreivewAutoPlay || EnabledSlideShow;
+            if (playing)
+            {
+                player.Play();
+            }
         }
 
         /// <summary>
@@ -86,15 +93,20 @@ namespace AssistCollector
             RemoveFile();
             if (acFile1 != null)
             {
-                innerLoadFile(acFile1.FullPath);
                 playing = true;
+                innerLoadFile(acFile1.FullPath);
+                seekBar.Enabled = player.CanSeek;
+                seekTimer.Start();
             }
         }
 
         public void RemoveFile()
         {
+            seekTimer.Stop();
             innerRemoveFile();
             playing = false;
+            seekBar.Value = 0;
+            seekBar.Enabled = false;
         }
 
         /// <summary>
@@ -148,12 +160,39 @@ namespace AssistCollector
             playing = false;
         }
 
+        /// <summary>
+        /// The seek bar runs from 0 to 1000 over the movie's length.
+        /// </summary>
+        private void seekBar_Scroll(object sender, EventArgs e)
+        {
+            player.CurrentPosition = player.MovieLength * seekBar.Value / seekBar.Maximum;
+        }
+
+        private void seekTimer_Tick(object sender, EventArgs e)
+        {
+            if (player.CanSeek && (Control.MouseButtons & MouseButtons.Left) == 0)
+            {
+                seekBar.Value = (int)(seekBar.Maximum * Math.Min(1, player.CurrentPosition / player.MovieLength));
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                seekTimer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
             this.MoviePartPanel = new Panel();
             this.controlPanel = new Panel();
             this.btnPlay = new Button();
             this.btnStop = new Button();
+            this.seekBar = new TrackBar();
+            this.seekTimer = new Timer();
             this.controlPanel.SuspendLayout();
             this.SuspendLayout();
             //
@@ -166,6 +205,7 @@ namespace AssistCollector
             //
             // controlPanel
             //
+            this.controlPanel.Controls.Add(this.seekBar);
             this.controlPanel.Controls.Add(this.btnStop);
             this.controlPanel.Controls.Add(this.btnPlay);
             this.controlPanel.Dock = DockStyle.Bottom;
@@ -190,6 +230,22 @@ namespace AssistCollector
             this.btnStop.TabIndex = 1;
             this.btnStop.UseVisualStyleBackColor = true;
             this.btnStop.Click += new EventHandler(this.btnStop_Click);
+            //
+            // seekBar
+            //
+            this.seekBar.AutoSize = false;
+            this.seekBar.Dock = DockStyle.Fill;
+            this.seekBar.Enabled = false;
+            this.seekBar.Maximum = 1000;
+            this.seekBar.Name = "seekBar";
+            this.seekBar.TabIndex = 2;
+            this.seekBar.TickStyle = TickStyle.None;
+            this.seekBar.Scroll += new EventHandler(this.seekBar_Scroll);
+            //
+            // seekTimer
+            //
+            this.seekTimer.Interval = 500;
+            this.seekTimer.Tick += new EventHandler(this.seekTimer_Tick);
             //
             // MoviePlayer
             //

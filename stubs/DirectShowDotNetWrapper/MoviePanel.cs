@@ -1,7 +1,7 @@
 // Stand-in for the DirectShow movie wrapper DirectShowDotNetWrapper: movie player control.
 // DirectShow is a Windows media host; this shows frames that Debian's ffmpeg grabs and takes the
-// length from ffprobe. It keeps the play, pause and stop state and the position, but plays no
-// picture or sound.
+// length from ffprobe. It keeps the play, pause and stop state and the position, and shows the
+// frame at the position on load and on a seek, but plays no moving picture or sound.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -57,6 +57,7 @@ namespace DirectShowDotNetWrapper
             {
                 position = value;
                 if (playWatch.IsRunning) playWatch.Restart();
+                showFrame();
             }
         }
 
@@ -92,9 +93,7 @@ namespace DirectShowDotNetWrapper
             string output = run("ffprobe", string.Format("-v error -show_entries format=duration -of default=noprint_wrappers=1:nokey=1 \"{0}\"", this.filePath));
             movieLength = double.TryParse(output.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out length) ? length : 0;
 
-            Exception exception;
-            frame = GetSnapShotImage(out exception);
-            Invalidate();
+            showFrame();
 
             if (autoPlay) Play();
         }
@@ -179,6 +178,14 @@ namespace DirectShowDotNetWrapper
         {
             this.timeoutAction = timeoutAction;
             this.timeoutSec = timeoutSec;
+        }
+
+        private void showFrame()
+        {
+            if (frame != null) frame.Dispose();
+            Exception exception;
+            frame = GetSnapShotImage(out exception);
+            Invalidate();
         }
 
         protected override void OnPaint(PaintEventArgs e)
