@@ -6,6 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
+// Pictures come through the clipboard stand-in (stubs/XClipboard).
+using Clipboard = XClipboard.Clipboard;
 
 
 namespace AssistCollector {
@@ -706,9 +708,9 @@ namespace AssistCollector {
 		#region クリップボードから取込み(1st)
 		private void btnImage_Click(object sender, EventArgs e) {
 			try {
-				//クリップボードに画像が無い場合nullが返る。
+				//クリップボードに画像が無い場合nullが返る。（Mono では空のクリップボードで iData も null）
 				IDataObject iData = Clipboard.GetDataObject();
-				Bitmap paste_image = (Bitmap)iData.GetData(DataFormats.Bitmap);
+				Bitmap paste_image = iData == null ? null : (Bitmap)iData.GetData(DataFormats.Bitmap);
 				if (paste_image != null) {
 					addBitmap(createThumb(paste_image));
 					paste_image.Dispose();

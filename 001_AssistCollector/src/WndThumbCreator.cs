@@ -11,6 +11,8 @@ using AssistCollector.Properties;
 using ACCom;
 using Drawing = System.Drawing;
 using ACThumbCom;
+// Pictures come through the clipboard stand-in (stubs/XClipboard).
+using Clipboard = XClipboard.Clipboard;
 
 namespace AssistCollector
 {
@@ -1001,8 +1003,8 @@ namespace AssistCollector
             {
                 IDataObject iData = Clipboard.GetDataObject();
                 // A clipboard without bitmap data gives null here, which leads to the message
-                // below.
-                Bitmap image = (Bitmap)iData.GetData(DataFormats.Bitmap);
+                // below; so does an empty clipboard, for which Mono gives no data object.
+                Bitmap image = iData == null ? null : (Bitmap)iData.GetData(DataFormats.Bitmap);
                 if (image != null)
                 {
                     addBitmap(createThumb(image));
