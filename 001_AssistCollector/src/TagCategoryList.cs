@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using ACCom;
 
@@ -8,8 +9,8 @@ namespace AssistCollector
 {
     /// <summary>
     /// All tag categories (ResMgr.TagCategoryList), saved in the data folder. The unclassified
-    /// category is not saved: Load fills it with the tags of the registered files that no other
-    /// category holds.
+    /// category is not saved: it holds the tags of the registered files that no other category
+    /// holds, made at Load and made again when files change or a tag or category is taken out.
     /// </summary>
     public class TagCategoryList : IDisposable
     {
@@ -89,6 +90,7 @@ namespace AssistCollector
             }
             list.Remove(tagCategory);
             delList.Add(tagCategory);
+            updateUnclassifiedTagCategory();
             return true;
         }
 
@@ -101,6 +103,7 @@ namespace AssistCollector
             }
             delList.Remove(tagCategory);
             list.Add(tagCategory);
+            updateUnclassifiedTagCategory();
             return true;
         }
 
@@ -115,6 +118,10 @@ namespace AssistCollector
         public void RemoveTagName(long identifier, string tagName)
         {
             GetTagCategory(identifier).RemoveTagName(tagName);
+            if (identifier != unclassifiedTagCategory.Identifier)
+            {
+                updateUnclassifiedTagCategory();
+            }
         }
 
         public bool IsExistsTagName(long identifier, string tagName)
@@ -131,13 +138,43 @@ namespace AssistCollector
                 list = (List<TagCategory>)ComFunc.LoadBinaryFile2(filePath, typeof(List<TagCategory>));
                 ResMgr.ACLog.WriteLine(string.Format(ResMgr.Msgs.M00011, filePath));
             }
-            unclassifiedTagCategory = new TagCategory(0, ResMgr.Msgs.M02001);
+            unclassifiedTagCategory = createUnclassifiedTagCategory();
+            acFileMgr.RegistACFileChangeEvent(acFileMgr_ACFileChanged);
+        }
+
+        private TagCategory createUnclassifiedTagCategory()
+        {
+            TagCategory unclassified = new TagCategory(0, ResMgr.Msgs.M02001);
             foreach (string tagName in acFileMgr.SearchEtcTag(new string[0]))
             {
                 if (!list.Exists((tagCategory) => tagCategory.IsExistsTagName(tagName)))
                 {
-                    unclassifiedTagCategory.AddTagName(tagName);
+                    unclassified.AddTagName(tagName);
                 }
+            }
+            return unclassified;
+        }
+
+        /// <summary>
+        /// Makes the unclassified category again, as the next start loads it, and tells the
+        /// category views when it changed.
+        /// </summary>
+        private void updateUnclassifiedTagCategory()
+        {
+            TagCategory unclassified = createUnclassifiedTagCategory();
+            if (!unclassified.TagNames.SequenceEqual(unclassifiedTagCategory.TagNames))
+            {
+                unclassifiedTagCategory = unclassified;
+                ResMgr.ACFileSys.TagCategoryCangedRaiseEvent(new ACTagCategoryChangedEventArgs(unclassified.Identifier));
+            }
+        }
+
+        // ファイルの追加・変更・削除でタグが変わる
+        private void acFileMgr_ACFileChanged(object sender, ACFileChangeEventArgs e)
+        {
+            if (e.Action == ACAction.Add || e.Action == ACAction.Change || e.Action == ACAction.Remove)
+            {
+                updateUnclassifiedTagCategory();
             }
         }
 
@@ -150,6 +187,7 @@ namespace AssistCollector
 
         public void Dispose()
         {
+            acFileMgr.UnRegistACFileChangeEvent(acFileMgr_ACFileChanged);
         }
     }
 
