@@ -854,8 +854,11 @@ namespace AssistCollector
                     String[] tagArray = new String[fileDropList.Count];
                     fileDropList.CopyTo(tagArray, 0);
 
-                    // ターゲットノードをクリア
-                    ResMgr.WndMgr.ClearWndTagTreeTargetNode();
+                    // ターゲットノードをクリア（クリップボードも空になるため、コピーは残して何度でも貼り付けられるようにする）
+                    if (action != "COPY")
+                    {
+                        ResMgr.WndMgr.ClearWndTagTreeTargetNode();
+                    }
 
                     // Convert.ToInt64 turns a null string into 0, so clipboard data without an
                     // identifier is looked up as tree 0.
