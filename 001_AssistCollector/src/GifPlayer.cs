@@ -58,22 +58,7 @@ namespace AssistCollector
 		/// <returns>プレイヤーコントロール</returns>
 		protected override IPlayer createPlayer()
 		{
-			moviePanel = new ACMoviePanel();
-			// On player timeout the error is logged and shown, resources are closed, then the
-			// process is killed outright.
-			moviePanel.SetTimeoutAction(delegate()
-			{
-				ResMgr.ACLog.WriteLine(ResMgr.Msgs.M02105);
-				MessageBox.Show(ResMgr.Msgs.M02105, ResMgr.ACAplName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				ResMgr.Close(true);
-				System.Diagnostics.Process proc = System.Diagnostics.Process.GetCurrentProcess();
-				proc.Kill();
-			},
-			ResMgr.Params.PlayerTimeout);
-			moviePanel.Dock = System.Windows.Forms.DockStyle.Fill;
-			MoviePartPanel.Controls.Add(moviePanel);
-			moviePanel.MouseUp += new MouseEventHandler(moviePanel_MouseUp);
-
+			moviePanel = createMoviePanel();
 			return moviePanel;
 		}
 

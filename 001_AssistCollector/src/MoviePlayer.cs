@@ -68,6 +68,31 @@ namespace AssistCollector
         protected abstract IPlayer createPlayer();
 
         /// <summary>
+        /// ACMoviePanel を作成して MoviePartPanel に配置する
+        /// </summary>
+        /// <remarks>
+        /// On player timeout the error is logged and shown, resources are closed, then the process
+        /// is killed outright.
+        /// </remarks>
+        protected ACMoviePanel createMoviePanel()
+        {
+            ACMoviePanel moviePanel = new ACMoviePanel();
+            moviePanel.SetTimeoutAction(delegate()
+            {
+                ResMgr.ACLog.WriteLine(ResMgr.Msgs.M02105);
+                MessageBox.Show(ResMgr.Msgs.M02105, ResMgr.ACAplName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ResMgr.Close(true);
+                System.Diagnostics.Process proc = System.Diagnostics.Process.GetCurrentProcess();
+                proc.Kill();
+            },
+            ResMgr.Params.PlayerTimeout);
+            moviePanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            MoviePartPanel.Controls.Add(moviePanel);
+            moviePanel.MouseUp += new MouseEventHandler(moviePanel_MouseUp);
+            return moviePanel;
+        }
+
+        /// <summary>
         /// ファイル読込中処理
         /// </summary>
         protected virtual void innerLoadFile(string filePath)

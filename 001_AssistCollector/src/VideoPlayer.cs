@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace AssistCollector
 {
@@ -17,19 +16,7 @@ namespace AssistCollector
 		/// <returns>プレイヤーコントロール</returns>
 		protected override IPlayer createPlayer()
 		{
-			moviePanel = new ACMoviePanel();
-			// As GifPlayer: on player timeout the data is saved and the process ends.
-			moviePanel.SetTimeoutAction(delegate()
-			{
-				ResMgr.ACLog.WriteLine(ResMgr.Msgs.M02105);
-				MessageBox.Show(ResMgr.Msgs.M02105, ResMgr.ACAplName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				ResMgr.Close(true);
-				System.Diagnostics.Process.GetCurrentProcess().Kill();
-			},
-			ResMgr.Params.PlayerTimeout);
-			moviePanel.Dock = DockStyle.Fill;
-			MoviePartPanel.Controls.Add(moviePanel);
-			moviePanel.MouseUp += new MouseEventHandler(moviePanel_MouseUp);
+			moviePanel = createMoviePanel();
 			moviePanel.NotifyCompleted += new EventHandler(moviePanel_NotifyCompleted);
 
 			return moviePanel;
