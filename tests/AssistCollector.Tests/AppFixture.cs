@@ -35,6 +35,19 @@ namespace AssistCollector.Tests
             }
         }
 
+        /// <summary>
+        /// Switches Susie on with the stand-in plug-ins, as the settings do for the next start.
+        /// </summary>
+        public void EnableSusie()
+        {
+            if (!ResMgr.Params.IsEnabledSPI)
+            {
+                ResMgr.Params.IsEnabledSPI = true;
+                ResMgr.Params.SPIFolderPath = Path.GetDirectoryName(TestFiles.PlugIn("ifppm.spi"));
+                Reopen();
+            }
+        }
+
         /// <summary>Saves every list and closes the managers, as at shutdown.</summary>
         public void Close()
         {

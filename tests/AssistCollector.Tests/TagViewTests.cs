@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace AssistCollector.Tests
@@ -9,15 +15,42 @@ namespace AssistCollector.Tests
     /// own change handlers keep the views in step with the tag and category commands.
     /// </summary>
     [Collection("App")]
-    public class TagViewTests : IClassFixture<AppFixture>
+    public class TagViewTests : IClassFixture<AppFixture>, IDisposable
     {
+        private readonly string dir = TestFiles.NewFolder();
+
         public TagViewTests(AppFixture app)
         {
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
         }
 
         private static T Control<T>(Form wnd, string name)
         {
             return (T)wnd.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wnd);
+        }
+
+        /// <summary>Runs the window's own handler, as a click does.</summary>
+        private static void Handle(Form wnd, string handler, EventArgs e)
+        {
+            wnd.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wnd, new object[] { null, e });
+        }
+
+        /// <summary>Opens the node's context menu and clicks the item if it is offered.</summary>
+        private static bool Menu(WndTagTree wnd, string item, params string[] node)
+        {
+            TagTreeView view = Control<TagTreeView>(wnd, "tvTag");
+            view.ContextMenuNode = view.GetTreeNode(node);
+            Handle(wnd, "contextMenuStrip_ContextMenuOpening", new CancelEventArgs());
+            bool offered = Control<ToolStripMenuItem>(wnd, item).Enabled;
+            if (offered)
+            {
+                Handle(wnd, item + "_Click", EventArgs.Empty);
+            }
+            return offered;
         }
 
         [Fact]
@@ -73,6 +106,82 @@ namespace AssistCollector.Tests
                 Assert.NotNull(view.GetCategoryNode(ResMgr.TagCategoryList.unclassifiedTagCategory.Identifier));
                 wnd.Close();
             }
+        }
+    
+        [Fact]
+        public void TagTreeWindowPastesACopiedNodeUnderTwoNodes()
+        {
+            Ui.Run(tagTreeWindowPastesACopiedNodeTwice);
+        }
+
+        private void tagTreeWindowPastesACopiedNodeTwice()
+        {
+            long id = ResMgr.TagTreeList.CreateNewTree("pasteTree").Identifier;
+            Cmd undo;
+            foreach (string name in new[] { "copied", "first", "second" })
+            {
+                Assert.Equal(Cmd.Status.Success, new AddTagNodeCmd(id, new[] { name }).Exec(out undo));
+            }
+            WindowMgr wndMgr = ResMgr.WndMgr;
+            using (DockPanel dockPanel = new DockPanel())
+            {
+                ResMgr.WndMgr = new WindowMgr(dockPanel, false);
+                try
+                {
+                    using (WndTagTree wnd = ResMgr.WndMgr.CreateWndTagTree(id, new string[0]))
+                    {
+                        wnd.Show();
+                        TagTreeView view = Control<TagTreeView>(wnd, "tvTag");
+                        Assert.True(Menu(wnd, "tsmiCopy", "copied"));
+                        Assert.True(Menu(wnd, "tsmiPaste", "first"));
+                        Assert.True(Menu(wnd, "tsmiPaste", "second"));
+                        Assert.NotNull(view.GetTreeNode(new[] { "first", "copied" }));
+                        Assert.NotNull(view.GetTreeNode(new[] { "second", "copied" }));
+                        wnd.Close();
+                    }
+                }
+                finally
+                {
+                    ResMgr.WndMgr = wndMgr;
+                }
+            }
+        }
+
+        [Fact]
+        public void TagCategoryWindowSortsAFilesTagAndTheUnclassifiedCategoryFollows()
+        {
+            string path = Path.Combine(dir, "tagged.txt");
+            File.WriteAllText(path, "tagged");
+            Ui.Run(() =>
+            {
+                using (WndTagCategory wnd = new WndTagCategory(-1, ""))
+                {
+                    wnd.Show();
+                    TagCategoryView view = Control<TagCategoryView>(wnd, "tvCtg");
+                    long unclassified = ResMgr.TagCategoryList.unclassifiedTagCategory.Identifier;
+                    // A tag put on a file is unclassified.
+                    ResMgr.ACFileSys.Exec(new RegistCmdProc(new[] { path }, new[] { "sortedTag" }));
+                    Ui.PumpUntil(() => view.GetTreeNode(unclassified, "sortedTag") != null);
+                    Assert.NotNull(view.GetTreeNode(unclassified, "sortedTag"));
+
+                    // Dropped on a new category, it leaves the unclassified one.
+                    Handle(wnd, "tsmiNewCategory_Click", EventArgs.Empty);
+                    long id = ResMgr.TagCategoryList.TagCategories.Last().Identifier;
+                    Assert.Equal(ResMgr.Msgs.M02007, view.GetCategoryNode(id).Text);
+                    StringCollection tags = new StringCollection();
+                    tags.Add("sortedTag");
+                    Handle(wnd, "tvCtg_NodeDragDrop", new DragDropTreeViewEventArgs(view.GetCategoryNode(id), new DataObject("ACSelectedTags", tags)));
+                    Assert.NotNull(view.GetTreeNode(id, "sortedTag"));
+                    Assert.Null(view.GetTreeNode(unclassified, "sortedTag"));
+
+                    // Taken out of the category, it is unclassified again.
+                    view.ContextMenuNode = view.GetTreeNode(id, "sortedTag");
+                    Handle(wnd, "tsmiDelete_Click", EventArgs.Empty);
+                    Assert.Null(view.GetTreeNode(id, "sortedTag"));
+                    Assert.NotNull(view.GetTreeNode(unclassified, "sortedTag"));
+                    wnd.Close();
+                }
+            });
         }
     }
 }

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
+using Xunit;
 
 namespace AssistCollector.Tests
 {
@@ -50,6 +54,35 @@ namespace AssistCollector.Tests
                     }
                 }
             }
+        }
+
+        public static void WriteJpeg(string path, Color colour)
+        {
+            using (Bitmap bmp = new Bitmap(64, 48))
+            {
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(colour);
+                }
+                bmp.Save(path, ImageFormat.Jpeg);
+            }
+        }
+
+        public static void Ffmpeg(string arguments)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("ffmpeg", "-v error -y " + arguments);
+            info.UseShellExecute = false;
+            using (Process process = Process.Start(info))
+            {
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        public static void AssertNear(Color expected, Color actual)
+        {
+            Assert.True(Math.Abs(expected.R - actual.R) < 24 && Math.Abs(expected.G - actual.G) < 24 && Math.Abs(expected.B - actual.B) < 24,
+                "expected about " + expected + ", got " + actual);
         }
 
         public static void WriteTar(string path, params KeyValuePair<string, byte[]>[] entries)

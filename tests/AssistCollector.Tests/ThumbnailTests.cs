@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -22,13 +21,7 @@ namespace AssistCollector.Tests
         {
             // The notices that WndMain's context would run.
             ResMgr.UISyncContext = TaskScheduler.Default;
-            if (!ResMgr.Params.IsEnabledSPI)
-            {
-                // Susie is switched on in the settings, which take effect at the next start.
-                ResMgr.Params.IsEnabledSPI = true;
-                ResMgr.Params.SPIFolderPath = Path.GetDirectoryName(TestFiles.PlugIn("ifppm.spi"));
-                app.Reopen();
-            }
+            app.EnableSusie();
         }
 
         public void Dispose()
@@ -50,13 +43,13 @@ namespace AssistCollector.Tests
             switch (kind)
             {
                 case "jpeg":
-                    writeJpeg(path, colour);
+                    TestFiles.WriteJpeg(path, colour);
                     break;
                 case "gif":
-                    ffmpeg("-f lavfi -i testsrc=size=64x48:rate=5 -t 1 -f gif \"" + path + "\"");
+                    TestFiles.Ffmpeg("-f lavfi -i testsrc=size=64x48:rate=5 -t 1 -f gif \"" + path + "\"");
                     break;
                 case "zip":
-                    writeJpeg(Path.Combine(dir, "b.jpg"), colour);
+                    TestFiles.WriteJpeg(Path.Combine(dir, "b.jpg"), colour);
                     File.WriteAllText(Path.Combine(dir, "a.txt"), "not an image");
                     using (ZipOutputStream zip = new ZipOutputStream(File.Create(path)))
                     {
@@ -70,7 +63,7 @@ namespace AssistCollector.Tests
                     break;
                 case "video":
                     path = Path.Combine(dir, "file.mp4");
-                    ffmpeg("-f lavfi -i color=c=0x3080c0:s=64x48:r=10:d=1 -c:v mpeg4 \"" + path + "\"");
+                    TestFiles.Ffmpeg("-f lavfi -i color=c=0x3080c0:s=64x48:r=10:d=1 -c:v mpeg4 \"" + path + "\"");
                     break;
                 case "ppm":
                     TestFiles.WritePpm(path, 64, 48);
@@ -98,7 +91,7 @@ namespace AssistCollector.Tests
                 else
                 {
                     Assert.Equal(ThumbType.Jpg, thumb.Type);
-                    assertNear(colour, thumb.Bmp.GetPixel(thumb.Bmp.Width / 2, thumb.Bmp.Height / 2));
+                    TestFiles.AssertNear(colour, thumb.Bmp.GetPixel(thumb.Bmp.Width / 2, thumb.Bmp.Height / 2));
                 }
             }
             finally
@@ -111,7 +104,7 @@ namespace AssistCollector.Tests
         public void DeletingAllPagesDropsTheCachedThumbnail()
         {
             string path = Path.Combine(dir, "a.jpg");
-            writeJpeg(path, Color.Red);
+            TestFiles.WriteJpeg(path, Color.Red);
             ACFile acFile = ACFileFactory.GetInstance().Create(path, new FileInfo(path).Length);
             acFile.Id = Interlocked.Increment(ref nextId);
             waitFor(ACThumbAction.ThumbCreate, acFile, () => ResMgr.ACThumbMgr.ReqCreateThumb(acFile));
@@ -171,7 +164,7 @@ namespace AssistCollector.Tests
                     gif.SelectActiveFrame(FrameDimension.Time, i);
                     Assert.Equal(25, BitConverter.ToInt32(gif.GetPropertyItem(0x5100).Value, 0));
                 }
-                assertNear(Color.Blue, gif.GetPixel(10, 5));
+                TestFiles.AssertNear(Color.Blue, gif.GetPixel(10, 5));
             }
         }
 
@@ -180,7 +173,7 @@ namespace AssistCollector.Tests
         {
             // Red for the first 1.5 s, then blue.
             string path = Path.Combine(dir, "range.mp4");
-            ffmpeg("-f lavfi -i color=c=red:s=64x48:r=10:d=1.5 -f lavfi -i color=c=blue:s=64x48:r=10:d=2.5 -filter_complex [0][1]concat=n=2:v=1 -c:v mpeg4 \"" + path + "\"");
+            TestFiles.Ffmpeg("-f lavfi -i color=c=red:s=64x48:r=10:d=1.5 -f lavfi -i color=c=blue:s=64x48:r=10:d=2.5 -filter_complex [0][1]concat=n=2:v=1 -c:v mpeg4 \"" + path + "\"");
             ACFile acFile = new ACFileVideo(path, new FileInfo(path).Length);
 
             // From 1 s to 3 s, every 500 ms.
@@ -190,9 +183,9 @@ namespace AssistCollector.Tests
             Bitmap[] frames = cmd.FetchingBmpArray;
             Assert.Equal(4, frames.Length);
             Assert.All(frames, f => Assert.Equal(new Size(32, 24), f.Size));
-            assertNear(Color.Red, frames[0].GetPixel(16, 12));
-            assertNear(Color.Blue, frames[1].GetPixel(16, 12));
-            assertNear(Color.Blue, frames[3].GetPixel(16, 12));
+            TestFiles.AssertNear(Color.Red, frames[0].GetPixel(16, 12));
+            TestFiles.AssertNear(Color.Blue, frames[1].GetPixel(16, 12));
+            TestFiles.AssertNear(Color.Blue, frames[3].GetPixel(16, 12));
         }
 
         /// <summary>Sends the request and waits for the notice of the action on the file.</summary>
@@ -253,33 +246,5 @@ namespace AssistCollector.Tests
             return acFile;
         }
 
-        private static void writeJpeg(string path, Color colour)
-        {
-            using (Bitmap bmp = new Bitmap(64, 48))
-            {
-                using (Graphics g = Graphics.FromImage(bmp))
-                {
-                    g.Clear(colour);
-                }
-                bmp.Save(path, ImageFormat.Jpeg);
-            }
-        }
-
-        private static void ffmpeg(string arguments)
-        {
-            ProcessStartInfo info = new ProcessStartInfo("ffmpeg", "-v error -y " + arguments);
-            info.UseShellExecute = false;
-            using (Process process = Process.Start(info))
-            {
-                Assert.True(process.WaitForExit(60000));
-                Assert.Equal(0, process.ExitCode);
-            }
-        }
-
-        private static void assertNear(Color expected, Color actual)
-        {
-            Assert.True(Math.Abs(expected.R - actual.R) < 24 && Math.Abs(expected.G - actual.G) < 24 && Math.Abs(expected.B - actual.B) < 24,
-                "expected about " + expected + ", got " + actual);
-        }
     }
 }
