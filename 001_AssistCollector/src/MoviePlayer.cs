@@ -8,9 +8,9 @@ namespace AssistCollector
     /// 動画再生コントロール基底クラス
     /// </summary>
     /// <remarks>
-    /// The player made by createPlayer sits in MoviePartPanel; below it a bar plays, pauses,
-    /// stops and seeks it. A movie starts playing when it is loaded with the auto-play setting
-    /// on or in a slide show; the subclasses' players start on load.
+    /// The player made by createPlayer sits in MoviePartPanel; below it a seek bar and the
+    /// buttons that play, pause and stop it. A movie starts playing when it is loaded with the
+    /// auto-play setting on or in a slide show; the subclasses' players start on load.
     /// </remarks>
     public abstract class MoviePlayer : UserControl, IPreview
     {
@@ -230,11 +230,11 @@ namespace AssistCollector
             //
             // controlPanel
             //
-            this.controlPanel.Controls.Add(this.seekBar);
             this.controlPanel.Controls.Add(this.btnStop);
             this.controlPanel.Controls.Add(this.btnPlay);
+            this.controlPanel.Controls.Add(this.seekBar);
             this.controlPanel.Dock = DockStyle.Bottom;
-            this.controlPanel.Height = 26;
+            this.controlPanel.Height = 50;
             this.controlPanel.Name = "controlPanel";
             this.controlPanel.TabIndex = 1;
             //
@@ -259,7 +259,8 @@ namespace AssistCollector
             // seekBar
             //
             this.seekBar.AutoSize = false;
-            this.seekBar.Dock = DockStyle.Fill;
+            this.seekBar.Dock = DockStyle.Top;
+            this.seekBar.Height = 24;
             this.seekBar.Enabled = false;
             this.seekBar.Maximum = 1000;
             this.seekBar.Name = "seekBar";
