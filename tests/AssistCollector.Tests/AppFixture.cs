@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -167,6 +168,49 @@ namespace AssistCollector.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+    }
+
+    /// <summary>
+    /// The dialogs a user answers while the program starts or shuts down on the UI thread: each
+    /// modal form is handed to answer once, when shown; buttons are pressed through BeginInvoke, so
+    /// a dialog they open is answered in turn. Returns what was asked: each form's type name, or
+    /// the text of a message box (Mono's MessageBoxForm).
+    /// </summary>
+    internal static class Dialogs
+    {
+        public static List<string> Answering(Action action, Action<Form> answer)
+        {
+            List<string> asked = new List<string>();
+            HashSet<Form> seen = new HashSet<Form>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Enabled && seen.Add(f)).ToArray())
+                    {
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        asked.Add(text != null ? (string)text.GetValue(form) : form.GetType().Name);
+                        answer(form);
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return asked;
+        }
+
+        public static void Press(Button button)
+        {
+            button.BeginInvoke(new Action(button.PerformClick));
+        }
+
+        /// <summary>Types text into the dialog's text box and presses its OK.</summary>
+        public static void Enter(Form form, string text)
+        {
+            form.Controls.OfType<TextBox>().First().Text = text;
+            Press((Button)form.AcceptButton);
         }
     }
 

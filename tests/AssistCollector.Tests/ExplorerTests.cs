@@ -116,22 +116,17 @@ namespace AssistCollector.Tests
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        /// <summary>Answers the next dialog (a confirmation, an input) with OK after fill has made its entries.</summary>
-        private static void answer(Action<Form> fill)
+        /// <summary>Runs the handler and answers its dialogs (a confirmation, an input) with OK after fill has made its entries.</summary>
+        private static void answer(Action<Form> fill, WndExplorer wnd, string handler)
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += (s, e) =>
+            Dialogs.Answering(() => handle(wnd, handler, null, EventArgs.Empty), (f) =>
             {
-                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault((f) => f.Modal && !(f is WndProgress));
-                if (dlg != null)
+                if (!(f is WndProgress))
                 {
-                    timer.Dispose();
-                    fill(dlg);
-                    dlg.DialogResult = DialogResult.OK;
+                    fill(f);
+                    f.DialogResult = DialogResult.OK;
                 }
-            };
-            timer.Start();
+            });
         }
 
         /// <summary>Every explorer of the test closed and the main window's manager put back.</summary>
@@ -175,8 +170,7 @@ namespace AssistCollector.Tests
             paint.Tick += (s, e) => view.Refresh();
             paint.Start();
             handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
-            answer((f) => { });
-            handle(wnd, "tsmiUnReg_Click", null, EventArgs.Empty);
+            answer((f) => { }, wnd, "tsmiUnReg_Click");
             paint.Dispose();
             Application.ThreadException -= onError;
 
@@ -205,8 +199,7 @@ namespace AssistCollector.Tests
             // ACFileSys keeps the recycle folder of the first data folder of the test process.
             string recycled = ACFileSys.GetDeleteFilePath(red);
             Directory.CreateDirectory(recycled.Substring(0, recycled.LastIndexOf('\\')));
-            answer((f) => { });
-            handle(wnd, "tsmiDeleteFile_Click", null, EventArgs.Empty);
+            answer((f) => { }, wnd, "tsmiDeleteFile_Click");
             Assert.False(File.Exists(red.FullPath) || File.Exists(blue.FullPath));
             Assert.True(File.Exists(recycled));
             Assert.Empty(ResMgr.ACFileMgr.GetFiles(red.FullPath));
@@ -290,21 +283,18 @@ namespace AssistCollector.Tests
             ACFile acFile = regist("op.png", Color.Red);
             string moved = Directory.CreateDirectory(Path.Combine(dir, "moved")).FullName;
             WndExplorer wnd = showFolder(dir);
-            Action<string> click = (handler) =>
+            Action<Action<Form>, string> click = (fill, handler) =>
             {
                 handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
-                handle(wnd, handler, null, EventArgs.Empty);
+                answer(fill, wnd, handler);
             };
 
-            answer((f) => f.Controls.OfType<TextBox>().Single().Text = "renamed.png");
-            click("tsmiRename_Click");
+            click((f) => f.Controls.OfType<TextBox>().Single().Text = "renamed.png", "tsmiRename_Click");
             Assert.Equal(Path.Combine(dir, "renamed.png"), acFile.FullPath);
 
             DateTime date = new DateTime(2001, 2, 3, 4, 5, 6);
-            answer((f) => ((DateTimeDialog)f).SelectedDateTime = date);
-            click("tsmiCreationDate_Click");
-            answer((f) => ((DateTimeDialog)f).SelectedDateTime = date);
-            click("tsmiRegistrationDate_Click");
+            click((f) => ((DateTimeDialog)f).SelectedDateTime = date, "tsmiCreationDate_Click");
+            click((f) => ((DateTimeDialog)f).SelectedDateTime = date, "tsmiRegistrationDate_Click");
             Assert.Equal(date, acFile.GetComInfo().CreationDate);
             Assert.Equal(date, acFile.GetComInfo().RegistrationDate);
 
@@ -312,8 +302,7 @@ namespace AssistCollector.Tests
             ResMgr.Params.SlimerInfo.AddSeqNum = ResMgr.Params.SlimerInfo.ConvHead = true;
             ResMgr.Params.SlimerInfo.ConvHeadString = "pic";
             ResMgr.Params.SlimerInfo.SeqNumLen = 2;
-            answer((f) => { });
-            click("tsmiSlimer_Click");
+            click((f) => { }, "tsmiSlimer_Click");
             Assert.Equal(Path.Combine(dir, "pic01.png"), acFile.FullPath);
 
             CmdLine copy = new CmdLine("copy", 1, 2, "*", "/bin/cp", "%Target-FilePath% %Target-FolderPath%/copy.png", true, true);
@@ -323,8 +312,7 @@ namespace AssistCollector.Tests
             ResMgr.CmdLineList.Remove(copy);
             Assert.True(File.Exists(Path.Combine(dir, "copy.png")));
 
-            answer((f) => ((FolderBrowserDialog)f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).SelectedPath = moved);
-            click("tsmiChangeFolder_Click");
+            click((f) => ((FolderBrowserDialog)f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).SelectedPath = moved, "tsmiChangeFolder_Click");
             Assert.Equal(Path.Combine(moved, "pic01.png"), acFile.FullPath);
             Assert.True(File.Exists(acFile.FullPath));
         }

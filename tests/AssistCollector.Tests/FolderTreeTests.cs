@@ -68,17 +68,6 @@ namespace AssistCollector.Tests
             info.SetFolderListInfo(desktop, "desktop", desktop);
             WndExplorer exp = ResMgr.WndMgr.CreateWndExplorer(info);
             WndFolderTree wnd = ResMgr.WndMgr.CreateWndFolderTree("");
-            // The delete asks for confirmation: OK, as the user answers.
-            Timer answer = new Timer();
-            answer.Interval = 100;
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-                {
-                    ((Button)form.AcceptButton).PerformClick();
-                }
-            };
-            answer.Start();
             try
             {
                 ((Form)exp).Show();
@@ -126,13 +115,13 @@ namespace AssistCollector.Tests
                 Assert.True(Directory.Exists(moved));
                 Assert.Null(node(renamed));
                 Assert.NotNull(node(moved));
-                menu(moved, "tsmiDeleteFolder");
+                // The delete asks for confirmation: OK, as the user answers.
+                Dialogs.Answering(() => menu(moved, "tsmiDeleteFolder"), form => Dialogs.Press((Button)form.AcceptButton));
                 Assert.False(Directory.Exists(moved));
                 Assert.Null(node(moved));
             }
             finally
             {
-                answer.Dispose();
                 wnd.Close();
                 exp.Close();
                 ResMgr.WndMgr = saveWndMgr;

@@ -11,49 +11,6 @@ using Xunit;
 namespace AssistCollector.Tests
 {
     /// <summary>
-    /// The dialogs a user answers while the program starts or shuts down on the UI thread: each
-    /// modal form is handed to answer once, when shown; buttons are pressed through BeginInvoke, so
-    /// a dialog they open is answered in turn. Returns what was asked: each form's type name, or
-    /// the text of a message box (Mono's MessageBoxForm).
-    /// </summary>
-    internal static class Dialogs
-    {
-        public static List<string> Answering(Action action, Action<Form> answer)
-        {
-            List<string> asked = new List<string>();
-            HashSet<Form> seen = new HashSet<Form>();
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 200;
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Enabled && seen.Add(f)).ToArray())
-                    {
-                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        asked.Add(text != null ? (string)text.GetValue(form) : form.GetType().Name);
-                        answer(form);
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return asked;
-        }
-
-        public static void Press(Button button)
-        {
-            button.BeginInvoke(new Action(button.PerformClick));
-        }
-
-        /// <summary>Types text into the dialog's text box and presses its OK.</summary>
-        public static void Enter(Form form, string text)
-        {
-            form.Controls.OfType<TextBox>().First().Text = text;
-            Press((Button)form.AcceptButton);
-        }
-    }
-
-    /// <summary>
     /// The start as Program.Main runs it: ResMgr.Initialize asks for the data folder on the first
     /// start, the licence check refuses the typed key and goes on in trial mode, and the main window
     /// opens the default layout; the next start reads the folder from the marker and restores the
