@@ -214,6 +214,29 @@ namespace AssistCollector.Tests
         }
     }
 
+    /// <summary>The program's own private fields and handlers, as its windows reach them.</summary>
+    internal static class Private
+    {
+        /// <summary>A private field of the owner's class or of a class it derives from.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+        }
+
+        /// <summary>Runs one of the owner's own handlers, as its menu, button or view calls it.</summary>
+        public static void Handle(object owner, string handler, object sender, EventArgs e)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new[] { sender, e });
+        }
+    }
+
     [CollectionDefinition("App")]
     public class AppCollection
     {

@@ -105,21 +105,10 @@ namespace AssistCollector.Tests
             return show(info);
         }
 
-        /// <summary>Runs one of the explorer's own handlers, as its menu or view calls it.</summary>
-        private static void handle(WndExplorer wnd, string handler, object sender, EventArgs e)
-        {
-            typeof(WndExplorer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wnd, new[] { sender, e });
-        }
-
-        private static T field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         /// <summary>Runs the handler and answers its dialogs (a confirmation, an input) with OK after fill has made its entries.</summary>
         private static void answer(Action<Form> fill, WndExplorer wnd, string handler)
         {
-            Dialogs.Answering(() => handle(wnd, handler, null, EventArgs.Empty), (f) =>
+            Dialogs.Answering(() => Private.Handle(wnd, handler, null, EventArgs.Empty), (f) =>
             {
                 if (!(f is WndProgress))
                 {
@@ -158,7 +147,7 @@ namespace AssistCollector.Tests
         {
             ACFile[] files = Enumerable.Range(0, 12).Select((i) => regist("u" + i + ".png", Color.Red)).ToArray();
             WndExplorer wnd = showFolder(dir);
-            ImageListView view = field<ImageListView>(wnd, "ilvFile");
+            ImageListView view = Private.Field<ImageListView>(wnd, "ilvFile");
             Assert.Equal(12, view.Count);
 
             // The command shrinks the list while the view is suspended; the view paints meanwhile.
@@ -169,7 +158,7 @@ namespace AssistCollector.Tests
             paint.Interval = 10;
             paint.Tick += (s, e) => view.Refresh();
             paint.Start();
-            handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
+            Private.Handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
             answer((f) => { }, wnd, "tsmiUnReg_Click");
             paint.Dispose();
             Application.ThreadException -= onError;
@@ -191,9 +180,9 @@ namespace AssistCollector.Tests
             ACFile red = regist("ared.png", Color.Red);
             ACFile blue = regist("ablue.png", Color.Blue);
             WndExplorer wnd = showFolder(dir);
-            handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
+            Private.Handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
 
-            handle(wnd, "tsmiAnalyze_Click", null, EventArgs.Empty);
+            Private.Handle(wnd, "tsmiAnalyze_Click", null, EventArgs.Empty);
             Assert.True(red.IsDone(16u) && blue.IsDone(16u));
 
             // ACFileSys keeps the recycle folder of the first data folder of the test process.
@@ -217,7 +206,7 @@ namespace AssistCollector.Tests
             string target = Directory.CreateDirectory(Path.Combine(dir, "target")).FullName;
             WndExplorer from = showFolder(dir);
             WndExplorer to = showFolder(target);
-            ImageListView view = field<ImageListView>(from, "ilvFile");
+            ImageListView view = Private.Field<ImageListView>(from, "ilvFile");
 
             // A press and move on the selected item starts the drag; the drop takes its data.
             ACViewDragAndDropEventArgs drag = null;
@@ -231,11 +220,11 @@ namespace AssistCollector.Tests
             typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 60, 60, 0) });
             Assert.Equal(new[] { 0 }, drag.IndexArray);
 
-            ImageListView onto = field<ImageListView>(to, "ilvFile");
+            ImageListView onto = Private.Field<ImageListView>(to, "ilvFile");
             DragEventArgs drop = new DragEventArgs(drag.DragData, 0, item.X, item.Y, drag.Effect, DragDropEffects.None);
-            handle(to, "view_DragOver", onto, drop);
+            Private.Handle(to, "view_DragOver", onto, drop);
             Assert.Equal(DragDropEffects.Copy, drop.Effect);
-            handle(to, "view_DragDrop", onto, drop);
+            Private.Handle(to, "view_DragDrop", onto, drop);
 
             Assert.True(File.Exists(Path.Combine(target, "dred.png")));
             Assert.Equal(Path.Combine(target, "dred.png"), red.FullPath);
@@ -255,14 +244,14 @@ namespace AssistCollector.Tests
             ACFileListInfo info = new ACFileListInfo();
             info.SetOptListInfo(fav.Identifier, fav.Name, fav.Name);
             WndExplorer wnd = show(info);
-            ImageListView view = field<ImageListView>(wnd, "ilvFile");
+            ImageListView view = Private.Field<ImageListView>(wnd, "ilvFile");
             Action<ACFile[], int> drop = (acFiles, index) =>
             {
                 // The pointer is over the item at index (the first item sits at the top left).
                 Point pt = view.PointToScreen(new Point(10 + index * (view.ImageSize.Width + 8), 10));
                 DataObject data = new DataObject();
                 data.SetData(typeof(ACFile[]), acFiles);
-                handle(wnd, "view_DragDrop", view, new DragEventArgs(data, 0, pt.X, pt.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                Private.Handle(wnd, "view_DragDrop", view, new DragEventArgs(data, 0, pt.X, pt.Y, DragDropEffects.Copy, DragDropEffects.Copy));
             };
 
             drop(files, 0);
@@ -285,7 +274,7 @@ namespace AssistCollector.Tests
             WndExplorer wnd = showFolder(dir);
             Action<Action<Form>, string> click = (fill, handler) =>
             {
-                handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
+                Private.Handle(wnd, "tsmiSelectAll_Click", null, EventArgs.Empty);
                 answer(fill, wnd, handler);
             };
 
@@ -307,8 +296,8 @@ namespace AssistCollector.Tests
 
             CmdLine copy = new CmdLine("copy", 1, 2, "*", "/bin/cp", "%Target-FilePath% %Target-FolderPath%/copy.png", true, true);
             ResMgr.CmdLineList.Add(copy);
-            handle(wnd, "cmsFile_Opening", null, new CancelEventArgs());
-            field<ContextMenuStrip>(wnd, "cmsFile").Items.OfType<ToolStripMenuItem>().Single((item) => item.Tag == copy).PerformClick();
+            Private.Handle(wnd, "cmsFile_Opening", null, new CancelEventArgs());
+            Private.Field<ContextMenuStrip>(wnd, "cmsFile").Items.OfType<ToolStripMenuItem>().Single((item) => item.Tag == copy).PerformClick();
             ResMgr.CmdLineList.Remove(copy);
             Assert.True(File.Exists(Path.Combine(dir, "copy.png")));
 

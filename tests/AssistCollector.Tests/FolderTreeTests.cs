@@ -52,11 +52,6 @@ namespace AssistCollector.Tests
             }
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         private void folderTreeWindowChangesFolders(string desktop)
         {
             string a = Path.Combine(desktop, "a"), c = Path.Combine(desktop, "c");
@@ -72,8 +67,8 @@ namespace AssistCollector.Tests
             {
                 ((Form)exp).Show();
                 ((Form)wnd).Show();
-                FolderTreeView tree = Field<FolderTreeView>(wnd, "tvFolder");
-                ACTreeView tv = Field<ACTreeView>(tree, "tv");
+                FolderTreeView tree = Private.Field<FolderTreeView>(wnd, "tvFolder");
+                ACTreeView tv = Private.Field<ACTreeView>(tree, "tv");
                 Func<string, ACFolderTreeNode> node = (path) =>
                 {
                     string desktopNodePath;
@@ -90,7 +85,7 @@ namespace AssistCollector.Tests
                 Action<string, string> menu = (path, item) =>
                 {
                     click(path, MouseButtons.Right);
-                    Field<ToolStripMenuItem>(wnd, item).PerformClick();
+                    Private.Field<ToolStripMenuItem>(wnd, item).PerformClick();
                 };
 
                 // Desktop > a shows a's files in the explorer.

@@ -36,11 +36,6 @@ namespace AssistCollector.Tests
             return acFileList;
         }
 
-        private static T field<T>(Type type, object owner, string name)
-        {
-            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         private static Size shownSize(PreviewPanel panel)
         {
             using (Bitmap shown = panel.GetCurrentBitmap())
@@ -135,17 +130,17 @@ namespace AssistCollector.Tests
                     form.Show();
                     // Without the auto-play setting the video waits at its start.
                     panel.Display(files, 0);
-                    Panel previewHost = field<Panel>(typeof(PreviewPanel), panel, "previewHost");
+                    Panel previewHost = Private.Field<Panel>(panel, "previewHost");
                     MoviePlayer player = (MoviePlayer)previewHost.Controls[0];
-                    Button play = field<Button>(typeof(MoviePlayer), player, "btnPlay");
-                    TrackBar seekBar = field<TrackBar>(typeof(MoviePlayer), player, "seekBar");
+                    Button play = Private.Field<Button>(player, "btnPlay");
+                    TrackBar seekBar = Private.Field<TrackBar>(player, "seekBar");
                     TestFiles.AssertNear(Color.Red, colour());
 
                     // The user drags the seek bar to three quarters.
                     seekBar.Value = 750;
                     typeof(TrackBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(seekBar, new object[] { EventArgs.Empty });
                     TestFiles.AssertNear(Color.Blue, colour());
-                    field<Button>(typeof(MoviePlayer), player, "btnStop").PerformClick();
+                    Private.Field<Button>(player, "btnStop").PerformClick();
                     TestFiles.AssertNear(Color.Red, colour());
 
                     // Played past its first second, then paused there.

@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
@@ -28,27 +27,16 @@ namespace AssistCollector.Tests
             Directory.Delete(dir, true);
         }
 
-        private static T Control<T>(Form wnd, string name)
-        {
-            return (T)wnd.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wnd);
-        }
-
-        /// <summary>Runs the window's own handler, as a click does.</summary>
-        private static void Handle(Form wnd, string handler, EventArgs e)
-        {
-            wnd.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wnd, new object[] { null, e });
-        }
-
         /// <summary>Opens the node's context menu and clicks the item if it is offered.</summary>
         private static bool Menu(WndTagTree wnd, string item, params string[] node)
         {
-            TagTreeView view = Control<TagTreeView>(wnd, "tvTag");
+            TagTreeView view = Private.Field<TagTreeView>(wnd, "tvTag");
             view.ContextMenuNode = view.GetTreeNode(node);
-            Handle(wnd, "contextMenuStrip_ContextMenuOpening", new CancelEventArgs());
-            bool offered = Control<ToolStripMenuItem>(wnd, item).Enabled;
+            Private.Handle(wnd, "contextMenuStrip_ContextMenuOpening", null, new CancelEventArgs());
+            bool offered = Private.Field<ToolStripMenuItem>(wnd, item).Enabled;
             if (offered)
             {
-                Handle(wnd, item + "_Click", EventArgs.Empty);
+                Private.Handle(wnd, item + "_Click", null, EventArgs.Empty);
             }
             return offered;
         }
@@ -66,7 +54,7 @@ namespace AssistCollector.Tests
             using (WndTagTree wnd = new WndTagTree(id, new string[0]))
             {
                 wnd.Show();
-                TagTreeView view = Control<TagTreeView>(wnd, "tvTag");
+                TagTreeView view = Private.Field<TagTreeView>(wnd, "tvTag");
 
                 Assert.Equal(Cmd.Status.Success, new AddTagNodeCmd(id, new[] { "viewA" }).Exec(out undo));
                 Assert.Equal(Cmd.Status.Success, new AddTagNodeCmd(id, new[] { "viewA", "viewB" }).Exec(out undo));
@@ -92,7 +80,7 @@ namespace AssistCollector.Tests
             using (WndInputTagLInes wnd = new WndInputTagLInes())
             {
                 wnd.Show();
-                TagCategoryView view = Control<TagCategoryView>(wnd, "tvCtg");
+                TagCategoryView view = Private.Field<TagCategoryView>(wnd, "tvCtg");
 
                 AddTagCategoryCmd add = new AddTagCategoryCmd("viewCategory");
                 Assert.Equal(Cmd.Status.Success, add.Exec(out undo));
@@ -131,7 +119,7 @@ namespace AssistCollector.Tests
                     using (WndTagTree wnd = ResMgr.WndMgr.CreateWndTagTree(id, new string[0]))
                     {
                         wnd.Show();
-                        TagTreeView view = Control<TagTreeView>(wnd, "tvTag");
+                        TagTreeView view = Private.Field<TagTreeView>(wnd, "tvTag");
                         Assert.True(Menu(wnd, "tsmiCopy", "copied"));
                         Assert.True(Menu(wnd, "tsmiPaste", "first"));
                         Assert.True(Menu(wnd, "tsmiPaste", "second"));
@@ -157,7 +145,7 @@ namespace AssistCollector.Tests
                 using (WndTagCategory wnd = new WndTagCategory(-1, ""))
                 {
                     wnd.Show();
-                    TagCategoryView view = Control<TagCategoryView>(wnd, "tvCtg");
+                    TagCategoryView view = Private.Field<TagCategoryView>(wnd, "tvCtg");
                     long unclassified = ResMgr.TagCategoryList.unclassifiedTagCategory.Identifier;
                     // A tag put on a file is unclassified.
                     ResMgr.ACFileSys.Exec(new RegistCmdProc(new[] { path }, new[] { "sortedTag" }));
@@ -165,18 +153,18 @@ namespace AssistCollector.Tests
                     Assert.NotNull(view.GetTreeNode(unclassified, "sortedTag"));
 
                     // Dropped on a new category, it leaves the unclassified one.
-                    Handle(wnd, "tsmiNewCategory_Click", EventArgs.Empty);
+                    Private.Handle(wnd, "tsmiNewCategory_Click", null, EventArgs.Empty);
                     long id = ResMgr.TagCategoryList.TagCategories.Last().Identifier;
                     Assert.Equal(ResMgr.Msgs.M02007, view.GetCategoryNode(id).Text);
                     StringCollection tags = new StringCollection();
                     tags.Add("sortedTag");
-                    Handle(wnd, "tvCtg_NodeDragDrop", new DragDropTreeViewEventArgs(view.GetCategoryNode(id), new DataObject("ACSelectedTags", tags)));
+                    Private.Handle(wnd, "tvCtg_NodeDragDrop", null, new DragDropTreeViewEventArgs(view.GetCategoryNode(id), new DataObject("ACSelectedTags", tags)));
                     Assert.NotNull(view.GetTreeNode(id, "sortedTag"));
                     Assert.Null(view.GetTreeNode(unclassified, "sortedTag"));
 
                     // Taken out of the category, it is unclassified again.
                     view.ContextMenuNode = view.GetTreeNode(id, "sortedTag");
-                    Handle(wnd, "tsmiDelete_Click", EventArgs.Empty);
+                    Private.Handle(wnd, "tsmiDelete_Click", null, EventArgs.Empty);
                     Assert.Null(view.GetTreeNode(id, "sortedTag"));
                     Assert.NotNull(view.GetTreeNode(unclassified, "sortedTag"));
                     wnd.Close();

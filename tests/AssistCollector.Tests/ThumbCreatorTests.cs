@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -26,11 +25,6 @@ namespace AssistCollector.Tests
         public void Dispose()
         {
             Directory.Delete(dir, true);
-        }
-
-        private static void Handle(Form wnd, string handler)
-        {
-            wnd.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wnd, new object[] { null, EventArgs.Empty });
         }
 
         [Fact]
@@ -65,15 +59,15 @@ namespace AssistCollector.Tests
                             user.Dispose();
                             // An empty clipboard has no picture to take.
                             Clipboard.Clear();
-                            messages = Dialogs.Answering(() => Handle(wnd, "btnImage_Click"), form => Dialogs.Press((Button)form.AcceptButton));
+                            messages = Dialogs.Answering(() => Private.Handle(wnd, "btnImage_Click", null, EventArgs.Empty), form => Dialogs.Press((Button)form.AcceptButton));
                             // Another program copies a picture; xclip says when it holds the clipboard.
                             ProcessStartInfo info = new ProcessStartInfo("xclip", "-quiet -selection clipboard -t image/png -i \"" + picture + "\"");
                             info.UseShellExecute = false;
                             info.RedirectStandardError = true;
                             copier = Process.Start(info);
                             copier.StandardError.ReadLine();
-                            Handle(wnd, "btnImage_Click");
-                            Handle(wnd, "btnOK_Click");
+                            Private.Handle(wnd, "btnImage_Click", null, EventArgs.Empty);
+                            Private.Handle(wnd, "btnOK_Click", null, EventArgs.Empty);
                         };
                         user.Start();
                         Assert.Equal(DialogResult.OK, wnd.ShowDialog(acFile));
