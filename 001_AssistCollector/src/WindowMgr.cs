@@ -660,10 +660,10 @@ namespace AssistCollector
             // プレビューウィンドウの表示を終了しておく
             while (wndArcPrevList.Count > 0)
             {
-                // Close is expected to fire wnd_FormClosed, which removes the window from the
-                // list; without that removal this loop would never end. Archive previews are
-                // closed first so they never appear in the saved layout.
-                wndArcPrevList[0].Close();
+                // closeWindow removes the window from the list; without that removal this loop
+                // would never end. Archive previews are closed first so they never appear in the
+                // saved layout.
+                closeWindow(wndArcPrevList[0]);
             }
             string windowInfoPath = ResMgr.ACXmlFolderPath + "\\WindowInfo.xml";
             string windowStatePath = ResMgr.ACXmlFolderPath + "\\WindowState.xml";
@@ -759,11 +759,11 @@ namespace AssistCollector
             {
                 wndFolderTree.Close();
             }
-            // Each pass closes item 0 and relies on wnd_FormClosed to shrink the list, so the loop
+            // Each pass closes item 0 and relies on closeWindow to shrink the list, so the loop
             // ends when the list is empty.
             while (wndTagTreeList.Count > 0)
             {
-                wndTagTreeList[0].Close();
+                closeWindow(wndTagTreeList[0]);
             }
             if (wndOptFiles != null)
             {
@@ -775,15 +775,15 @@ namespace AssistCollector
             }
             while (wndExpList.Count > 0)
             {
-                wndExpList[0].Close();
+                closeWindow(wndExpList[0]);
             }
             while (wndPreviewList.Count > 0)
             {
-                wndPreviewList[0].Close();
+                closeWindow(wndPreviewList[0]);
             }
             while (wndArcPrevList.Count > 0)
             {
-                wndArcPrevList[0].Close();
+                closeWindow(wndArcPrevList[0]);
             }
             if (wndFileProperty != null)
             {
@@ -796,6 +796,20 @@ namespace AssistCollector
             if (wndLog != null)
             {
                 wndLog.Close();
+            }
+        }
+
+        /// <summary>
+        /// ウィンドウを閉じる（ハンドルが作られていないウィンドウは Close で破棄されるだけで
+        /// FormClosed が来ないので、ここでリストから削除する）
+        /// </summary>
+        private void closeWindow(Form wnd)
+        {
+            bool handleCreated = wnd.IsHandleCreated;
+            wnd.Close();
+            if (!handleCreated)
+            {
+                wnd_FormClosed(wnd, new FormClosedEventArgs(CloseReason.None));
             }
         }
 

@@ -110,6 +110,37 @@ namespace AssistCollector.Tests
         }
 
         /// <summary>
+        /// With the tag list's tab brought in front of the preview, the restored layout never gives
+        /// the preview a handle; the main window's close still closes it and ends, the lists are
+        /// saved, and the next start restores that layout again.
+        /// </summary>
+        [Fact]
+        public void ClosingALayoutWithAWindowNeverShownEndsAndTheNextStartRestoresIt()
+        {
+            bool[] previewShown = new bool[3];
+            for (int start = 0; start < 3; start++)
+            {
+                Ui.Run(() => Dialogs.Answering(() =>
+                {
+                    Assert.True(ResMgr.Initialize());
+                    using (WndMain main = new WndMain())
+                    {
+                        main.Show();
+                        Application.DoEvents();
+                        if (start == 0) ResMgr.WndMgr.WndTagCategory.Activate();
+                        previewShown[start] = ResMgr.WndMgr.WndPreviewList[0].IsHandleCreated;
+                        main.Close();
+                    }
+                    Assert.Empty(ResMgr.WndMgr.WndPreviewList);
+                    ResMgr.Close(false);
+                }, form => answer(form, DialogResult.OK)));
+                Assert.Equal(ACStatMgr.Status.Stop, ResMgr.StatMgr.GetStatus());
+                ResMgr.Initial = false;
+            }
+            Assert.Equal(new[] { true, false, false }, previewShown);
+        }
+
+        /// <summary>
         /// Shows the main window, opens a second explorer on the first start (so the restored
         /// layout differs from the default one), lists the docked windows and closes it.
         /// </summary>
