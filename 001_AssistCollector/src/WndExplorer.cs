@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -41,6 +42,10 @@ namespace AssistCollector
 
         /// <summary>カレントウインドウか</summary>
         private bool current = false;
+
+        /// <summary>選択中とカレントのファイル（リストが変わった時に同じファイルを選択し直す）</summary>
+        private ACFile[] selectedFiles = new ACFile[0];
+        private ACFile currentFile = null;
 
         /// <summary>サムネイルキャッシュの利用者ID</summary>
         private int thumbCacheId;
@@ -220,13 +225,19 @@ namespace AssistCollector
             {
                 updatingView = false;
             }
+            rememberSelection();
         }
 
         /// <summary>
-        /// リストの件数変更を表示に反映する
+        /// リストの件数変更を表示に反映する（選択とカレントは同じファイルの新しい位置に移し、
+        /// リストから外れたファイルの選択は外す。カレントが動いたらファイル情報とプレビューも合わせる）
         /// </summary>
         private void updateCount()
         {
+            HashSet<ACFile> selectedSet = new HashSet<ACFile>(selectedFiles);
+            int[] selectedIndex = Enumerable.Range(0, acFileList.Count).Where((int index) => selectedSet.Contains(acFileList[index])).ToArray();
+            int currentIndex = (currentFile != null) ? acFileList.IndexOf(currentFile) : -1;
+            bool currentMoved = (currentIndex != getCurrentIndex());
             updatingView = true;
             try
             {
@@ -234,16 +245,28 @@ namespace AssistCollector
                 if (thumbMode)
                 {
                     ilvFile.Count = acFileList.Count;
+                    ilvFile.SelectedIndex = selectedIndex;
+                    ilvFile.CurrentIndex = currentIndex;
                 }
                 else
                 {
                     dgvFile.RowCount = acFileList.Count;
+                    dgvFile.CurrentCell = (0 <= currentIndex) ? dgvFile.Rows[currentIndex].Cells[firstVisibleColumn()] : null;
+                    dgvFile.ClearSelection();
+                    foreach (int index in selectedIndex)
+                    {
+                        dgvFile.Rows[index].Selected = true;
+                    }
                     dgvFile.Invalidate();
                 }
             }
             finally
             {
                 updatingView = false;
+            }
+            if (currentMoved)
+            {
+                view_SelectionChanged(this, EventArgs.Empty);
             }
         }
 
@@ -271,6 +294,17 @@ namespace AssistCollector
         private ACFile[] getSelectedFiles()
         {
             return Array.ConvertAll(getSelectedIndex(), (int index) => acFileList[index]);
+        }
+
+        /// <summary>
+        /// 選択中とカレントのファイルを覚える（カレントのファイルを返す）
+        /// </summary>
+        private ACFile rememberSelection()
+        {
+            int index = getCurrentIndex();
+            selectedFiles = getSelectedFiles();
+            currentFile = (0 <= index && index < acFileList.Count) ? acFileList[index] : null;
+            return currentFile;
         }
 
         /// <summary>
@@ -551,18 +585,15 @@ namespace AssistCollector
         {
             if (updatingView) return;
 
-            int index = getCurrentIndex();
+            ACFile acFile = rememberSelection();
+            int index = (acFile != null) ? getCurrentIndex() : -1;
             listInfo.CurrentIndex = index;
-            ACFile acFile = (0 <= index && index < acFileList.Count) ? acFileList[index] : null;
 
             if (ResMgr.WndMgr.WndFileProperty != null)
             {
                 ResMgr.WndMgr.WndFileProperty.SetACFile(acFile);
             }
-            if (acFile != null)
-            {
-                ResMgr.WndMgr.SetACFileListOnWndPreview(acFileList, index, listInfo);
-            }
+            ResMgr.WndMgr.SetACFileListOnWndPreview(acFileList, index, listInfo);
         }
 
         /// <summary>

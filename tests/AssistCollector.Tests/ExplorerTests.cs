@@ -170,6 +170,39 @@ namespace AssistCollector.Tests
         }
 
         [Fact]
+        public void UnregisteringFromTheMenuLeavesNoFileSelectedThatWasNotChosen()
+        {
+            Ui.Run(() => inWindows(unregisterPartOfTheSelections));
+        }
+
+        /// <summary>
+        /// Two explorers on one folder: one unregisters its two chosen files; neither explorer
+        /// then selects a file that moved into a chosen position, and the other keeps its
+        /// remaining chosen file.
+        /// </summary>
+        private void unregisterPartOfTheSelections()
+        {
+            ACFile[] files = Enumerable.Range(0, 5).Select((i) => regist("p" + i + ".png", Color.Red)).ToArray();
+            WndExplorer keeping = showFolder(dir);
+            WndExplorer wnd = showFolder(dir);
+            Func<WndExplorer, ACFile[]> selected = (explorer) => (ACFile[])typeof(WndExplorer).GetMethod("getSelectedFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(explorer, null);
+            Action<WndExplorer, int[]> select = (explorer, indexArray) =>
+            {
+                ImageListView view = Private.Field<ImageListView>(explorer, "ilvFile");
+                view.SelectedIndex = indexArray;
+                view.CurrentIndex = indexArray.Last();
+                Private.Handle(explorer, "view_SelectionChanged", view, EventArgs.Empty);
+            };
+            select(keeping, new[] { 1, 3, 4 });
+            select(wnd, new[] { 1, 3 });
+            Assert.Equal(new[] { files[1], files[3] }, selected(wnd));
+
+            answer((f) => { }, wnd, "tsmiUnReg_Click");
+            Assert.Empty(selected(wnd));
+            Assert.Equal(new[] { files[4] }, selected(keeping));
+        }
+
+        [Fact]
         public void ExplorerMenuAnalysesAndDeletesTheSelectedFiles()
         {
             Ui.Run(() => inWindows(analyseAndDelete));
