@@ -232,6 +232,8 @@ namespace AssistCollector
                     // Running an UndoCmdProc builds a RedoCmdProc from the commands it executed,
                     // so the result can be pushed to the redo side.
                     CmdProc redoCmdProc = doCommand(undoCmdProc); //undoコマンドを実行する
+                    // Sets a stop left unreached stay on the undo side for the next Undo.
+                    undoCmdMgr.RtnUndoCmdProc(undoCmdProc.GetRestCmdProc());
                     undoCmdMgr.PutRedoCmdProc(redoCmdProc as RedoCmdProc);
                 }
 
@@ -267,6 +269,8 @@ namespace AssistCollector
                 if (redoCmdProc != null)
                 {
                     CmdProc undoCmdProc = doCommand(redoCmdProc); //redoコマンドを実行する
+                    // Sets a stop left unreached stay on the redo side for the next Redo.
+                    undoCmdMgr.PutRedoCmdProc(redoCmdProc.GetRestCmdProc());
                     // The undo produced by a redo goes back through RtnUndoCmdProc, not the
                     // PutUndoCmdProc that Exec uses.
                     undoCmdMgr.RtnUndoCmdProc(undoCmdProc as UndoCmdProc);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace AssistCollector
 {
@@ -10,6 +11,9 @@ namespace AssistCollector
     public class RedoCmdProc : CmdProc
     {
         private CmdSet[] cmdSets;
+
+        /// <summary>実行を終えたコマンドセットの数（中断するとそれ以降は実行されない）</summary>
+        private int doneCount = 0;
 
         public RedoCmdProc(CmdSet[] cmdSets, bool closeAtOnce, bool suspendDisplay)
             : base(cmdSets.Length)
@@ -34,6 +38,15 @@ namespace AssistCollector
 
         public override void CmdSetEnd(int opeCount)
         {
+            doneCount = opeCount + 1;
+        }
+
+        /// <summary>
+        /// 中断で実行されなかったコマンドセット（次のリドゥで続きを実行する。残りがなければ件数 0）
+        /// </summary>
+        public RedoCmdProc GetRestCmdProc()
+        {
+            return new RedoCmdProc(cmdSets.Skip(doneCount).ToArray(), CloseAtOnce, SuspendDisplay);
         }
 
         public override void CmdExecEnd(int okCount)

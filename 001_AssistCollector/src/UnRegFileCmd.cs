@@ -31,6 +31,7 @@ namespace AssistCollector
 
     /// <summary>
     /// 登録解除の取り消しコマンド（UnRegFileCmd のアンドゥ）。同じ ACFile を ID・情報ごと登録に戻す
+    /// （同じパスがその後また登録されていたら、二重にならないよう失敗する）
     /// </summary>
     public class ReAddFileCmd : Cmd
     {
@@ -44,7 +45,7 @@ namespace AssistCollector
         protected override bool _exec(out Cmd undoCmd)
         {
             undoCmd = null;
-            if (!ResMgr.ACFileMgr.ReAdd(acFile))
+            if (0 < ResMgr.ACFileMgr.GetFiles(acFile.FullPath).Count || !ResMgr.ACFileMgr.ReAdd(acFile))
             {
                 return false;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace AssistCollector
 {
@@ -9,6 +10,9 @@ namespace AssistCollector
     public class UndoCmdProc : CmdProc
     {
         private CmdSet[] cmdSets;
+
+        /// <summary>実行を終えたコマンドセットの数（中断するとそれ以降は実行されない）</summary>
+        private int doneCount = 0;
 
         public UndoCmdProc(CmdSet[] cmdSets, bool closeAtOnce, bool suspendDisplay)
             : base(cmdSets.Length)
@@ -33,6 +37,15 @@ namespace AssistCollector
 
         public override void CmdSetEnd(int opeCount)
         {
+            doneCount = opeCount + 1;
+        }
+
+        /// <summary>
+        /// 中断で実行されなかったコマンドセット（次のアンドゥで続きを実行する。残りがなければ件数 0）
+        /// </summary>
+        public UndoCmdProc GetRestCmdProc()
+        {
+            return new UndoCmdProc(cmdSets.Skip(doneCount).ToArray(), CloseAtOnce, SuspendDisplay);
         }
 
         public override void CmdExecEnd(int okCount)

@@ -146,6 +146,48 @@ namespace AssistCollector.Tests
             Assert.Null(Registered(files[1].FullPath));
         }
 
+        /// <summary>
+        /// A registration over an older unregistration of the same files: its undo stopped after two
+        /// sets leaves the rest for the next Undo, which ends where the registration began; then,
+        /// with the files registered again by a command kept off the undo stack, undoing the
+        /// unregistration puts back no second record of a path.
+        /// </summary>
+        [Fact]
+        public void AStoppedUndoLeavesTheRestForTheNextAndUndoNeverRegistersAPathTwice()
+        {
+            string[] names = Enumerable.Range(0, 6).Select(i => "s" + i + ".txt").ToArray();
+            string folder = NewFolder(names);
+            string[] paths = names.Select(n => Path.Combine(folder, n)).ToArray();
+            int count = ResMgr.ACFileMgr.FileCount;
+            Exec(new RegistCmdProc(paths));
+            Exec(new UnRegCmdProc(SearchRegistered(folder).ToArray(), false));
+            Exec(new RegistCmdProc(paths));
+            Action<int> registered = (added) =>
+            {
+                Assert.Equal(count + added, ResMgr.ACFileMgr.FileCount);
+                Assert.All(paths, path => Assert.Equal(Math.Sign(added), ResMgr.ACFileMgr.GetFiles(path).Count));
+            };
+
+            // The stop button is pressed while the second set's progress is shown.
+            UndoCmdProc undo = Private.Field<List<UndoCmdProc>>(Private.Field<UndoCmdMgr>(ResMgr.ACFileSys, "undoCmdMgr"), "undoList").Last();
+            int shown = 0;
+            undo.ProgressingNotify += (s, e) =>
+            {
+                if (++shown == 2) Private.Handle(ResMgr.ACFileSys, "wndProgress_ClickChancelButton", null, EventArgs.Empty);
+            };
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Undo()));
+            Assert.Equal(count + 4, ResMgr.ACFileMgr.FileCount);
+            Assert.True(ResMgr.ACFileSys.CanUndo);
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Undo()));
+            registered(0);
+
+            RegistCmdProc again = new RegistCmdProc(paths);
+            again.SaveUndoCmd = false;
+            Exec(again);
+            Assert.True(Ui.Run(() => ResMgr.ACFileSys.Undo()));
+            registered(6);
+        }
+
         [Fact]
         public void RenamingAFolderMovesItsRegisteredFilesAndIsUndone()
         {
