@@ -48,7 +48,7 @@ namespace AssistCollector
         }
 
         /// <summary>
-        /// リドゥで作られたアンドゥを戻す。リドゥの残りはそのまま
+        /// リドゥで作られたアンドゥや、中断したアンドゥの残りを戻す。リドゥの残りはそのまま
         /// </summary>
         public void RtnUndoCmdProc(UndoCmdProc proc)
         {
