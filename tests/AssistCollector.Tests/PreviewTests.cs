@@ -148,8 +148,9 @@ namespace AssistCollector.Tests
                     Ui.PumpUntil(() => 128 < colour().B);
                     play.PerformClick();
                     wait(0.7);
+                    // The seek bar follows every half second, so it may show up to 0.5 s before the pause.
                     int paused = seekBar.Value;
-                    Assert.InRange(paused, 501, 999);
+                    Assert.InRange(paused, 250, 999);
                     wait(1.5);
                     Assert.Equal(paused, seekBar.Value);
 
