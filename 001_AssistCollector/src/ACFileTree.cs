@@ -541,6 +541,10 @@ namespace AssistCollector
             {
                 list = new List<ACFile>();
             }
+            if (compare == null)
+            {
+                compare = new ACNameComparer();
+            }
             int index = list.BinarySearch(acFile, compare);
             if (0 > index)
             {

@@ -118,6 +118,8 @@ namespace AssistCollector.Tests
             Assert.Empty(ResMgr.OptFilesList.DustList.List);
             Assert.Contains(video.Id, ResMgr.SimilarInfoList.GetSimilarData(Similar(3000).ImgData, 100));
             Assert.DoesNotContain(video.Id, ResMgr.SimilarInfoList.GetSimilarData(Similar(9000).ImgData, 80));
+            ACFile first = Regist("0keep.txt");
+            Assert.Same(first, first.ParentFolder.List[0]);
         }
 
         [Fact]
