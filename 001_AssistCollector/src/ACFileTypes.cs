@@ -242,17 +242,20 @@ namespace AssistCollector
 		/// <returns>ファイル操作を行うコマンド一覧</returns>
 		public System.Collections.Generic.IEnumerable<Cmd> GetActualFileCmd(string filePath)
 		{
+			string targetPath = filePath;
 			if(this.IsChanged(FileChangeDesc.Item.FullPath) && System.IO.File.Exists(filePath))
 			{
+				targetPath = fullPath;
 				yield return new MoveFileCmd(filePath, fullPath);
 			}
 			if(this.IsChanged(FileChangeDesc.Item.FolderPath) && System.IO.File.Exists(filePath))
 			{
-				yield return new MoveFileCmd(filePath, folderPath + @"\" + System.IO.Path.GetFileName(filePath));
+				targetPath = folderPath + @"\" + System.IO.Path.GetFileName(filePath);
+				yield return new MoveFileCmd(filePath, targetPath);
 			}
-			if(this.IsChanged(FileChangeDesc.Item.CreationDate) && System.IO.File.Exists(filePath))
+			if(this.IsChanged(FileChangeDesc.Item.CreationDate) && (System.IO.File.Exists(filePath) || System.IO.File.Exists(targetPath)))
 			{
-				yield return new ChangeFileCreationDateCmd(filePath, this.creationDate);
+				yield return new ChangeFileCreationDateCmd(targetPath, this.creationDate);
 			}
 		}
 
