@@ -481,15 +481,12 @@ namespace AssistCollector
 
 				using (Bitmap srcImage = new Bitmap(imagePath))
 				{
-					// A GIF is copied only when it already has the exact target size. Otherwise no
-					// temp file is written, and MoveThumbnail then deletes the old thumbnail and
-					// has nothing to copy.
-					if (srcImage.RawFormat.Equals(ImageFormat.Gif))
+					// A GIF is copied only when it already has the exact target size. Otherwise it
+					// is drawn as a thumbnail like any other image.
+					if (srcImage.RawFormat.Equals(ImageFormat.Gif)
+						&& width == srcImage.Width && height == srcImage.Height)
 					{
-						if (width == srcImage.Width && height == srcImage.Height)
-						{
-							srcImage.Save(tmpPath, ImageFormat.Gif);
-						}
+						srcImage.Save(tmpPath, ImageFormat.Gif);
 					}
 					else
 					{
