@@ -159,14 +159,14 @@ namespace AssistCollector
 		/// <returns>スペース区切りで引数情報を持った文字列</returns>
 		private string replaceArgument(string orgArg, ACFile acFile)
 		{
-			StringBuilder targetArg = new StringBuilder(orgArg.ToLower());
-			targetArg.Replace(targetFilePath, "\"" + acFile.FullPath + "\"");
-			targetArg.Replace(targetFolderPath, System.IO.Path.GetDirectoryName(acFile.FullPath));
-			targetArg.Replace(targetFileName, System.IO.Path.GetFileName(acFile.FullPath));
-			targetArg.Replace(targetFileNameWithoutExtension, System.IO.Path.GetFileNameWithoutExtension(acFile.FullPath));
-			targetArg.Replace(targetExtension, System.IO.Path.GetExtension(acFile.FullPath));
+			string targetArg = orgArg;
+			targetArg = replaceIgnoreCase(targetArg, targetFilePath, "\"" + acFile.FullPath + "\"");
+			targetArg = replaceIgnoreCase(targetArg, targetFolderPath, System.IO.Path.GetDirectoryName(acFile.FullPath));
+			targetArg = replaceIgnoreCase(targetArg, targetFileName, System.IO.Path.GetFileName(acFile.FullPath));
+			targetArg = replaceIgnoreCase(targetArg, targetFileNameWithoutExtension, System.IO.Path.GetFileNameWithoutExtension(acFile.FullPath));
+			targetArg = replaceIgnoreCase(targetArg, targetExtension, System.IO.Path.GetExtension(acFile.FullPath));
 
-			return targetArg.ToString();
+			return targetArg;
 		}
 		/// <summary>
 		/// 口変数からパラメタに置き換えた文字列を返します。
@@ -180,7 +180,7 @@ namespace AssistCollector
 			int pos = 0;
 
 			string lowArg = orgArg.ToLower();
-			StringBuilder targetArg = new StringBuilder(lowArg);
+			string targetArg = orgArg;
 			pos = lowArg.IndexOf(targetFilePath);
 			if(0 <= pos)
 			{
@@ -191,7 +191,7 @@ namespace AssistCollector
 					listArg.Append(space + acFileArray[i].FullPath + "\"");
 					space = " \"";
 				}
-				targetArg.Replace(targetFilePath, listArg.ToString());
+				targetArg = replaceIgnoreCase(targetArg, targetFilePath, listArg.ToString());
 			}
 			pos = lowArg.IndexOf(targetFolderPath);
 			if(0 <= pos)
@@ -203,7 +203,7 @@ namespace AssistCollector
 					listArg.Append(space + System.IO.Path.GetDirectoryName(acFileArray[i].FullPath));
 					space = " ";
 				}
-				targetArg.Replace(targetFolderPath, listArg.ToString());
+				targetArg = replaceIgnoreCase(targetArg, targetFolderPath, listArg.ToString());
 			}
 			pos = lowArg.IndexOf(targetFileName);
 			if(0 <= pos)
@@ -215,7 +215,7 @@ namespace AssistCollector
 					listArg.Append(space + System.IO.Path.GetFileName(acFileArray[i].FullPath));
 					space = " ";
 				}
-				targetArg.Replace(targetFileName, listArg.ToString());
+				targetArg = replaceIgnoreCase(targetArg, targetFileName, listArg.ToString());
 			}
 			pos = lowArg.IndexOf(targetFileNameWithoutExtension);
 			if(0 <= pos)
@@ -227,7 +227,7 @@ namespace AssistCollector
 					listArg.Append(space + System.IO.Path.GetFileNameWithoutExtension(acFileArray[i].FullPath));
 					space = " ";
 				}
-				targetArg.Replace(targetFileNameWithoutExtension, listArg.ToString());
+				targetArg = replaceIgnoreCase(targetArg, targetFileNameWithoutExtension, listArg.ToString());
 			}
 			pos = lowArg.IndexOf(targetExtension);
 			if(0 <= pos)
@@ -239,10 +239,28 @@ namespace AssistCollector
 					listArg.Append(space + System.IO.Path.GetExtension(acFileArray[i].FullPath));
 					space = " ";
 				}
-				targetArg.Replace(targetExtension, listArg.ToString());
+				targetArg = replaceIgnoreCase(targetArg, targetExtension, listArg.ToString());
 			}
 			
-			return targetArg.ToString();
+			return targetArg;
+		}
+
+		/// <summary>
+		/// 大文字小文字を区別せずに文字列を置き換えます。
+		/// </summary>
+		private static string replaceIgnoreCase(string src, string oldValue, string newValue)
+		{
+			StringBuilder sb = new StringBuilder();
+			int start = 0;
+			int pos;
+			while(0 <= (pos = src.IndexOf(oldValue, start, StringComparison.OrdinalIgnoreCase)))
+			{
+				sb.Append(src, start, pos - start);
+				sb.Append(newValue);
+				start = pos + oldValue.Length;
+			}
+			sb.Append(src, start, src.Length - start);
+			return sb.ToString();
 		}
 
 		/// <summary>
@@ -252,7 +270,7 @@ namespace AssistCollector
 		private VariableInfo[] getVariableInfo()
 		{
 			int pos = 0;
-			string key = Argument.ToLower();//スイッチに'%'があるとき、大文字で渡ると困る
+			string key = (Argument == null) ? "" : Argument.ToLower();//スイッチに'%'があるとき、大文字で渡ると困る
 			List<VariableInfo> info = new List<VariableInfo>();
 
 			do

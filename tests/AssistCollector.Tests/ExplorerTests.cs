@@ -327,12 +327,12 @@ namespace AssistCollector.Tests
             click((f) => { }, "tsmiSlimer_Click");
             Assert.Equal(Path.Combine(dir, "pic01.png"), acFile.FullPath);
 
-            CmdLine copy = new CmdLine("copy", 1, 2, "*", "/bin/cp", "%Target-FilePath% %Target-FolderPath%/copy.png", true, true);
+            CmdLine copy = new CmdLine("copy", 1, 2, "*", "/bin/cp", "%Target-FilePath% %Target-FolderPath%/Copy.png", true, true);
             ResMgr.CmdLineList.Add(copy);
             Private.Handle(wnd, "cmsFile_Opening", null, new CancelEventArgs());
             Private.Field<ContextMenuStrip>(wnd, "cmsFile").Items.OfType<ToolStripMenuItem>().Single((item) => item.Tag == copy).PerformClick();
             ResMgr.CmdLineList.Remove(copy);
-            Assert.True(File.Exists(Path.Combine(dir, "copy.png")));
+            Assert.Contains(Path.Combine(dir, "Copy.png"), Directory.GetFiles(dir));
 
             click((f) => ((FolderBrowserDialog)f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).SelectedPath = moved, "tsmiChangeFolder_Click");
             Assert.Equal(Path.Combine(moved, "pic01.png"), acFile.FullPath);
