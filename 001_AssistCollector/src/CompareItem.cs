@@ -309,6 +309,7 @@ namespace AssistCollector
             }
             // At least the pattern's own bytes must be read, even when fewer start positions are
             // asked for.
+            readLen = len + dataChk.Length - 1;
             if (readLen < dataChk.Length)
             {
                 readLen = dataChk.Length;
@@ -383,7 +384,7 @@ namespace AssistCollector
             long writePos = (long)0;
             // Copies len bytes. If the buffer ends early, len stays above zero and the read counts
             // as a failure.
-            for (long pos = idx - headIndex; (0 < len) && (pos <= ((long)headData.Length) - ((long)data.Length)); len--, pos++, writePos++)
+            for (long pos = idx - headIndex; (0 < len) && (pos < (long)headData.Length); len--, pos++, writePos++)
             {
                 data[writePos] = headData[pos];
             }
@@ -466,7 +467,7 @@ namespace AssistCollector
 
         /// <summary>
         /// -1 means "nothing read", so a value that is really -1 is indistinguishable from that.
-        /// Short data relies on BitConverter needing 8 bytes from offset 0.
+        /// Short data is zero-padded to the 8 bytes BitConverter reads from offset 0.
         /// </summary>
         public long GetReadNumData()
         {
@@ -474,15 +475,17 @@ namespace AssistCollector
             {
                 if (ACMethod.GetNumDatLE == method)
                 {
-                    return BitConverter.ToInt64(data, 0);
+                    byte[] numdat = new byte[Math.Max(data.Length, 8)];
+                    data.CopyTo(numdat, 0);
+                    return BitConverter.ToInt64(numdat, 0);
                 }
                 else if (ACMethod.GetNumDatBE == method)
                 {
                     // Reversed so the BitConverter read treats the first file byte as most
                     // significant, on a little-endian machine.
-                    byte[] revdat = new byte[data.Length];
+                    byte[] revdat = new byte[Math.Max(data.Length, 8)];
                     data.CopyTo(revdat, 0);
-                    Array.Reverse(revdat);
+                    Array.Reverse(revdat, 0, data.Length);
                     return BitConverter.ToInt64(revdat, 0);
                 }
             }
