@@ -604,7 +604,15 @@ namespace AssistCollector {
 				}
 				ret = this.tileBmp;
 			}
-			// RotateFlip works in place; for a single image this rotates imgBmp itself.
+			// RotateFlip works in place; a single image is copied first so imgBmp keeps its
+			// original orientation.
+			if (null != ret && ret == this.imgBmp) {
+				if (null != this.tileBmp) {
+					this.tileBmp.Dispose();
+				}
+				this.tileBmp = new Bitmap(this.imgBmp);
+				ret = this.tileBmp;
+			}
 			switch (this.imageDirection) {
 			case 1:
 				ret.RotateFlip(RotateFlipType.Rotate90FlipNone);
