@@ -26,12 +26,35 @@ namespace OldAssistCollector
 	public class OldFilterList : List<OldFilter>
 	{
 		/// <summary>
-		/// MemberwiseClone copies only this object's fields. The copy shares its internal storage
-		/// and its OldFilter objects with the original.
+		/// Creates an independent copy. The copy has its own internal storage
+		/// and its own copies of the OldFilter objects.
 		/// </summary>
 		public OldFilterList Clone()
 		{
-			return (OldFilterList)this.MemberwiseClone();
+			OldFilterList copy = new OldFilterList();
+			foreach (OldFilter f in this)
+			{
+				copy.Add(CloneFilter(f));
+			}
+			return copy;
+		}
+
+		private static OldFilter CloneFilter(OldFilter f)
+		{
+			if (f == null) return null;
+			OldFilter c = new OldFilter();
+			c.name = f.name;
+			c.file = f.file;
+			c.ext = f.ext;
+			c.size = f.size;
+			c.sizeSign = f.sizeSign;
+			c.createDate = f.createDate;
+			c.createDateSign = f.createDateSign;
+			c.regDate = f.regDate;
+			c.regDateSign = f.regDateSign;
+			c.tags = f.tags;
+			c.tagsSign = f.tagsSign;
+			return c;
 		}
 	}
 }
