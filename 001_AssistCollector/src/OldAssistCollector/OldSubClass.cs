@@ -174,7 +174,7 @@ namespace OldAssistCollector {
 					info.path = strArray[0];
 					if (2 < strArray.Length) {
 						try {
-							info.size = Convert.ToInt32(strArray[1]);
+							info.size = Convert.ToInt64(strArray[1]);
 							info.createDate = new DateTime(Convert.ToInt64(strArray[2]));
 						} catch {
 							// A bad size or date keeps the entry already added, with whatever
