@@ -79,7 +79,11 @@ namespace AssistCollector
         /// </summary>
         public bool RemoveTagTree(long identifier)
         {
-            TagTree tagTree = GetTagTree(identifier);
+            TagTree tagTree = null;
+            foreach (TagTree candidate in list)
+            {
+                if (identifier == candidate.Identifier) { tagTree = candidate; break; }
+            }
             if (null != tagTree)
             {
                 list.Remove(tagTree);
