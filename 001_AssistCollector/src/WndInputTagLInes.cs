@@ -448,7 +448,7 @@ namespace AssistCollector
                     {
                         ChangeTagCategoryCmdProc cmd = new ChangeTagCategoryCmdProc((long)editTarget.Tag, e.NewNodeText);
                         ResMgr.ACFileSys.Exec(cmd);
-                        if (cmd.Result) e.EditCancel = true;
+                        if (cmd.Result == false) e.EditCancel = true;
                     }
                     else if (editTarget.Parent != null && editTarget.Parent.Tag is long)
                     {
