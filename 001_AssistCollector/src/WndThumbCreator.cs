@@ -840,6 +840,7 @@ namespace AssistCollector
                 if (1 == gifFrames.Count)
                 {
                     thumbChange = true;
+                    gifFilePath = "";
                     // A copy keeps picAfter independent of gifFrames, whose entries can later be
                     // disposed by delete or overflow.
                     picAfter.Image = new Bitmap(gifFrames[0]);
@@ -911,6 +912,10 @@ namespace AssistCollector
                 if (Drawing.ImageAnimator.CanAnimate(picAfter.Image))
                     picAfterGifAnimeStr = new GifAnimeStruct((Bitmap)picAfter.Image);
                 saveBitmap = null;
+            }
+            else
+            {
+                picAfter.Image = null;
             }
 
             // Gif 作成未選択にして表示更新
