@@ -105,9 +105,9 @@ namespace AssistCollector
             string acFolderPath = null;
             string textFilePath = null;
 
-            // The documents location wins whenever that folder exists, even if a marker also sits
+            // The documents location wins whenever its marker exists, even if a marker also sits
             // in the program folder.
-            if (Directory.Exists(ResMgr.MyDocACFolderPath))
+            if (File.Exists(ResMgr.MyDocACFolderPath + FileName))
             {
                 textFilePath = ResMgr.MyDocACFolderPath + FileName;
             }

@@ -85,6 +85,34 @@ namespace AssistCollector.Tests
         }
 
         /// <summary>
+        /// A data folder chosen beside the program keeps its marker there, and the next start finds
+        /// it although the documents folder exists.
+        /// </summary>
+        [Fact]
+        public void TheProgramFolderChosenOnceIsFoundOnTheNextStartBesideAnExistingDocumentsFolder()
+        {
+            string current = ResMgr.CurrentACFolderPath;
+            bool initial = ResMgr.Initial;
+            ResMgr.CurrentACFolderPath = Path.Combine(home, "beside");
+            Directory.CreateDirectory(ResMgr.MyDocACFolderPath);
+            try
+            {
+                Func<string> start = () => { using (WndStartup wndStartup = new WndStartup()) { return WorkingFolderText.GetACFolderPath(wndStartup); } };
+                List<string> asked = Ui.Run(() => Dialogs.Answering(() =>
+                {
+                    Assert.Equal(ResMgr.CurrentACFolderPath, start());
+                    Assert.Equal(ResMgr.CurrentACFolderPath, start());
+                }, form => Dialogs.Enter(form, ResMgr.CurrentACFolderPath)));
+                Assert.Equal(new[] { "WndSetFolder" }, asked);
+            }
+            finally
+            {
+                ResMgr.CurrentACFolderPath = current;
+                ResMgr.Initial = initial;
+            }
+        }
+
+        /// <summary>
         /// The shutdown after a start: ResMgr.Close offers the backup, zips the data and settings
         /// files under today's date and deletes the oldest zips beyond BackUpGenNum (3).
         /// </summary>
