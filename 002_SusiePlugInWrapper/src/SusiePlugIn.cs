@@ -250,10 +250,8 @@ namespace SusiePlugInWrapper
             byte[] buffer = GetBitmapMemory(filePath);
             if (null != buffer)
             {
-                using (MemoryStream memStream = new MemoryStream(buffer))
-                {
-                    return new Bitmap(memStream);
-                }
+                MemoryStream memStream = new MemoryStream(buffer);
+                return new Bitmap(memStream);
             }
             return null;
         }
