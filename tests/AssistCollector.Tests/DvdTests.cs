@@ -10,7 +10,7 @@ using Xunit;
 namespace AssistCollector.Tests
 {
     /// <summary>
-    /// DVD drives (JOBS.md 26): the device message that Windows sends to the main window, built
+    /// DVD drives: the device message that Windows sends to the main window, built
     /// here as a disc being put in or taken out of drive D, and a disc's files re-pointed onto the
     /// drive it is in.
     /// </summary>
