@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using ResMgr = AssistCollector.Properties.Resources;
 
 namespace AssistCollector{
   /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ResMgr = AssistCollector.Properties.Resources;
 
 namespace AssistCollector {
   /// <summary>
