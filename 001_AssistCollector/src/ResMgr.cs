@@ -383,13 +383,14 @@ namespace AssistCollector
                     TagCategoryList.Save();
                     TagCategoryList.Dispose();
                 }
-                if (ACThumbMgr != null) ACThumbMgr.Dispose();
                 if (ACFileMgr != null)
                 {
                     ACThumbMgr.CloseThumbCache(ACFileMgr.ThumbCacheid, new ACThumbChanged(ACFileMgr.ACThumbChanged)); // サムネ、lock.datチェックの為、ACFileMgrの開放前にCache開放
                     ACFileMgr.Save();
                     ACFileMgr.Dispose();
                 }
+                // The thumbnail manager is disposed only after the file manager has closed its cache.
+                if (ACThumbMgr != null) ACThumbMgr.Dispose();
                 if (SimilarInfoList != null)
                 {
                     SimilarInfoList.Save();
