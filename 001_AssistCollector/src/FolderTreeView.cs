@@ -219,6 +219,18 @@ namespace AssistCollector
             {
                 components.Dispose();
             }
+            // The shell folder and the icons are released here, where every Dispose ends, also
+            // when the hosting form disposes this control through the base type.
+            if (disposing && mainShell != null)
+                mainShell.Dispose();
+
+            if (disposing && iconList != null)
+            {
+                // Each image is disposed before the list itself.
+                for (int i = 0; i < iconList.Images.Count; i++)
+                    iconList.Images[i].Dispose();
+                iconList.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -227,17 +239,6 @@ namespace AssistCollector
         /// </summary>
         public new void Dispose()
         {
-            if (mainShell != null)
-                mainShell.Dispose();
-
-            if (iconList != null)
-            {
-                // Each image is disposed before the list itself.
-                for (int i = 0; i < iconList.Images.Count; i++)
-                    iconList.Images[i].Dispose();
-                iconList.Dispose();
-            }
-            
             base.Dispose();
         }
         /// <summary>

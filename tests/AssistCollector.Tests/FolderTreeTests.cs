@@ -63,6 +63,7 @@ namespace AssistCollector.Tests
             info.SetFolderListInfo(desktop, "desktop", desktop);
             WndExplorer exp = ResMgr.WndMgr.CreateWndExplorer(info);
             WndFolderTree wnd = ResMgr.WndMgr.CreateWndFolderTree("");
+            ImageList icons = Private.Field<ImageList>(Private.Field<FolderTreeView>(wnd, "tvFolder"), "iconList");
             try
             {
                 ((Form)exp).Show();
@@ -121,6 +122,8 @@ namespace AssistCollector.Tests
                 exp.Close();
                 ResMgr.WndMgr = saveWndMgr;
             }
+            // Closing the window releases the tree's folder icons.
+            Assert.Empty(icons.Images);
         }
     }
 }
