@@ -308,7 +308,9 @@ namespace AssistCollector
 
                     if (observeInfo.EnableAntiVirus)
                     {
-                        virusScan(destPath); 
+                        // The storage path is joined with backslashes; the scanner is given the
+                        // full path in this system's form.
+                        virusScan(Path.GetFullPath(destPath)); 
                     }
 
                     // A failed scan or a scanner that deletes the file leaves it out of the
@@ -363,12 +365,12 @@ namespace AssistCollector
 
                 // Generate parameters
                 string param = ResMgr.Params.AntiVirusParam.ToLower();
-                // An empty parameter setting passes the bare path unquoted; without the
+                // An empty parameter setting passes the quoted path alone; without the
                 // placeholder, the quoted path is appended. Otherwise every placeholder is
                 // replaced with the quoted path.
                 if (param.Length == 0)
                 {
-                    param = path;
+                    param = "\"" + path + "\"";
                 }
                 else if (param.IndexOf(targetFilePath) < 0)
                 {

@@ -10,7 +10,7 @@ namespace AssistCollector.Tests
 {
     /// <summary>
     /// The watched folders as the main window starts them: the default auto-register folder moves
-    /// a new file into Storage and registers it.
+    /// a new file into Storage, has the anti-virus program scan it and registers it.
     /// </summary>
     [Collection("App")]
     public class ObserverTests : IClassFixture<AppFixture>
@@ -23,9 +23,17 @@ namespace AssistCollector.Tests
         }
 
         [Fact]
-        public void TheMainWindowWatchesTheAutoRegisterFolderWhichMovesANewPictureIntoStorageAndRegistersIt()
+        public void TheMainWindowWatchesTheAutoRegisterFolderWhichMovesANewPictureIntoStorageHasItScannedAndRegistersIt()
         {
             string autoReg = Path.Combine(app.Folder, "AutoReg");
+            // The anti-virus program, given no parameters, is handed the moved file's path; this
+            // one writes each argument it gets on a line.
+            string scanner = Path.Combine(app.Folder, "scan.sh"), scanned = Path.Combine(app.Folder, "scanned.txt");
+            File.WriteAllText(scanner, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + scanned + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + scanner + "\"").WaitForExit();
+            ResMgr.Params.AntiVirusProgram = scanner;
+            ResMgr.Params.AntiVirusParam = "";
+            ResMgr.Params.ObserveInfoList.Single(info => info.FolderPath == autoReg).EnableAntiVirus = true;
             string stored = Ui.Run(() =>
             {
                 using (WndMain main = new WndMain())
@@ -41,10 +49,10 @@ namespace AssistCollector.Tests
                         {
                             bmp.SetPixel(i % 200, i / 200, Color.FromArgb(random.Next(0x1000000) | unchecked((int)0xff000000)));
                         }
-                        bmp.Save(Path.Combine(autoReg, "picture.png"), ImageFormat.Png);
+                        bmp.Save(Path.Combine(autoReg, "my picture.png"), ImageFormat.Png);
                     }
                     string path = null;
-                    Ui.PumpUntil(() => (path = Directory.GetFiles(Path.Combine(app.Folder, "Storage"), "picture.png", SearchOption.AllDirectories).FirstOrDefault()) != null
+                    Ui.PumpUntil(() => (path = Directory.GetFiles(Path.Combine(app.Folder, "Storage"), "my picture.png", SearchOption.AllDirectories).FirstOrDefault()) != null
                         && ResMgr.ACFileMgr.GetFiles(path).Any());
                     main.Close();
                     return path;
@@ -53,6 +61,7 @@ namespace AssistCollector.Tests
             Assert.NotNull(stored);
             Assert.Single(ResMgr.ACFileMgr.GetFiles(stored));
             Assert.Equal(new[] { Path.Combine(autoReg, "empty.png") }, Directory.GetFiles(autoReg));
+            Assert.Equal(new[] { stored }, File.ReadAllLines(scanned));
         }
     }
 }
